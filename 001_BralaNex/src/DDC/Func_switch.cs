@@ -1,0 +1,106 @@
+using System;
+using Language;
+
+namespace BralaNex.DDC
+{
+	/// <summary>
+	/// Description de switch.
+	/// </summary>
+	public class Func_switch : FunctionBaseClass
+	{
+	    /// <summary>
+	    /// Clone returns a fresh instance with no copied state.
+	    /// </summary>
+	    override
+        public 	object Clone() { return new Func_switch(); }
+
+		#region declaration
+		/// <summary>
+		/// Name is the key the source text is matched on; title and show only feed the help.
+		/// </summary>
+		private const String name = "switch";
+		private const String title = "switch";
+		private const String show = "switch(,,)";
+
+		/// <summary>
+		/// The description is read from the language resources when the instance is built.
+		/// </summary>
+		private String description = LangTools.GetString("Func_switch");
+
+		/// <summary>
+		/// From three to eleven parameters are accepted, the widest range of any function here.
+		/// </summary>
+		private const int  maxFpNb = 11; // maximum number of function parameter
+		private const int  minFpNb = 3;  // minimum number of function parameter
+        /// <summary>
+        /// No temporary register is used, so this adds nothing to TempRegNb.
+        /// </summary>
+        private const int tempNb = 0;     // number of temporary register used
+
+        /// <summary>
+        /// Byte written into the controller code for switch.
+        /// </summary>
+        private byte functionCode = 29;   // function code
+		#endregion
+
+		#region DDC declared constant
+		/// <summary>
+		/// Function name
+		/// </summary>
+		override
+        public 	String Name { get { return name; } }
+
+		/// <summary>
+		/// Function informal name
+		/// </summary>
+		override
+        public 	String Title { get { return title; } }
+
+		/// <summary>
+		/// Function text as to be shown in the coder's help
+		/// </summary>
+		override
+        public 	String Show { get { return show; } }
+
+		/// <summary>
+		/// Function's description as to be shown in the coder's help
+		/// </summary>
+		override
+        public 	String Description { get { return description; } }
+		
+		/// <summary>
+		/// maximum number of function parameter
+		/// </summary>
+		override
+        public 	Int32  MaxFpNb { get { return maxFpNb; } }
+
+		/// <summary>
+		/// minimum number of function parameter
+		/// </summary>
+		override
+        public 	Int32  MinFpNb { get { return minFpNb; } }
+
+		/// <summary>
+		/// code for the function
+		/// </summary>
+		override
+        public 	Byte   FunctionCode { get { return functionCode; } }
+
+		/// <summary>
+		/// number of temporary register used
+		/// </summary>
+		override
+        public 	Int32   TempNb { get { return tempNb; } }
+		#endregion
+
+		#region constructor
+		/// <summary>
+		/// There is no setup; every value comes from constants and field initialisers.
+		/// </summary>
+		public Func_switch()
+		{
+		}
+		#endregion
+
+	}
+}

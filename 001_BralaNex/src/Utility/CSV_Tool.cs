@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.IO;
+
+namespace BralaNex.Utility
+{
+    public static class CSV_Tool
+    {
+        private static string GetCodeType()
+        {
+            if (Language.LangTools.LanguageType == "zh-CN")
+                return "GB2312";
+            else
+                return "BIG5"; /// 英文系统使用 ASCII 因为要转 big5 , gb2312 的中文输入
+        }
+
+        public static List<string[]> fromCSV(string filename , out bool isError)
+        {
+            List<string[]> lst = null;
+            if (System.IO.File.Exists(filename))
+            {
+                try
+                {
+                    byte[] buffer=null;
+
+                    using (FileStream fs = new FileStream(filename, FileMode.Open))
+                    {
+                        buffer = new byte[fs.Length];
+                        fs.Read(buffer, 0, (int)fs.Length);
+                    }
+                    byte[] utf8bytes;
+                    // English reads the file as ASCII, so any byte above 0x7F becomes '?'. Other
+                    // languages use GB2312 or Big5 according to GetCodeType.
+                    if(Language.LangTools.LanguageType == "en-US")
+                    {
+                        utf8bytes = System.Text.Encoding.Convert(
+                            System.Text.Encoding.ASCII,
+                            System.Text.Encoding.UTF8, buffer);
+                    }
+                    else
+                    {
+                        utf8bytes= System.Text.Encoding.Convert(
+                            System.Text.Encoding.GetEncoding(GetCodeType()), 
+                            System.Text.Encoding.UTF8 , buffer);
+                    }
+
+                    System.Text.UTF8Encoding utf = new System.Text.UTF8Encoding();
+                    string str = utf.GetString(utf8bytes);
+
+
+                    lst = new List<string[]>();
+                    string[] allstrings = str.Split('\n');
+                    foreach (string astr in allstrings)
+                    {
+                        string t = astr;
+                        t = t.Trim();
+                        
+                        // Anything after "//" is treated as a comment, so a field cannot contain
+                        // "//".
+                        int l = t.IndexOf("//");
+                        if (l >= 0)
+                            t = t.Substring(0, l).Trim();
+
+                        // Trailing commas are removed, so trailing empty fields are dropped,
+                        // although empty fields in the middle remain.
+                        while (t.EndsWith(","))
+                        {
+                            t = t.Substring(0, t.Length - 1);
+                        }
+
+                        char[] tmp = new char[] { ',' };
+
+                        // Lines that are blank or contain only a comment are skipped and produce
+                        // no row.
+                        if (t.Equals(String.Empty))
+                            continue;
+
+                        string[] thestring = t.Split(tmp);
+                        for (int i = 0; i < thestring.Length; i++)
+                        {
+                            thestring[i] = thestring[i].Trim();
+                            // Literal commas are stored as "%2C" and restored here, matching
+                            // toCSV.
+                            thestring[i] = thestring[i].Replace("%2C", ",");
+                        }
+                        lst.Add(thestring);
+                    }
+                    isError = false;
+                }
+                catch
+                {
+
+                    System.Windows.Forms.MessageBox.Show(Language.LangTools.GetString("sOpenCSVFault") , Language.LangTools.GetString("sError"), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                    isError = true;
+                }
+
+            }
+            else
+            {
+                isError = true;
+            }
+
+
+            // On a read failure or a missing file, the result is null and isError is true.
+            return lst;
+
+        }
+
+        public static bool toCSV(string filename, List<string[]> data, string[] Description)
+        {
+            if (data == null || data.Count == 0) return false;
+            string strbuffer = "";
+
+
+            if (Description != null)
+            {
+                foreach (string str in Description)
+                {
+                    strbuffer += str + "\n";
+                }
+            }
+
+            foreach (string[] strs in data)
+            {
+                string aline = "";
+                foreach (string str in strs)
+                {
+                    // Commas in a field are escaped as "%2C" so they don't split the field on
+                    // reading.
+                    aline += str.Trim().Replace(",", "%2C") + ",";
+                }
+                // A row with no fields produces no line at all.
+                if (aline.EndsWith(","))
+                {
+                    aline = aline.Substring(0, aline.Length - 1);
+                    strbuffer += aline + "\n";
+                }
+            }
+            if (strbuffer != "")
+            {
+                try
+                {
+
+                    // The file is always written as code page 950 (Big5) whatever the language, so
+                    // a GB2312 or ASCII read of it may not round-trip.
+                    byte[] tobig5 = Encoding.Convert(Encoding.Unicode, Encoding.GetEncoding(950), Encoding.Unicode.GetBytes(strbuffer));
+                    FileStream fs = new FileStream(filename, FileMode.Create);
+                    fs.Write(tobig5, 0, tobig5.Length);
+                    fs.Close();
+                    return true;
+                }
+                catch
+                {
+                    System.Windows.Forms.MessageBox.Show(Language.LangTools.GetString("sOpenCSVFault"), Language.LangTools.GetString("sError"), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                }
+            }
+            return false;
+
+        }
+
+    }
+
+}
