@@ -502,6 +502,8 @@ namespace BralaNex {
 				GC.Collect();
 			}
 			systemXml = new SystemXml();
+			// The project pane must record recent projects through this object, not an older one.
+			projectControl1.SystemXml = systemXml;
 			oldDDCFileToolStripMenuItem.DropDownItems.Clear();
 			oldDDCFileToolStripMenuItem.Enabled = systemXml.RecentFiles.Count > 0;
 			if (oldDDCFileToolStripMenuItem.Enabled) {
