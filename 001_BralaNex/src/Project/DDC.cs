@@ -432,12 +432,12 @@ namespace BralaNex.Project {
 						}
 					}
 
-					// After a full read the config is renamed to DDC.conf.bak, replacing any older
-					// backup, so DDC.conf exists again only once saveConfig runs. If an exception
-					// is thrown earlier, the file stays in place.
+					// After a full read the config is copied to DDC.conf.bak, replacing any older
+					// backup. DDC.conf stays, so a later read finds the lists even when no
+					// saveConfig ran in between.
 					string newFile = projectFileName + ".bak";
 					if (System.IO.File.Exists(newFile)) { System.IO.File.Delete(newFile); }
-					System.IO.File.Move(projectFileName, newFile);
+					System.IO.File.Copy(projectFileName, newFile);
 
 				}
 				catch (Exception ex) {
