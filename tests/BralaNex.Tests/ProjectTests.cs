@@ -52,22 +52,48 @@ namespace BralaNex.Tests
 			return name.Substring(0, name.Length - 1);
 		}
 
+		// MainForm's loadText handler (MainForm.3.cs:855-872): an edited block is saved through
+		// checkSaveOrCancel first, then the chosen block's text is shown.
+		private class Editor
+		{
+			public string title = "";
+			public string text = "";
+			public bool modified;
+
+			public Editor(ProjectControl pc)
+			{
+				pc.projectEvent += (sender, e) =>
+				{
+					ProjectControlClass c = (ProjectControlClass)sender;
+					if (modified)
+						pc.saveProjectDDC(nameFromTitle(title), text);
+					text = c.text;
+					title = c.name;
+					modified = false;
+				};
+			}
+		}
+
 		[Fact]
 		public void EditedBlockIsSavedIntoTheProjectFile()
 		{
 			string file = writeProject("<PELNEMEX_DDC_Project><DDC Name=\"pump\">C1 = R1</DDC><DDC Name=\"fan\">C2 = R2</DDC></PELNEMEX_DDC_Project>");
 			ProjectControl pc = new ProjectControl();
+			Editor editor = new Editor(pc);
 			Assert.True(pc.Open(file));
 			Assert.True(pc.Loaded);
 
 			ProjectControlClass fan = choose(pc, 0, 1);
 			Assert.Equal(ProjectCommand.loadText, fan.command);
-			Assert.Equal("plant\\fan", fan.name);
-			Assert.Equal("C2 = R2", fan.text);
+			Assert.Equal("plant\\fan", editor.title);
+			Assert.Equal("C2 = R2", editor.text);
 			Assert.False(pc.AnyProjectUnsaved);
 
-			// Choosing another block after an edit: MainForm saves the shown one first.
-			pc.saveProjectDDC(nameFromTitle(fan.name), "C2 = R3");
+			// Choosing the same block again after an edit shows the edit that was just saved.
+			editor.text = "C2 = R3";
+			editor.modified = true;
+			choose(pc, 0, 1);
+			Assert.Equal("C2 = R3", editor.text);
 			Assert.True(pc.AnyProjectUnsaved);
 			Assert.True(pc.SaveProject());
 			Assert.False(pc.AnyProjectUnsaved);

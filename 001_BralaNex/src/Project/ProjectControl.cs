@@ -12,7 +12,7 @@ namespace BralaNex
 	/// child node whose Text is the block name and whose Tag is the block's code, the layout
 	/// ProjectXml.saveProject writes. Double-clicking a block (or Enter) sends loadText with the
 	/// name "project\block"; MainForm shows it in the title and hands the part after the
-	/// backslash back to saveProjectDDC.
+	/// backslash back to saveProjectDDC. hideMe is sent once RemoveProject has emptied the pane.
 	/// </summary>
 	public class ProjectControl : UserControl
 	{
@@ -38,30 +38,22 @@ namespace BralaNex
 		}
 
 		private TreeView trvProject;
-		private ToolStrip tsProject;
-		private ToolStripLabel tslProject;
-		private ToolStripButton tsbHide;
 		private SystemXml systemXml = null;
 		/// <summary>
 		/// The block last sent with loadText, preferred by saveProjectDDC when names repeat.
 		/// </summary>
 		private TreeNode loadedNode = null;
+		/// <summary>
+		/// The loadText being sent and its node: when MainForm saves that same block before
+		/// showing it, the text it shows is the saved one.
+		/// </summary>
+		private ProjectControlClass loading = null;
+		private TreeNode loadingNode = null;
 
 		public ProjectControl()
 		{
 			trvProject = new TreeView();
-			tsProject = new ToolStrip();
-			tslProject = new ToolStripLabel();
-			tsbHide = new ToolStripButton();
 			SuspendLayout();
-
-			tslProject.Text = LangTools.GetString("sProject");
-			tsbHide.Alignment = ToolStripItemAlignment.Right;
-			tsbHide.DisplayStyle = ToolStripItemDisplayStyle.Text;
-			tsbHide.Text = "X";
-			tsbHide.Click += new EventHandler(tsbHide_Click);
-			tsProject.GripStyle = ToolStripGripStyle.Hidden;
-			tsProject.Items.AddRange(new ToolStripItem[] { tslProject, tsbHide });
 
 			trvProject.Dock = DockStyle.Fill;
 			trvProject.HideSelection = false;
@@ -69,7 +61,6 @@ namespace BralaNex
 			trvProject.KeyDown += new KeyEventHandler(trvProject_KeyDown);
 
 			Controls.Add(trvProject);
-			Controls.Add(tsProject);
 			Name = "ProjectControl";
 			ResumeLayout(false);
 			PerformLayout();
@@ -279,6 +270,8 @@ namespace BralaNex
 				ddc.Tag = text;
 				setUnsaved(ddc.Parent, true);
 			}
+			if (ddc == loadingNode)
+				loading.text = text;
 		}
 
 		private void trvProject_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
@@ -292,11 +285,6 @@ namespace BralaNex
 				loadBlock(trvProject.SelectedNode);
 		}
 
-		private void tsbHide_Click(object sender, EventArgs e)
-		{
-			raise(new ProjectControlClass(ProjectCommand.hideMe, "", ""));
-		}
-
 		/// <summary>
 		/// Only block nodes load; loadedNode changes after MainForm has had the chance to save
 		/// the block it showed before.
@@ -306,7 +294,17 @@ namespace BralaNex
 			if (node == null || node.Parent == null)
 				return;
 			ProjectItem item = (ProjectItem)node.Parent.Tag;
-			raise(new ProjectControlClass(ProjectCommand.loadText, item.name + "\\" + node.Text, node.Tag as string ?? ""));
+			loading = new ProjectControlClass(ProjectCommand.loadText, item.name + "\\" + node.Text, node.Tag as string ?? "");
+			loadingNode = node;
+			try
+			{
+				raise(loading);
+			}
+			finally
+			{
+				loading = null;
+				loadingNode = null;
+			}
 			loadedNode = node;
 		}
 
@@ -384,7 +382,8 @@ namespace BralaNex
 		}
 
 		/// <summary>
-		/// A project is a .ddcp file whose XML root is PELNEMEX_DDC_Project.
+		/// A project is a well-formed .ddcp file whose XML root is PELNEMEX_DDC_Project, so
+		/// ProjectXml never stops halfway and a later save cannot cut the file short.
 		/// </summary>
 		private static bool isProjectFile(string fileName)
 		{
@@ -394,7 +393,12 @@ namespace BralaNex
 			{
 				using (XmlReader reader = XmlReader.Create(fileName))
 				{
-					return reader.MoveToContent() == XmlNodeType.Element && reader.Name == projectRootName;
+					if (reader.MoveToContent() != XmlNodeType.Element || reader.Name != projectRootName)
+						return false;
+					while (reader.Read())
+					{
+					}
+					return true;
 				}
 			}
 			catch (Exception)
