@@ -180,8 +180,8 @@ namespace BralaNex.DDC
                 if (DDC_Code[offset] == 0xFF) break;
 
                 bool tabShift = true; ;
-                // offset++ consumes the function code byte. An unknown code yields null, so
-                // nothing is emitted and the loop moves on to the next byte.
+                // offset++ consumes the function code byte. An unknown code yields null, and
+                // decoding stops with an error, as the bytes after it cannot be read in step.
                 FunctionBaseClass ddcfun = DDC_Utility.getFunctionByCode(DDC_Code[offset++]);
                 if (ddcfun != null)
                 {
@@ -251,6 +251,11 @@ namespace BralaNex.DDC
                     // Init builds the script text for the line from the output and the inputs.
                     ddcfun.Init(fpOutput, inputFP);
                     resultTXT += ifTAB(tabShift) + ddcfun.Text + "\n";
+                }
+                else
+                {
+                    showMessage("Byte[" + (offset - 1) + "] = 0x" + DDC_Code[offset - 1].ToString("X").PadLeft(2, '0') + Language.LangTools.GetString("sDecodeFailure"), true);
+                    return;
                 }
             }
 

@@ -22,10 +22,9 @@ namespace BralaNex.DDC
             // checked here.
             if (isParameterOutOfRange(2, 100000, 0, true))
                 return sOutOfRange("kp", 100000, 0);
-            // The message for ki quotes the bounds 100 and 1, while the check itself uses 100000
-            // and 0.
+            // ki must lie between 0 and 100000, the bounds the message quotes.
             if (isParameterOutOfRange(3, 100000, 0, true))
-                return sOutOfRange("ki", 100, 1);
+                return sOutOfRange("ki", 100000, 0);
             // i_limit must lie between 0 and 50.
             if (isParameterOutOfRange(4, 50, 0, true))
                 return sOutOfRange("i_limit", 50, 0);

@@ -360,7 +360,7 @@ namespace BralaNex.DDC
                     return bytesy;
                 }
                 List<byte[]> blist = new List<byte[]>();
-                blist.Add(DDC_Utility.toByte1((int)FunctionCode));
+                blist.Add(DDC_Utility.toByte1(FunctionCode));
                 // 0xFE stands in the output position when there is no output, keeping the layout
                 // code, output, inputs, 0xFF.
                 if (fpOutput==null)

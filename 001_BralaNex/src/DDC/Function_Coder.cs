@@ -429,9 +429,9 @@ namespace BralaNex.DDC
                             }
                         }
                         // 检查是否有右括号，没有是错误
-                        if (offset >= textWords.Count)
+                        if (offset < 0 || offset >= textWords.Count)
                         {
-                            errAt = offset;
+                            if (offset >= 0) errAt = offset;
                             showMessage(Language.LangTools.GetString("sSyntaxErrNeedBrackets"), true);
                             return null;
                         }

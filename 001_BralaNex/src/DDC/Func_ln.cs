@@ -1,0 +1,98 @@
+using System;
+using Language;
+
+namespace BralaNex.DDC
+{
+	/// <summary>
+	/// Description de ln.
+	/// </summary>
+	public class Func_ln : FunctionBaseClass
+	{
+		#region Clone
+		/// <summary>
+		/// Clone returns a fresh instance with no copied state.
+		/// </summary>
+		override
+        public 	object Clone() { return new Func_ln(); }
+		#endregion
+
+		#region declaration
+		/// <summary>
+		/// The source name is "ln" while the help shows the "&lt;" operator.
+		/// </summary>
+		private const String name = "ln";
+		private const String title = "<";
+		private const String show = "<";
+
+		/// <summary>
+		/// The description is read from the language resources when the instance is built.
+		/// </summary>
+		private String description = LangTools.GetString("Func_ln");
+
+		/// <summary>
+		/// Exactly two operands are compared: the first against the second.
+		/// </summary>
+		private const int  maxFpNb =  2; // maximum number of function parameter
+		private const int  minFpNb = 2;  // minimum number of function parameter
+        /// <summary>
+        /// No temporary register is used, so this adds nothing to TempRegNb.
+        /// </summary>
+        private const int tempNb = 0;     // number of temporary register used
+
+        /// <summary>
+        /// Byte written into the controller code for less-than (DDC_FuncCode.cLn).
+        /// </summary>
+        private byte functionCode = 6;   // function code
+		#endregion
+
+		#region DDC declared constant
+		/// <summary>
+		/// Function name
+		/// </summary>
+		override
+        public 	String Name { get { return name; } }
+
+		/// <summary>
+		/// Function informal name
+		/// </summary>
+		override
+        public 	String Title { get { return title; } }
+
+		/// <summary>
+		/// Function text as to be shown in the coder's help
+		/// </summary>
+		override
+        public 	String Show { get { return show; } }
+
+		/// <summary>
+		/// Function's description as to be shown in the coder's help
+		/// </summary>
+		override
+        public 	String Description { get { return description; } }
+		
+		/// <summary>
+		/// maximum number of function parameter
+		/// </summary>
+		override
+        public 	Int32  MaxFpNb { get { return maxFpNb; } }
+
+		/// <summary>
+		/// minimum number of function parameter
+		/// </summary>
+		override
+        public 	Int32  MinFpNb { get { return minFpNb; } }
+
+		/// <summary>
+		/// code for the function
+		/// </summary>
+		override
+        public 	Byte   FunctionCode { get { return functionCode; } }
+
+		/// <summary>
+		/// number of temporary register used
+		/// </summary>
+		override
+        public 	Int32   TempNb { get { return tempNb; } }
+		#endregion
+	}
+}
