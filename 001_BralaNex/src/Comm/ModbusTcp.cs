@@ -565,7 +565,7 @@ namespace BralaNex.Comm
     /// <summary>
     /// 將所選資料傳送到Unit上
     /// </summary>
-    private bool checkSend(byte[] message, out BralaNex.Listen.Exception_Codes Ec)
+    private bool checkSend(byte[] message, out Exception_Codes Ec)
     {
       return checkSend(message, out Ec, true);
     }
@@ -573,11 +573,11 @@ namespace BralaNex.Comm
     /// <summary>
     /// With stopThread false a failure is returned without showing a message.
     /// </summary>
-    private bool checkSend(byte[] message, out BralaNex.Listen.Exception_Codes Ec, bool stopThread)
+    private bool checkSend(byte[] message, out Exception_Codes Ec, bool stopThread)
     {
       Send(message);
       Ec = isError();
-      if (Ec == BralaNex.Listen.Exception_Codes.NoResponse)
+      if (Ec == Exception_Codes.NoResponse)
       {
         //傳送Behind寫入命令
         Send(message);
@@ -626,7 +626,7 @@ namespace BralaNex.Comm
       {
         return;
       }
-      firmwareutility.showMessage(BralaNex.Language.LangTools.GetString("sWriteComplete"), false);
+      firmwareutility.showMessage(Language.LangTools.GetString("sWriteComplete"), false);
     }
 
     /// <summary>
@@ -672,7 +672,7 @@ namespace BralaNex.Comm
           }
         }
       }
-      firmwareutility.showMessage(BralaNex.Language.LangTools.GetString("sReadComplete"), false);
+      firmwareutility.showMessage(Language.LangTools.GetString("sReadComplete"), false);
       return DDC_Buffer;
     }
 
@@ -694,7 +694,7 @@ namespace BralaNex.Comm
       // Only bits set in the mask must match between the licence key and the device id.
       if ((firmware.LicenseKey & firmware.Mask) != (uid & firmware.Mask))
       {
-        ErrorMessage = BralaNex.Language.LangTools.GetString("sFirmwareIncompatible");
+        ErrorMessage = Language.LangTools.GetString("sFirmwareIncompatible");
         return;
       }
 
@@ -735,7 +735,7 @@ namespace BralaNex.Comm
       {
         return;
       }
-      firmwareutility.showMessage(BralaNex.Language.LangTools.GetString("sUpdateComplete"), false);
+      firmwareutility.showMessage(Language.LangTools.GetString("sUpdateComplete"), false);
 
     }
 

@@ -125,6 +125,10 @@ namespace BralaNex.Comm
 
         WriteTranslator,
         ReadGwState,
+        /// <summary>
+        /// Nothing scheduled: the idle value Stop under the name callers test.
+        /// </summary>
+        None = Stop,
     };
     /// <summary>
     /// 在BACnet头中的错误码

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 
-namespace BralaNex.License
+namespace BralaNex.Listen
 {
     /// <summary>
     /// Loads a firmware file. Code stays null when the file is missing or its checksum fails, so
@@ -88,15 +88,5 @@ namespace BralaNex.License
                 }
             }
         }
-    }
-
-
-    public enum CommandType
-    {
-        ReadLicenseCode=0,
-        makeLicenseCode = 1,
-        ReadSystem =2,
-        ReadUniqueID,
-        ReadAll
     }
 }

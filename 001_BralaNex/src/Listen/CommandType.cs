@@ -11,6 +11,7 @@ namespace BralaNex.Listen
         makeLicenseCode,
         ReadSystem,
         ReadUniqueID,
-        ReadAll
+        ReadAll,
+        ReadLicense = ReadLicenseCode
     }
 }
