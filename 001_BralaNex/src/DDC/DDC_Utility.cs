@@ -75,6 +75,7 @@ namespace BralaNex.DDC
             {
                 if (rId < 0 || rId >= DDC_Const.CoilRegisterNb) rId = -1;
             }
+            else rId = -1;
             return rId;
         }
 
@@ -90,6 +91,7 @@ namespace BralaNex.DDC
             {
                 if (pId < 0 || pId > 31) pId = -1;
             }
+            else pId = -1;
             return pId;
         }
 
@@ -166,6 +168,7 @@ namespace BralaNex.DDC
             {
                 if (cId < 0 || cId >= DDC_Const.CoilRegisterNb) cId = -1;
             }
+            else cId = -1;
             return cId;
         }
 
@@ -199,6 +202,7 @@ namespace BralaNex.DDC
             {
                 if (bId < 0 || bId > 7) bId = -1;
             }
+            else bId = -1;
             return bId;
         }
         // 分支判断
