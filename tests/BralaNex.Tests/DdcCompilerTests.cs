@@ -255,13 +255,24 @@ namespace BralaNex.Tests
 			Compile(Editor("if C1\nendif C2\n"), rtb2, out coder2);
 			Assert.Equal(1, coder2.ErrorCount);
 			Assert.Contains(LangTools.GetString("sNoVarAfterEndif"), rtb2.Text);
+		}
 
-			// The decoder checks the nesting of what it reads as well.
-			DDC_Coder coder3;
-			byte[] code = Compile(Editor("C1 = C2\nelse\n"), new RichTextBox(), out coder3);
-			RichTextBox rtb3 = new RichTextBox();
-			Decode(code, null, rtb3);
-			Assert.Contains("\"else\" " + LangTools.GetString("sPositionError"), rtb3.Text);
+		[Fact]
+		public void DecoderStopsAtWhatItCannotRead()
+		{
+			// An else outside an if block, as the coder still codes it.
+			DDC_Coder coder;
+			byte[] code = Compile(Editor("C1 = C2\nelse\n"), new RichTextBox(), out coder);
+			RichTextBox rtb = new RichTextBox();
+			Assert.Equal(" ", Decode(code, null, rtb));
+			Assert.Contains("\"else\" " + LangTools.GetString("sPositionError"), rtb.Text);
+
+			// An unknown function code.
+			code = Compile("C1 = C2\nC3 = C4");
+			code[8] = 0x70;
+			rtb = new RichTextBox();
+			Assert.Equal(" ", Decode(code, null, rtb));
+			Assert.Contains("Byte[15] = 0x70" + LangTools.GetString("sDecodeFailure"), rtb.Text);
 		}
 
 		[Fact]
