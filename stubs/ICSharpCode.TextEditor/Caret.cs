@@ -63,11 +63,20 @@ namespace ICSharpCode.TextEditor
 			get { return textArea.GetPixelPosition(offset); }
 		}
 
-		/// <summary>Moves the caret after a change of the document (no PositionChanged).</summary>
+		/// <summary>
+		/// Moves the caret after a change of the document (no PositionChanged): it stays with the
+		/// text after the change (an insert at the caret puts it after the new text), moves to the
+		/// change's start when its text was removed, and to 0 when the whole text was replaced.
+		/// </summary>
 		internal void DocumentChanged(DocumentEventArgs e)
 		{
 			int inserted = e.Text.Length;
-			if (offset >= e.Offset + e.Length)
+			if (e.Offset == 0 && Document.TextLength == inserted)
+			{
+				// the whole text was replaced: back to the start
+				offset = 0;
+			}
+			else if (offset >= e.Offset + e.Length)
 			{
 				offset += inserted - e.Length;
 			}

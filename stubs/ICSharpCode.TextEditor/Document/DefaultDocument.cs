@@ -179,9 +179,13 @@ namespace ICSharpCode.TextEditor.Document
 				return;
 			}
 			int line = GetLineNumberForOffset(offset);
+			int lastOldLine = GetLineNumberForOffset(offset + length);
 			int oldLineCount = lines.Count;
+			string oldText = text;
+			List<LineSegment> oldLines = new List<LineSegment>(lines);
 			text = text.Substring(0, offset) + newText + text.Substring(offset + length);
-			Rebuild();
+			SplitLines();
+			Highlight(oldText, oldLines, line, lastOldLine);
 			if (record)
 			{
 				undoStack.Push(offset, removed, newText, typing);
@@ -200,6 +204,12 @@ namespace ICSharpCode.TextEditor.Document
 		}
 
 		void Rebuild()
+		{
+			SplitLines();
+			Highlight();
+		}
+
+		void SplitLines()
 		{
 			lines.Clear();
 			int start = 0;
@@ -220,7 +230,6 @@ namespace ICSharpCode.TextEditor.Document
 				}
 			}
 			lines.Add(new LineSegment(start, text.Length - start, 0));
-			Highlight();
 		}
 
 		void Highlight()
@@ -228,6 +237,40 @@ namespace ICSharpCode.TextEditor.Document
 			SyntaxMode.Span span = null;
 			foreach (LineSegment line in lines)
 			{
+				line.SpanAtStart = span;
+				line.Words = syntaxMode.Split(text, line.Offset, line.Length, ref span);
+			}
+		}
+
+		/// <summary>
+		/// Re-splits the lines of a change (old lines firstLine..lastOldLine) and the lines after
+		/// it up to the first one whose text and open span at its start are as before; the
+		/// other lines keep their words.
+		/// </summary>
+		void Highlight(string oldText, List<LineSegment> oldLines, int firstLine, int lastOldLine)
+		{
+			int delta = lines.Count - oldLines.Count;
+			for (int i = 0; i < firstLine; i++)
+			{
+				lines[i].SpanAtStart = oldLines[i].SpanAtStart;
+				lines[i].Words = oldLines[i].Words;
+			}
+			SyntaxMode.Span span = oldLines[firstLine].SpanAtStart;
+			for (int i = firstLine; i < lines.Count; i++)
+			{
+				LineSegment line = lines[i];
+				int j = i - delta;
+				if (i > lastOldLine + delta && j < oldLines.Count && oldLines[j].SpanAtStart == span && oldLines[j].Length == line.Length
+					&& string.CompareOrdinal(oldText, oldLines[j].Offset, text, line.Offset, line.Length) == 0)
+				{
+					for (; i < lines.Count; i++)
+					{
+						lines[i].SpanAtStart = oldLines[i - delta].SpanAtStart;
+						lines[i].Words = oldLines[i - delta].Words;
+					}
+					return;
+				}
+				line.SpanAtStart = span;
 				line.Words = syntaxMode.Split(text, line.Offset, line.Length, ref span);
 			}
 		}

@@ -34,6 +34,9 @@ namespace ICSharpCode.TextEditor.Document
 		/// </summary>
 		public List<TextWord> Words { get; internal set; }
 
+		/// <summary>The span still open where the line starts (null if none).</summary>
+		internal SyntaxMode.Span SpanAtStart { get; set; }
+
 		public override string ToString()
 		{
 			return "[LineSegment: Offset = " + Offset + ", Length = " + Length + ", TotalLength = " + TotalLength + "]";
