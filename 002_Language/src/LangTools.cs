@@ -141,12 +141,13 @@ namespace Language
             {
                 if (rm == null)
                     LoadLanguage();
-                return rm.GetString(txt);
+                return rm.GetString(txt) ?? "?" + txt;
             }
             catch 
             {
-                // A missing key makes rm.GetString return null, so Replace or IndexOf throws and
-                // the caller gets "?" plus the key.
+                // A missing table throws, and the caller gets "?" plus the key; a missing key gives
+                // the same through "??" here, and in the overloads below through the null that
+                // Replace or IndexOf throws on.
                 return "?" + txt;
             }
         }
