@@ -84,7 +84,8 @@ namespace BralaNex.DDC
 		}
 
 		/// <summary>
-		/// Help text for a function name or title, or for an operand; null for any other word.
+		/// Help text for a function name or title, or for a C, R or B operand (the help of the pane
+		/// that shows its value); null for any other word.
 		/// </summary>
 		public static string getToolTip(string txt)
 		{
@@ -102,8 +103,6 @@ namespace BralaNex.DDC
 				return txt + " : " + LangTools.GetString("hlpCoil");
 			if (DDC_Utility.isBranch(txt))
 				return txt + " : " + LangTools.GetString("hlpBranch");
-			if (DDC_Utility.isPulse(txt) || (DDC_Utility.isSystemParameter(txt) && txt == txt.ToUpper()))
-				return txt + " : " + LangTools.GetString("hlpSystemVariable");
 			return null;
 		}
 	}
