@@ -297,8 +297,8 @@ namespace BralaNex.Comm {
         }
 
         private void tsnAddr_ValueChanged(object sender, EventArgs e) {
-            if (m!=null) 
-                m(tsnAddr.Value, null);
+            if (SelEvent!=null) 
+                SelEvent(tsnAddr.Value, null);
             refresh();
         }
 

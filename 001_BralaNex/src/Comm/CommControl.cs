@@ -429,7 +429,7 @@ namespace BralaNex.Comm
         {
             using (ModbusTcp lp = new ModbusTcp(this.ipAddress, this._port))
             {
-                this.DDC_Data = lp.ReadDDC(this.UID, this.systemRegister.DDC_Length, this.systemRegister.DDC_Start_Address, this.systemRegister.Firmware_Version);
+                this.DDC_Data = lp.ReadDDC(this.UID, this.systemRegister.DDC_Length, this.systemRegister.Firmware_Version, this.systemRegister.DDC_Start_Address);
             }
         }
 
@@ -447,7 +447,7 @@ namespace BralaNex.Comm
             }
             using (ModbusUdp udp = new ModbusUdp(this.ipAddress, gw_udp_port))
             {
-                this.DDC_Data = udp.ReadDDC(this.UID, this.systemRegister.DDC_Length, this.systemRegister.DDC_Start_Address, this.systemRegister.Firmware_Version);
+                this.DDC_Data = udp.ReadDDC(this.UID, this.systemRegister.DDC_Length, this.systemRegister.Firmware_Version, this.systemRegister.DDC_Start_Address);
             }
         }
 
@@ -455,7 +455,7 @@ namespace BralaNex.Comm
         {
             using (ModbusRTU lru = new ModbusRTU(this.serialPort1))
             {
-                this.DDC_Data = lru.ReadDDC(this.UID, this.systemRegister.DDC_Length, this.systemRegister.DDC_Start_Address, this.systemRegister.Firmware_Version);
+                this.DDC_Data = lru.ReadDDC(this.UID, this.systemRegister.DDC_Length, this.systemRegister.Firmware_Version, this.systemRegister.DDC_Start_Address);
             }
         }
 
