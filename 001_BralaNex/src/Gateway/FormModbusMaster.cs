@@ -153,20 +153,18 @@ namespace BralaNex.Gateway
 		}
 
 		/// <summary>
-		/// The rows of a table's bytes; null while the bytes do not yet hold the whole table.
+		/// The rows of a table's bytes (CommControl gives them once the whole table is read; a
+		/// table never written reads as no bytes); null while there are none yet. Rows the count
+		/// promises but the bytes lack are dropped.
 		/// </summary>
 		private static List<int[]> fromBytes(byte[] data)
 		{
-			if (data == null || data.Length < 2)
-			{
-				return null;
-			}
-			int count = (data[0] << 8) | data[1];
-			if (data.Length < 2 + count * RowBytes)
+			if (data == null)
 			{
 				return null;
 			}
 			List<int[]> rows = new List<int[]>();
+			int count = (data.Length < 2) ? 0 : Math.Min((data[0] << 8) | data[1], (data.Length - 2) / RowBytes);
 			for (int i = 0; i < count; i++)
 			{
 				int o = 2 + i * RowBytes;
@@ -205,7 +203,7 @@ namespace BralaNex.Gateway
 		}
 
 		/// <summary>
-		/// Waits for CommControl's read to bring the whole table (about a minute at most).
+		/// Waits for CommControl's read to bring the table (about a minute at most).
 		/// </summary>
 		private void timerRead_Tick(object sender, EventArgs e)
 		{

@@ -11,9 +11,9 @@ namespace BralaNex.Listen
 	/// its .lcs file. The .lcs format is defined here only: a UTF-8 text file whose first line is
 	/// "LCS 1", then one line per code:
 	///   UID,CODE,DATE
-	/// UID is the unique ID as 24 hex digits, CODE the licence code as 512 hex digits, DATE the
-	/// issue time "yyyy-MM-dd HH:mm:ss" or empty when the code came without one. Blank lines are
-	/// ignored; a unique ID appears at most once.
+	/// UID is the unique ID as 24 hex digits, CODE the licence code as 512 hex digits or empty for
+	/// a unique ID saved without a code yet, DATE the issue time "yyyy-MM-dd HH:mm:ss" or empty
+	/// when the code came without one. Blank lines are ignored; a unique ID appears at most once.
 	/// </summary>
 	public class LicenseCodeClass
 	{
@@ -76,7 +76,7 @@ namespace BralaNex.Listen
 				string[] fields = line.Split(',');
 				byte[] uid = (fields.Length == 3) ? fromHex(fields[0].Trim(), UniqueIdLength) : null;
 				byte[] code = (fields.Length == 3) ? fromHex(fields[1].Trim(), LicenseCodeLength) : null;
-				if (uid == null || code == null)
+				if (uid == null || (code == null && fields[1].Trim() != ""))
 				{
 					licenseMessage = "line " + (i + 1).ToString() + " is not UID,CODE,DATE";
 					break;
@@ -114,8 +114,24 @@ namespace BralaNex.Listen
 		}
 
 		/// <summary>
-		/// Adds a code for a unique ID. False if the ID is already in the set, or the ID is not 12
-		/// bytes, or the code not 256 bytes.
+		/// Adds a unique ID without a code (the unique-ID save). False if the ID is already in the
+		/// set or is not 12 bytes.
+		/// </summary>
+		public bool AddUniqueId(byte[] uniqueId)
+		{
+			if (uniqueId == null || uniqueId.Length != UniqueIdLength || indexOf(uniqueId) >= 0)
+			{
+				return false;
+			}
+			uniqueIds.Add((byte[])uniqueId.Clone());
+			licenseCodes.Add(null);
+			dates.Add("");
+			return true;
+		}
+
+		/// <summary>
+		/// Adds a code for a unique ID, or fills in the code of an ID saved without one. False if
+		/// the ID already has a code, or the ID is not 12 bytes, or the code not 256 bytes.
 		/// </summary>
 		public bool AddLicenseCode(byte[] uniqueId, byte[] licenseCode)
 		{
@@ -140,7 +156,7 @@ namespace BralaNex.Listen
 		public byte[] GetLicenseCode(byte[] uniqueId)
 		{
 			int i = indexOf(uniqueId);
-			if (i < 0)
+			if (i < 0 || licenseCodes[i] == null)
 			{
 				return null;
 			}
@@ -156,7 +172,7 @@ namespace BralaNex.Listen
 			sb.Append(Header).Append("\r\n");
 			for (int i = 0; i < uniqueIds.Count; i++)
 			{
-				sb.Append(toHex(uniqueIds[i])).Append(',').Append(toHex(licenseCodes[i])).Append(',').Append(dates[i]).Append("\r\n");
+				sb.Append(toHex(uniqueIds[i])).Append(',').Append(licenseCodes[i] == null ? "" : toHex(licenseCodes[i])).Append(',').Append(dates[i]).Append("\r\n");
 			}
 			try
 			{
@@ -175,9 +191,16 @@ namespace BralaNex.Listen
 			{
 				return false;
 			}
-			if (indexOf(uniqueId) >= 0)
+			int i = indexOf(uniqueId);
+			if (i >= 0)
 			{
-				return false;
+				if (licenseCodes[i] != null)
+				{
+					return false;
+				}
+				licenseCodes[i] = (byte[])licenseCode.Clone();
+				dates[i] = date;
+				return true;
 			}
 			uniqueIds.Add((byte[])uniqueId.Clone());
 			licenseCodes.Add((byte[])licenseCode.Clone());
