@@ -364,7 +364,8 @@ namespace BralaNex.Comm
 		/// <summary>
 		/// One node per port, its Tag the port's IO_Type, with a node per channel:
 		/// "channel(kind) value", where channel is 1-based and a port's channel n is the normal
-		/// coil (digital) or register port*4+n-1. 2DOR and 2PWM have channels 3 and 4.
+		/// coil (digital) or register port*4+n-1. 2DOR has channels 3 and 4; 2PWM has the
+		/// frequencies of PWM1 and PWM2 at 1 and 2 and their duties at 3 and 4.
 		/// </summary>
 		void updateIOTree()
 		{
@@ -374,7 +375,7 @@ namespace BralaNex.Comm
 				IO_Type type = systemRegister.Port_Type(i);
 				port.Tag = type;
 				port.Text = "Port " + i.ToString() + " : " + type.ToString().Replace("gpio_port_", "");
-				int first = ((type == IO_Type.gpio_port_2DOR) || (type == IO_Type.gpio_port_2PWM)) ? 3 : 1;
+				int first = (type == IO_Type.gpio_port_2DOR) ? 3 : 1;
 				int count = ((type == IO_Type.gpio_port_None) || (type == IO_Type.gpio_port_SPI) || (type == IO_Type.gpio_port_Error)) ? 0 : ((first == 3) ? 2 : 4);
 				while (port.Nodes.Count > count)
 				{
@@ -393,6 +394,10 @@ namespace BralaNex.Comm
 					if (IO_Port.isDIO(type))
 					{
 						text = channel.ToString() + (output ? "(DO) " : "(DI) ") + (normalCoil.getCoil(id) ? "ON" : "OFF");
+					}
+					else if ((type == IO_Type.gpio_port_2PWM) && (channel < 3))
+					{
+						text = channel.ToString() + "(Hz) " + normalRegister.getRegister_U16(id).ToString();
 					}
 					else if (type == IO_Type.gpio_port_2PWM)
 					{

@@ -1,0 +1,235 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.IO.Ports;
+using BralaNex.Comm;
+using BralaNex.UcpClient;
+using Xunit;
+
+namespace BralaNex.Tests
+{
+	/// <summary>
+	/// The controller stand-in (stubs/virtualddc) run as the editor runs it, on its own loopback
+	/// address and a free port; killed when the test ends.
+	/// </summary>
+	public sealed class StandIn : IDisposable
+	{
+		static int next = new Random().Next(20, 200);
+		readonly Process process;
+		public readonly string Host;
+		public readonly int Port;
+
+		public StandIn()
+		{
+			Host = "127.0.0." + Interlocked.Increment(ref next);
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			Port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Exe + "\" " + Host + " --port " + Port);
+			info.UseShellExecute = false;
+			info.RedirectStandardOutput = true;
+			process = Process.Start(info);
+			Stopwatch sw = Stopwatch.StartNew();
+			while (sw.ElapsedMilliseconds < 10000)
+			{
+				try
+				{
+					using (new TcpClient(Host, Port))
+					{
+						return;
+					}
+				}
+				catch (SocketException)
+				{
+					Thread.Sleep(100);
+				}
+			}
+			throw new TimeoutException("the stand-in did not start");
+		}
+
+		/// <summary>
+		/// Where the build puts it: beside the editor, in virtualddc/.
+		/// </summary>
+		static string Exe
+		{
+			get
+			{
+				DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+				string config = (dir.Parent != null) ? dir.Parent.Name : "Debug";
+				for (; dir != null; dir = dir.Parent)
+				{
+					string exe = Path.Combine(dir.FullName, "001_BralaNex", "bin", config, "net48", "virtualddc", "virtualddc.exe");
+					if (File.Exists(exe))
+					{
+						return exe;
+					}
+				}
+				throw new FileNotFoundException("virtualddc.exe");
+			}
+		}
+
+		public void Dispose()
+		{
+			process.Kill();
+			process.WaitForExit(5000);
+			process.Dispose();
+		}
+	}
+
+	[Collection("Controller stand-in")]
+	public class CommLinkTests
+	{
+		[Fact]
+		public void ModbusTcpWritesAndReadsTheStandInsRegisters()
+		{
+			using (StandIn ddc = new StandIn())
+			using (ModbusTcp tcp = new ModbusTcp(ddc.Host, ddc.Port))
+			{
+				Assert.True(tcp.Preset_Single_Register(5, 1234, 1));
+				Assert.Equal(new ushort[] { 0, 1234, 0 }, tcp.Read_Holding_Registers(4, 3, 1));
+				// More than the stand-in serves at once: its exception comes back as the code.
+				Assert.Null(tcp.Read_Holding_Registers(0, 200, 1));
+				Assert.Equal(Exception_Codes.ILLEGAL_DATA_ADDRESS, tcp.ErrorCode);
+			}
+		}
+
+		[Fact]
+		public void ModbusUdpReachesTheStandInAsGateway()
+		{
+			using (StandIn ddc = new StandIn())
+			using (ModbusUdp udp = new ModbusUdp(ddc.Host, 47383))
+			{
+				Assert.True(udp.Preset_Single_Register(6, 77, 3));
+				Assert.Equal(new ushort[] { 77 }, udp.Read_Holding_Registers(6, 1, 3));
+				// The gateway port goes in the protocol-id field and comes back echoed.
+				Assert.Equal(new byte[] { 0xB9, 0x17 }, new byte[] { udp.RxData[2], udp.RxData[3] });
+				// The gateway state marks slave 3 as answered (0 = Ok), the others idle (6).
+				ushort[] state = udp.Read_Holding_Registers(SystemRegister.GwStateAddress, 4, 3);
+				Assert.Equal(new ushort[] { 6, 6, 0, 6 }, state);
+			}
+		}
+
+		[Fact]
+		public void DiscoveryFindsAndConfiguresTheStandIn()
+		{
+			using (StandIn ddc = new StandIn())
+			using (ezUdpClient finder = new ezUdpClient())
+			{
+				DDC32eFinder found = finder.askWhoIsIP(ddc.Host);
+				Assert.True(found.Valid);
+				Assert.True(found.isVirtualMode);
+				Assert.Equal(ddc.Host, found.ipAddress);
+				Assert.Equal(ddc.Port, found.PORT);
+				Assert.Equal("VirtualDDC@" + ddc.Host, found.Descriprion);
+
+				finder.askWhoIs();
+				Assert.Contains(finder.IAM_List, x => x.Hostname == ddc.Host);
+
+				Assert.True(finder.WriteNTConfig(found, found.IP, new byte[] { 255, 0, 0, 0 }, new byte[] { 127, 0, 0, 1 }, found.PORT, "Plant-2", false));
+				Assert.Equal("Plant-2", found.NAME);
+				// The stand-in keeps its port, so another one is refused.
+				Assert.False(finder.WriteNTConfig(found, found.IP, found.MASK, found.GATEWAY, 1234, "Plant-3", false));
+				Assert.Equal("Virtual DDC restarted", finder.WriteRestart(found));
+			}
+		}
+
+		[Fact]
+		public void DiscoveryAnswersNothingWhereNoControllerIs()
+		{
+			using (ezUdpClient finder = new ezUdpClient())
+			{
+				Assert.Null(finder.askWhoIsIP("127.0.0.254"));
+				// This build sends to loopback addresses only.
+				Assert.Null(finder.askWhoIsIP("192.168.1.110"));
+				Assert.Equal("No response", finder.WriteRestart(new DDC32eFinder("192.168.1.110")));
+			}
+		}
+
+		[Fact]
+		public void SystemRegisterBlockIsParsedOrRefused()
+		{
+			byte[] frame = new byte[3 + 128 + 2];
+			frame[1] = 0x03;
+			frame[2] = 128;
+			frame[3 + SystemRegister.oFirmwareVersion * 2 + 1] = 205;
+			frame[3 + SystemRegister.oProgramStatus * 2 + 1] = 6;
+			frame[3 + SystemRegister.oSecurity * 2 + 1] = 1;
+			frame[3 + SystemRegister.oLocalTime * 2] = 0x07;
+			frame[3 + SystemRegister.oLocalTime * 2 + 1] = 0xEA;
+			frame[3 + SystemRegister.oBranch * 2] = 0x3F;
+			frame[3 + SystemRegister.oBranch * 2 + 1] = 0x80;
+			SystemRegister block = new SystemRegister(frame, 2);
+			Assert.False(block.Error);
+			Assert.True(block.Ready);
+			Assert.Equal(205, block.Firmware_Version);
+			Assert.Equal(BralaNex.IO.eProgramStatus.cDDC_PS_Pause, block.ProgramStatus);
+			Assert.Equal(DdcSecuriry.Unlocked, block.DDC_Securiry);
+			Assert.Equal("2026/00/00 00:00:00", block.LocalTime);
+			Assert.Equal(0x3F800000u, block.getBranch(0));
+
+			// A short block is refused and the values stay; (null, -1) empties them.
+			block.Read(new byte[] { 1, 3, 2, 0, 0, 0, 0 }, 2);
+			Assert.True(block.Error);
+			Assert.Equal(205, block.Firmware_Version);
+			block.Read(null, -1);
+			Assert.False(block.Ready);
+			Assert.Equal(0, block.Firmware_Version);
+		}
+
+		[Fact]
+		public void RtuFramesCarryTheModbusCrcAndRepliesAreChecked()
+		{
+			using (ModbusRTU rtu = new ModbusRTU(new SerialPort("/dev/null-no-line")))
+			{
+				Assert.Null(rtu.Read_Holding_Registers(0, 10, 1));
+				Assert.Equal(new byte[] { 1, 3, 0, 0, 0, 0x0A, 0xC5, 0xCD }, rtu.TxData);
+				Assert.Equal(Exception_Codes.NoResponse, rtu.ErrorCode);
+
+				FieldInfo rx = typeof(ModbusRTU).GetField("rxdata", BindingFlags.NonPublic | BindingFlags.Instance);
+				MethodInfo isError = typeof(ModbusRTU).GetMethod("isError", BindingFlags.NonPublic | BindingFlags.Instance);
+				Func<byte[], Exception_Codes> check = delegate(byte[] reply)
+				{
+					rx.SetValue(rtu, reply);
+					return (Exception_Codes)isError.Invoke(rtu, null);
+				};
+				byte[] ok = new byte[25];
+				ok[0] = 1;
+				ok[1] = 3;
+				ok[2] = 20;
+				Assert.Equal(Exception_Codes.OK, check(ok));
+				Assert.Equal(Exception_Codes.ILLEGAL_DATA_ADDRESS, check(new byte[] { 1, 0x83, 2, 0, 0 }));
+				Assert.Equal(Exception_Codes.UnitIdError, check(new byte[] { 2, 3, 20, 0, 0 }));
+				Assert.Equal(Exception_Codes.DataLengthError, check(new byte[] { 1, 3, 2, 0, 0, 0, 0 }));
+			}
+		}
+
+		[Fact]
+		public void ImageBuildersCutTheImageIntoBlocks()
+		{
+			byte[] image = new byte[300];
+			image[299] = 0x5A;
+			byte[] last = SystemRegister.WriteDDC(image, 2, 1, 100);
+			// Block 2 holds bytes 256..299 at register ProgramAddress + 128: 22 registers.
+			Assert.Equal(new byte[] { 1, 0x10, 0x10, 0x80, 0, 22, 44 }, Sub(last, 0, 7));
+			Assert.Equal(0x5A, last[last.Length - 1]);
+			Assert.Null(SystemRegister.WriteDDC(image, 3, 1, 100));
+			Assert.Equal(new byte[] { 1, 3, 0x10, 0x80, 0, 22 }, SystemRegister.ReadDDC(300, 2, 1, 100));
+			Assert.Null(SystemRegister.ReadDDC(300, 3, 1, 100));
+			// 256 bytes of licence code: the byte count goes out as 0.
+			Assert.Equal(new byte[] { 1, 0x10, 0x30, 0x00, 0, 128, 0 }, Sub(SystemRegister.WriteLicenseCode(new byte[256], 1), 0, 7));
+			Assert.Null(SystemRegister.WriteLicenseCode(new byte[12], 1));
+		}
+
+		static byte[] Sub(byte[] data, int start, int length)
+		{
+			byte[] r = new byte[length];
+			Array.Copy(data, start, r, 0, length);
+			return r;
+		}
+	}
+}
