@@ -202,7 +202,6 @@ namespace BralaNex
         }
 
         //次常式
-        int preSubRoutineSel = 0;
         void tsbSubRoutine_Click(object sender, EventArgs e)
         {
             SubroutineForm form = new SubroutineForm(preSubRoutineSel);

@@ -17,6 +17,7 @@ namespace BralaNex
 		{
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
+			ICSharpCode.TextEditor.Document.HighlightingManager.AddSyntaxModeFolder(Path.Combine(Application.StartupPath, "SyntaxModes"));
 			MainForm form;
 			string arg = args.Length > 0 ? args[0] : null;
 			if (arg != null && Path.GetExtension(arg).ToLower() == ".ddcp")

@@ -1,0 +1,314 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Text;
+using System.Windows.Forms;
+using System.Xml;
+using BralaNex.DDC;
+using ICSharpCode.TextEditor;
+
+namespace BralaNex
+{
+	/// <summary>
+	/// Offers completions while typing: after '=' the DDC functions (DDC_Const.FunctionList),
+	/// after ' ' the operands. The list opens at the caret; Enter or a double click inserts the
+	/// chosen text, Escape or leaving the list closes it. The key itself is always typed.
+	/// </summary>
+	public sealed class CodeCompletionKeyHandler
+	{
+		/// <summary>
+		/// Operand heads and the system names (FunctionParameter.getParameterByString).
+		/// </summary>
+		private static readonly string[] operands =
+		{
+			"R", "C", "B", "P", "U1R", "U1C",
+			"INIT.p", "SEC", "SEC.p", "MIN", "MIN.p", "HOUR", "HOUR.p", "DAY", "DAY.p",
+			"MON", "YEAR", "DOW", "DMIN", "ADDR"
+		};
+
+		private Form mainForm;
+		private TextEditorControl editor;
+		private ListBox list;
+		private ToolTip tip;
+
+		private CodeCompletionKeyHandler(Form mainForm, TextEditorControl editor)
+		{
+			this.mainForm = mainForm;
+			this.editor = editor;
+		}
+
+		/// <summary>
+		/// Hooks the editor's key path (typing and TextArea.SimulateKeyPress).
+		/// </summary>
+		public static CodeCompletionKeyHandler Attach(Form mainForm, TextEditorControl editor)
+		{
+			CodeCompletionKeyHandler h = new CodeCompletionKeyHandler(mainForm, editor);
+			editor.ActiveTextAreaControl.TextArea.KeyEventHandler += h.TextAreaKeyEventHandler;
+			editor.Disposed += delegate { h.close(); };
+			return h;
+		}
+
+		/// <summary>
+		/// Returns false, so the editor still types the key.
+		/// </summary>
+		private bool TextAreaKeyEventHandler(char key)
+		{
+			if (editor.Document.ReadOnly)
+				return false;
+			if (key == '=')
+				show(functionData());
+			else if (key == ' ')
+				show(operandData());
+			return false;
+		}
+
+		/// <summary>
+		/// One entry per function: its title, the call text to insert and its description.
+		/// </summary>
+		private static List<CodeCompletionData> functionData()
+		{
+			List<CodeCompletionData> data = new List<CodeCompletionData>();
+			foreach (FunctionBaseClass f in DDC_Const.FunctionList)
+			{
+				data.Add(new CodeCompletionData(f.Title, f.Show, f.Description));
+			}
+			return data;
+		}
+
+		private static List<CodeCompletionData> operandData()
+		{
+			List<CodeCompletionData> data = new List<CodeCompletionData>();
+			foreach (string o in operands)
+			{
+				data.Add(new CodeCompletionData(o, o, DDC_Const.getToolTip(o)));
+			}
+			return data;
+		}
+
+		/// <summary>
+		/// The key is typed after this handler returns, so the list is shown once the editor is
+		/// idle again, at the caret that then follows the key.
+		/// </summary>
+		private void show(List<CodeCompletionData> data)
+		{
+			close();
+			if (data.Count == 0)
+				return;
+			list = new ListBox();
+			list.IntegralHeight = false;
+			list.Font = editor.Font;
+			foreach (CodeCompletionData d in data)
+				list.Items.Add(d);
+			list.SelectedIndex = 0;
+			list.Size = new Size(200, Math.Min(data.Count, 10) * list.ItemHeight + 6);
+			list.KeyDown += list_KeyDown;
+			list.DoubleClick += delegate { insertSelected(); };
+			list.Leave += delegate { close(); };
+			list.SelectedIndexChanged += list_SelectedIndexChanged;
+			tip = new ToolTip();
+			ListBox shown = list;
+			mainForm.BeginInvoke((MethodInvoker)delegate
+			{
+				if (list != shown)
+					return;
+				list.Location = caretPoint();
+				editor.Controls.Add(list);
+				list.BringToFront();
+				list.Focus();
+				list_SelectedIndexChanged(null, null);
+			});
+		}
+
+		/// <summary>
+		/// Below the caret line, in the editor's client coordinates.
+		/// </summary>
+		private Point caretPoint()
+		{
+			TextArea ta = editor.ActiveTextAreaControl.TextArea;
+			int fontHeight = ta.TextView.FontHeight;
+			int line = editor.ActiveTextAreaControl.Caret.Line;
+			int lineStart = editor.Document.GetLineSegment(line).Offset;
+			string before = editor.Document.TextContent.Substring(lineStart, editor.ActiveTextAreaControl.Caret.Offset - lineStart);
+			int x = TextRenderer.MeasureText(before.Replace("\t", "    "), editor.Font).Width;
+			int y = (line + 1) * fontHeight - ta.VirtualTop.Y;
+			Point p = editor.PointToClient(ta.PointToScreen(new Point(x, y)));
+			p.X = Math.Max(0, Math.Min(p.X, editor.ClientSize.Width - list.Width));
+			if (p.Y + list.Height > editor.ClientSize.Height)
+				p.Y = Math.Max(0, p.Y - fontHeight - list.Height);
+			return p;
+		}
+
+		private void list_KeyDown(object sender, KeyEventArgs e)
+		{
+			if (e.KeyCode == Keys.Enter || e.KeyCode == Keys.Tab)
+			{
+				e.Handled = true;
+				insertSelected();
+			}
+			else if (e.KeyCode == Keys.Escape)
+			{
+				e.Handled = true;
+				close();
+			}
+		}
+
+		private void list_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			CodeCompletionData d = list == null ? null : list.SelectedItem as CodeCompletionData;
+			if (d == null || !list.Visible || string.IsNullOrEmpty(d.Description))
+				return;
+			tip.Show(d.Description, list, list.Width + 4, 0, 5000);
+		}
+
+		/// <summary>
+		/// Inserts at the caret; a call's caret goes inside its parentheses.
+		/// </summary>
+		private void insertSelected()
+		{
+			CodeCompletionData d = list == null ? null : list.SelectedItem as CodeCompletionData;
+			close();
+			if (d == null || editor.Document.ReadOnly)
+				return;
+			TextArea ta = editor.ActiveTextAreaControl.TextArea;
+			int offset = ta.Caret.Offset;
+			string text = d.Text;
+			if (offset > 0 && !char.IsWhiteSpace(editor.Document.TextContent[offset - 1]))
+				text = " " + text;
+			editor.Document.Insert(offset, text);
+			int paren = text.IndexOf('(');
+			ta.Caret.Position = editor.Document.OffsetToPosition(offset + (paren >= 0 ? paren + 1 : text.Length));
+			editor.Refresh();
+			editor.Focus();
+		}
+
+		private void close()
+		{
+			if (tip != null)
+			{
+				tip.Dispose();
+				tip = null;
+			}
+			if (list != null)
+			{
+				ListBox l = list;
+				list = null;
+				if (l.Parent != null)
+					l.Parent.Controls.Remove(l);
+				l.Dispose();
+				editor.Focus();
+			}
+		}
+	}
+
+	/// <summary>
+	/// One completion entry: the shown title, the inserted text and its description.
+	/// </summary>
+	public class CodeCompletionData
+	{
+		private string title;
+		private string text;
+		private string description;
+
+		public CodeCompletionData(string title, string text, string description)
+		{
+			this.title = title;
+			this.text = text;
+			this.description = description;
+		}
+
+		public string Text
+		{
+			get { return text; }
+		}
+
+		public string Description
+		{
+			get { return description; }
+		}
+
+		public override string ToString()
+		{
+			return title;
+		}
+
+		/// <summary>
+		/// Turns XML documentation (summary, param, returns, see, ...) into plain text.
+		/// </summary>
+		public static string XmlDocumentationToText(string xmlDoc)
+		{
+			StringBuilder b = new StringBuilder();
+			try
+			{
+				using (XmlTextReader reader = new XmlTextReader(new System.IO.StringReader("<root>" + xmlDoc + "</root>")))
+				{
+					reader.XmlResolver = null;
+					while (reader.Read())
+					{
+						switch (reader.NodeType)
+						{
+							case XmlNodeType.Text:
+								b.Append(reader.Value);
+								break;
+							case XmlNodeType.Element:
+								switch (reader.Name)
+								{
+									case "filterpriority":
+										reader.Skip();
+										break;
+									case "returns":
+										b.AppendLine();
+										b.Append("Returns: ");
+										break;
+									case "param":
+										b.AppendLine();
+										b.Append(reader.GetAttribute("name") + ": ");
+										break;
+									case "remarks":
+										b.AppendLine();
+										b.Append("Remarks: ");
+										break;
+									case "exception":
+										b.AppendLine();
+										b.Append(crefName(reader.GetAttribute("cref")) + ": ");
+										break;
+									case "see":
+									case "seealso":
+										if (reader.GetAttribute("cref") != null)
+											b.Append(crefName(reader.GetAttribute("cref")));
+										else if (reader.GetAttribute("langword") != null)
+											b.Append(reader.GetAttribute("langword"));
+										break;
+									case "paramref":
+									case "typeparamref":
+										b.Append(reader.GetAttribute("name"));
+										break;
+									case "para":
+									case "br":
+										b.AppendLine();
+										break;
+								}
+								break;
+						}
+					}
+				}
+				return b.ToString().Trim();
+			}
+			catch (XmlException)
+			{
+				return xmlDoc;
+			}
+		}
+
+		/// <summary>
+		/// "T:System.String" → "System.String".
+		/// </summary>
+		private static string crefName(string cref)
+		{
+			if (cref == null)
+				return "";
+			if (cref.Length > 2 && cref[1] == ':')
+				return cref.Substring(2);
+			return cref;
+		}
+	}
+}
