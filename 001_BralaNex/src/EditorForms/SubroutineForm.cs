@@ -86,7 +86,7 @@ namespace BralaNex
 			CancelButton = btnCancel;
 			FormClosed += SubroutineForm_FormClosed;
 
-			string folder = Path.Combine(Path.GetDirectoryName(typeof(SubroutineForm).Assembly.Location), FolderName);
+			string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, FolderName);
 			if (Directory.Exists(folder))
 			{
 				files.AddRange(Directory.GetFiles(folder, "*.ddc"));
