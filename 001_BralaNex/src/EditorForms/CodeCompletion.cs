@@ -12,16 +12,18 @@ namespace BralaNex
 	/// <summary>
 	/// Offers completions while typing: after '=' the DDC functions (DDC_Const.FunctionList),
 	/// after ' ' the operands. The list opens at the caret; Enter or a double click inserts the
-	/// chosen text, Escape or leaving the list closes it. The key itself is always typed.
+	/// chosen text, Escape or leaving the list closes it, and any other character closes it and
+	/// is typed. The key itself is always typed.
 	/// </summary>
 	public sealed class CodeCompletionKeyHandler
 	{
 		/// <summary>
-		/// Operand heads and the system names (FunctionParameter.getParameterByString).
+		/// The first of each kind of operand and the system names with their suffixes
+		/// (FunctionParameter.getParameterByString).
 		/// </summary>
 		private static readonly string[] operands =
 		{
-			"R", "C", "B", "P", "U1R", "U1C",
+			"R0", "C0", "B0", "P0", "U1R0", "U1C0",
 			"INIT.p", "SEC", "SEC.p", "MIN", "MIN.p", "HOUR", "HOUR.p", "DAY", "DAY.p",
 			"MON", "YEAR", "DOW", "DMIN", "ADDR"
 		};
@@ -80,7 +82,7 @@ namespace BralaNex
 			List<CodeCompletionData> data = new List<CodeCompletionData>();
 			foreach (string o in operands)
 			{
-				data.Add(new CodeCompletionData(o, o, DDC_Const.getToolTip(o)));
+				data.Add(new CodeCompletionData(o, o, DDC_Const.getToolTip(o.Split('.')[0])));
 			}
 			return data;
 		}
@@ -102,6 +104,7 @@ namespace BralaNex
 			list.SelectedIndex = 0;
 			list.Size = new Size(200, Math.Min(data.Count, 10) * list.ItemHeight + 6);
 			list.KeyDown += list_KeyDown;
+			list.KeyPress += list_KeyPress;
 			list.DoubleClick += delegate { insertSelected(); };
 			list.Leave += delegate { close(); };
 			list.SelectedIndexChanged += list_SelectedIndexChanged;
@@ -120,18 +123,14 @@ namespace BralaNex
 		}
 
 		/// <summary>
-		/// Below the caret line, in the editor's client coordinates.
+		/// Below the caret, in the editor's client coordinates, kept inside the editor.
 		/// </summary>
 		private Point caretPoint()
 		{
 			TextArea ta = editor.ActiveTextAreaControl.TextArea;
 			int fontHeight = ta.TextView.FontHeight;
-			int line = editor.ActiveTextAreaControl.Caret.Line;
-			int lineStart = editor.Document.GetLineSegment(line).Offset;
-			string before = editor.Document.TextContent.Substring(lineStart, editor.ActiveTextAreaControl.Caret.Offset - lineStart);
-			int x = TextRenderer.MeasureText(before.Replace("\t", "    "), editor.Font).Width;
-			int y = (line + 1) * fontHeight - ta.VirtualTop.Y;
-			Point p = editor.PointToClient(ta.PointToScreen(new Point(x, y)));
+			Point caret = ta.Caret.ScreenPosition;
+			Point p = editor.PointToClient(ta.PointToScreen(new Point(caret.X, caret.Y + fontHeight)));
 			p.X = Math.Max(0, Math.Min(p.X, editor.ClientSize.Width - list.Width));
 			if (p.Y + list.Height > editor.ClientSize.Height)
 				p.Y = Math.Max(0, p.Y - fontHeight - list.Height);
@@ -145,11 +144,23 @@ namespace BralaNex
 				e.Handled = true;
 				insertSelected();
 			}
-			else if (e.KeyCode == Keys.Escape)
+			else if (e.KeyCode == Keys.Escape || e.KeyCode == Keys.Back)
 			{
 				e.Handled = true;
 				close();
 			}
+		}
+
+		/// <summary>
+		/// Typing on closes the list and goes on in the editor, through its key path.
+		/// </summary>
+		private void list_KeyPress(object sender, KeyPressEventArgs e)
+		{
+			if (e.KeyChar < ' ')
+				return;
+			e.Handled = true;
+			close();
+			editor.ActiveTextAreaControl.TextArea.SimulateKeyPress(e.KeyChar);
 		}
 
 		private void list_SelectedIndexChanged(object sender, EventArgs e)
@@ -174,9 +185,10 @@ namespace BralaNex
 			string text = d.Text;
 			if (offset > 0 && !char.IsWhiteSpace(editor.Document.TextContent[offset - 1]))
 				text = " " + text;
-			editor.Document.Insert(offset, text);
+			ta.InsertString(text);
 			int paren = text.IndexOf('(');
-			ta.Caret.Position = editor.Document.OffsetToPosition(offset + (paren >= 0 ? paren + 1 : text.Length));
+			if (paren >= 0)
+				ta.Caret.Position = editor.Document.OffsetToPosition(ta.Caret.Offset - text.Length + paren + 1);
 			editor.Refresh();
 			editor.Focus();
 		}
