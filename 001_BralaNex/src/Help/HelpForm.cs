@@ -63,6 +63,7 @@ namespace PrivovoHelp
 			Controls.Add(btnOk);
 			AcceptButton = btnOk;
 			CancelButton = btnOk;
+			ActiveControl = btnOk;
 		}
 
 		private static string allTopics()
