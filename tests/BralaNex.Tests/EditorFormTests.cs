@@ -1,7 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using BralaNex.DDC;
+using ICSharpCode.TextEditor;
+using ICSharpCode.TextEditor.Document;
 using Xunit;
 
 namespace BralaNex.Tests
@@ -110,6 +115,86 @@ namespace BralaNex.Tests
 				Assert.Equal(DialogResult.Cancel, result);
 				Assert.Equal("", form.InsertString);
 				Assert.Equal(0, form.SubRoutineSel);
+			}
+		}
+
+		// Every shipped subroutine is a program that builds, in each controller mode.
+		[Fact]
+		public void ShippedSubroutinesBuild()
+		{
+			HighlightingManager.AddSyntaxModeFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SyntaxModes"));
+			DDC_Mode saved = DDC_Const.DDCHighlighting;
+			try
+			{
+				foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, SubroutineForm.FolderName), "*.ddc"))
+				{
+					foreach (DDC_Mode mode in new[] { DDC_Mode.DDC8, DDC_Mode.DDC32, DDC_Mode.Virtual_DDC })
+					{
+						DDC_Const.DDCHighlighting = mode;
+						TextEditorControl editor = new TextEditorControl();
+						editor.SetHighlighting(mode.ToString());
+						editor.Text = File.ReadAllText(file);
+						RichTextBox rtb = new RichTextBox();
+						DDC_Coder coder = new DDC_Coder(editor, rtb);
+						byte[] code = coder.Code;
+						Assert.True(coder.ErrorCount == 0 && code != null, Path.GetFileName(file) + " " + mode + ": " + rtb.Text);
+					}
+				}
+			}
+			finally
+			{
+				DDC_Const.DDCHighlighting = saved;
+			}
+		}
+
+		private static ListBox completionList(TextEditorControl editor)
+		{
+			Application.DoEvents();
+			foreach (Control c in editor.Controls)
+			{
+				if (c is ListBox)
+					return (ListBox)c;
+			}
+			return null;
+		}
+
+		private static void key(Control c, Keys k)
+		{
+			typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { new KeyEventArgs(k) });
+		}
+
+		// '=' (the Insert Function button's key) offers the functions; Enter inserts the chosen
+		// call with the caret inside its parentheses. ' ' offers the operands; typing on closes
+		// the list and the character goes to the text.
+		[Fact]
+		public void CompletionInsertsFunctionsAndOperands()
+		{
+			using (Form form = new Form())
+			{
+				TextEditorControl editor = new TextEditorControl();
+				editor.Dock = DockStyle.Fill;
+				form.Controls.Add(editor);
+				form.Show();
+				CodeCompletionKeyHandler.Attach(form, editor);
+				TextArea ta = editor.ActiveTextAreaControl.TextArea;
+				editor.Text = "C2";
+				ta.Caret.Position = editor.Document.OffsetToPosition(2);
+
+				ta.SimulateKeyPress('=');
+				ListBox list = completionList(editor);
+				Assert.Equal(DDC_Const.FunctionList.Length, list.Items.Count);
+				list.SelectedIndex = Array.FindIndex(DDC_Const.FunctionList, f => f.Name == "ondelay");
+				key(list, Keys.Enter);
+				Assert.Equal("C2= ondelay(,)", editor.Text);
+				Assert.Equal("C2= ondelay(".Length, ta.Caret.Offset);
+				Assert.Null(completionList(editor));
+
+				ta.SimulateKeyPress(' ');
+				list = completionList(editor);
+				Assert.Contains("C0", list.Items.Cast<object>().Select(i => i.ToString()));
+				typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new KeyPressEventArgs('C') });
+				Assert.Null(completionList(editor));
+				Assert.Equal("C2= ondelay( C,)", editor.Text);
 			}
 		}
 	}
