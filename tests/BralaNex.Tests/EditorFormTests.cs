@@ -29,7 +29,7 @@ namespace BralaNex.Tests
 				form.Show();
 				form.FindText = "R1";
 				find<TextBox>(form, "txtReplace").Text = "R2";
-				find<CheckBox>(form, "chkIgnoreCase").Checked = false;
+				find<CheckBox>(form, "chkMatchCase").Checked = true;
 				find<Button>(form, "btnFind").PerformClick();
 				find<Button>(form, "btnReplace").PerformClick();
 				find<Button>(form, "btnReplaceAll").PerformClick();

@@ -41,7 +41,7 @@ namespace BralaNex
 		private Label lblReplace;
 		private TextBox txtFind;
 		private TextBox txtReplace;
-		private CheckBox chkIgnoreCase;
+		private CheckBox chkMatchCase;
 		private Button btnFind;
 		private Button btnReplace;
 		private Button btnReplaceAll;
@@ -67,11 +67,11 @@ namespace BralaNex
 			txtReplace.Name = "txtReplace";
 			txtReplace.SetBounds(92, 39, 210, 22);
 
-			chkIgnoreCase = new CheckBox();
-			chkIgnoreCase.Name = "chkIgnoreCase";
-			chkIgnoreCase.Text = "Ignore case";
-			chkIgnoreCase.Checked = true;
-			chkIgnoreCase.SetBounds(92, 70, 210, 22);
+			// "Aa" (match case), a sign read in any language; unchecked, case is ignored.
+			chkMatchCase = new CheckBox();
+			chkMatchCase.Name = "chkMatchCase";
+			chkMatchCase.Text = "Aa";
+			chkMatchCase.SetBounds(92, 70, 210, 22);
 
 			btnFind = new Button();
 			btnFind.Name = "btnFind";
@@ -92,7 +92,7 @@ namespace BralaNex
 			Controls.Add(txtFind);
 			Controls.Add(lblReplace);
 			Controls.Add(txtReplace);
-			Controls.Add(chkIgnoreCase);
+			Controls.Add(chkMatchCase);
 			Controls.Add(btnFind);
 			Controls.Add(btnReplace);
 			Controls.Add(btnReplaceAll);
@@ -124,7 +124,7 @@ namespace BralaNex
 			value.command = cmd;
 			value.FindText = txtFind.Text;
 			value.ReplaceText = txtReplace.Text;
-			value.IgnoreCase = chkIgnoreCase.Checked;
+			value.IgnoreCase = !chkMatchCase.Checked;
 			if (FindEvent != null)
 				FindEvent(value, EventArgs.Empty);
 		}

@@ -58,7 +58,7 @@ namespace BralaNex
 
 			btnInsert = new Button();
 			btnInsert.Name = "btnInsert";
-			btnInsert.Text = LangTools.GetString1("sImport");
+			btnInsert.Text = LangTools.GetString1("sPaste");
 			btnInsert.DialogResult = DialogResult.Yes;
 			btnInsert.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			btnInsert.SetBounds(350, 346, 78, 26);

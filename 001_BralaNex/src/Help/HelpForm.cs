@@ -8,21 +8,24 @@ namespace PrivovoHelp
 {
 	/// <summary>
 	/// Shows a help text (an hlp* string of the language table) in a read-only window. An empty
-	/// text, as the Help › Menu item passes, shows every help topic under its title.
+	/// text, as the Help › Online Manual item (tsmiMenu) passes, shows the whole manual.
 	/// </summary>
 	public class HelpForm : Form
 	{
 		/// <summary>
-		/// The help topics of the About items: title key, text key.
+		/// The online manual: the help texts of the About items in menu order, each under the
+		/// label of its item (the overview has none).
 		/// </summary>
 		private static readonly string[,] topics =
 		{
+			{ null, "hlpAboutDDCEditor" },
+			{ "sAboutEditorArea", "hlpEditorArea" },
 			{ "sAboutDDC", "hlpAboutDDC" },
-			{ "sAboutEditorArea", "hlpAboutDDCEditor" },
 			{ "sAboutFunction", "hlpAboutFunction" },
 			{ "sAboutParameter", "hlpAboutParameter" },
 			{ "sAboutSub", "hlpAboutSubroutine" },
 			{ "sAboutDebugMode", "hlpAboutDebugMode" },
+			{ "AboutProjectModet", "hlpProjectWindows" },
 			{ "sAboutComm", "hlpAboutComm" },
 			{ "sAboutCommFormat", "hlpCommFormat" },
 			{ "sAboutParameterWindows", "hlpParameterWindows" },
@@ -36,7 +39,7 @@ namespace PrivovoHelp
 
 		public HelpForm(string text)
 		{
-			Text = LangTools.GetString1("sHelp");
+			Text = LangTools.GetString1(string.IsNullOrEmpty(text) ? "sMenu" : "sHelp");
 			Icon = BralaNex.Utility.defined.myIcon;
 			ShowInTaskbar = false;
 			MinimizeBox = false;
@@ -72,9 +75,10 @@ namespace PrivovoHelp
 			for (int i = 0; i < topics.GetLength(0); i++)
 			{
 				string body = LangTools.GetString(topics[i, 1]);
-				if (string.IsNullOrEmpty(body))
+				if (string.IsNullOrEmpty(body) || body.StartsWith("?"))
 					continue;
-				sb.Append("[ ").Append(LangTools.GetString1(topics[i, 0])).Append(" ]\n");
+				if (topics[i, 0] != null)
+					sb.Append("[ ").Append(LangTools.GetString1(topics[i, 0])).Append(" ]\n");
 				sb.Append(body).Append("\n\n");
 			}
 			return sb.ToString();
