@@ -46,7 +46,7 @@ namespace BralaNex
 		{
 			CodeCompletionKeyHandler h = new CodeCompletionKeyHandler(mainForm, editor);
 			editor.ActiveTextAreaControl.TextArea.KeyEventHandler += h.TextAreaKeyEventHandler;
-			editor.Disposed += delegate { h.close(); };
+			editor.Disposed += delegate { h.close(false); };
 			return h;
 		}
 
@@ -93,7 +93,7 @@ namespace BralaNex
 		/// </summary>
 		private void show(List<CodeCompletionData> data)
 		{
-			close();
+			close(false);
 			if (data.Count == 0)
 				return;
 			list = new ListBox();
@@ -106,10 +106,18 @@ namespace BralaNex
 			list.KeyDown += list_KeyDown;
 			list.KeyPress += list_KeyPress;
 			list.DoubleClick += delegate { insertSelected(); };
-			list.Leave += delegate { close(); };
 			list.SelectedIndexChanged += list_SelectedIndexChanged;
 			tip = new ToolTip();
 			ListBox shown = list;
+			// Focus went elsewhere (a click in the text, a menu): close once that has settled.
+			list.Leave += delegate
+			{
+				mainForm.BeginInvoke((MethodInvoker)delegate
+				{
+					if (list == shown)
+						close(false);
+				});
+			};
 			mainForm.BeginInvoke((MethodInvoker)delegate
 			{
 				if (list != shown)
@@ -147,7 +155,7 @@ namespace BralaNex
 			else if (e.KeyCode == Keys.Escape || e.KeyCode == Keys.Back)
 			{
 				e.Handled = true;
-				close();
+				close(true);
 			}
 		}
 
@@ -159,7 +167,7 @@ namespace BralaNex
 			if (e.KeyChar < ' ')
 				return;
 			e.Handled = true;
-			close();
+			close(true);
 			editor.ActiveTextAreaControl.TextArea.SimulateKeyPress(e.KeyChar);
 		}
 
@@ -177,7 +185,7 @@ namespace BralaNex
 		private void insertSelected()
 		{
 			CodeCompletionData d = list == null ? null : list.SelectedItem as CodeCompletionData;
-			close();
+			close(true);
 			if (d == null || editor.Document.ReadOnly)
 				return;
 			TextArea ta = editor.ActiveTextAreaControl.TextArea;
@@ -193,7 +201,10 @@ namespace BralaNex
 			editor.Focus();
 		}
 
-		private void close()
+		/// <summary>
+		/// Removes the list; focusEditor gives the keyboard back to the text.
+		/// </summary>
+		private void close(bool focusEditor)
 		{
 			if (tip != null)
 			{
@@ -207,7 +218,8 @@ namespace BralaNex
 				if (l.Parent != null)
 					l.Parent.Controls.Remove(l);
 				l.Dispose();
-				editor.Focus();
+				if (focusEditor)
+					editor.Focus();
 			}
 		}
 	}
