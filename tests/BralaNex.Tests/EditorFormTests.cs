@@ -163,9 +163,9 @@ namespace BralaNex.Tests
 			typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { new KeyEventArgs(k) });
 		}
 
-		// '=' (the Insert Function button's key) offers the functions; Enter inserts the chosen
-		// call with the caret inside its parentheses. ' ' offers the operands; typing on closes
-		// the list and the character goes to the text.
+		// '=' (the Insert Function button's key) offers the functions, not the operators that
+		// cannot follow '='; Enter inserts the chosen call with the caret inside its parentheses.
+		// ' ' offers the operands; typing on closes the list and the character goes to the text.
 		[Fact]
 		public void CompletionInsertsFunctionsAndOperands()
 		{
@@ -182,8 +182,10 @@ namespace BralaNex.Tests
 
 				ta.SimulateKeyPress('=');
 				ListBox list = completionList(editor);
-				Assert.Equal(DDC_Const.FunctionList.Length, list.Items.Count);
-				list.SelectedIndex = Array.FindIndex(DDC_Const.FunctionList, f => f.Name == "ondelay");
+				string[] names = list.Items.Cast<object>().Select(i => i.ToString()).ToArray();
+				Assert.Contains("pid", names);
+				Assert.DoesNotContain("+", names);
+				list.SelectedIndex = Array.IndexOf(names, "ondelay");
 				key(list, Keys.Enter);
 				Assert.Equal("C2= ondelay(,)", editor.Text);
 				Assert.Equal("C2= ondelay(".Length, ta.Caret.Offset);

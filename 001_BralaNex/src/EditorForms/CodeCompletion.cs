@@ -65,14 +65,17 @@ namespace BralaNex
 		}
 
 		/// <summary>
-		/// One entry per function: its title, the call text to insert and its description.
+		/// One entry per function that can follow '=' (called by name, with parameters; the
+		/// compiler refuses an operator or a statement there): its name, the call text to insert
+		/// and its description.
 		/// </summary>
 		private static List<CodeCompletionData> functionData()
 		{
 			List<CodeCompletionData> data = new List<CodeCompletionData>();
 			foreach (FunctionBaseClass f in DDC_Const.FunctionList)
 			{
-				data.Add(new CodeCompletionData(f.Title, f.Show, f.Description));
+				if (f.Title == f.Name && f.MinFpNb > 0)
+					data.Add(new CodeCompletionData(f.Title, f.Show, f.Description));
 			}
 			return data;
 		}
