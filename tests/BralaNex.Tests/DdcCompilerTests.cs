@@ -10,8 +10,15 @@ using Xunit;
 
 namespace BralaNex.Tests
 {
+	// DDC_Const.DDCHighlighting is global: tests that set it run apart from every other test.
+	[CollectionDefinition("DDC mode", DisableParallelization = true)]
+	public class DdcModeCollection
+	{
+	}
+
 	// The compiler, decoder and comment coding, driven as MainForm.compileDDC and the upload do:
 	// text in the editor under a registered syntax mode, DDC_Coder, the image, DDC_Decoder.
+	[Collection("DDC mode")]
 	public class DdcCompilerTests
 	{
 		static DdcCompilerTests()
