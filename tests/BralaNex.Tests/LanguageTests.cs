@@ -12,7 +12,14 @@ namespace BralaNex.Tests
 {
 	// LangTools keeps its state in statics and writes Language.conf beside the exe; each test
 	// points StartupPath at a folder of its own and puts back the path, the thread's culture and
-	// an unloaded table, so the next lookup anywhere loads afresh.
+	// an unloaded table, so the next lookup anywhere loads afresh. The collection runs alone, so
+	// no other test looks up a text meanwhile.
+	[CollectionDefinition("LangTools", DisableParallelization = true)]
+	public class LangToolsCollection
+	{
+	}
+
+	[Collection("LangTools")]
 	public class LanguageTests : IDisposable
 	{
 		private readonly string savedStartupPath = LangTools.StartupPath;
