@@ -11,6 +11,8 @@ using Xunit;
 
 namespace BralaNex.Tests
 {
+	// ShippedSubroutinesBuild sets the global DDC mode.
+	[Collection("DDC mode")]
 	public class EditorFormTests
 	{
 		private static T find<T>(Control parent, string name) where T : Control
