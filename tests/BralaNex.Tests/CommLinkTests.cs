@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.IO.Ports;
+using System.Windows.Forms;
 using BralaNex.Comm;
 using BralaNex.UcpClient;
 using Xunit;
@@ -223,6 +224,101 @@ namespace BralaNex.Tests
 			// 256 bytes of licence code: the byte count goes out as 0.
 			Assert.Equal(new byte[] { 1, 0x10, 0x30, 0x00, 0, 128, 0 }, Sub(SystemRegister.WriteLicenseCode(new byte[256], 1), 0, 7));
 			Assert.Null(SystemRegister.WriteLicenseCode(new byte[12], 1));
+		}
+
+		/// <summary>
+		/// A parameter window wired to the editor's combos, selected before they are wired so
+		/// no search starts.
+		/// </summary>
+		static CommControl Control(string mode, string line)
+		{
+			CommControl ctl = new CommControl(new ToolStripButton());
+			ctl.TSSLbl = new ToolStripStatusLabel();
+			Wire(ctl, mode, line);
+			return ctl;
+		}
+
+		static void Wire(CommControl ctl, string mode, string line)
+		{
+			ToolStripComboBox modes = new ToolStripComboBox();
+			modes.Items.AddRange(new object[] { "DDC8", "DDC32", "Virtual DDC" });
+			modes.SelectedItem = mode;
+			ToolStripComboBox lines = new ToolStripComboBox();
+			lines.Items.AddRange(new object[] { "COM1", "DDC32e", "Gateway" });
+			lines.SelectedItem = line;
+			ctl.initCommLst(lines, new ToolStripComboBox(), modes);
+		}
+
+		static bool Pump(Func<bool> done)
+		{
+			Stopwatch sw = Stopwatch.StartNew();
+			while (!done() && (sw.ElapsedMilliseconds < 10000))
+			{
+				Application.DoEvents();
+				Thread.Sleep(10);
+			}
+			return done();
+		}
+
+		[Fact]
+		public void ModeFollowsTheSelections()
+		{
+			using (CommControl ctl = Control("Virtual DDC", "DDC32e"))
+			{
+				Func<string> modes = () => (ctl.isRtuMode ? "R" : "") + (ctl.isSlaveMode ? "S" : "") + (ctl.isGatewayMode ? "G" : "") + (ctl.isDDC32eMode ? "E" : "") + (ctl.isVirtualDDCMode ? "V" : "");
+				// Virtual DDC is a mode of its own whatever the (hidden) line says.
+				Assert.Equal("V", modes());
+				Wire(ctl, "DDC32", "DDC32e");
+				Assert.Equal("E", modes());
+				Wire(ctl, "DDC8", "Gateway");
+				Assert.Equal("SG", modes());
+				Wire(ctl, "DDC8", "COM1");
+				Assert.Equal("RS", modes());
+				Wire(ctl, "DDC8", null);
+				Assert.Equal("", modes());
+			}
+		}
+
+		[Fact]
+		public void TimerPathPollsTheVirtualDDCOverTcp()
+		{
+			using (StandIn ddc = new StandIn())
+			using (CommControl ctl = Control("Virtual DDC", null))
+			{
+				// As a typed-in "#address:port": the device list gets it, selecting it takes its
+				// address and port, and polling starts.
+				ctl.VirtualDDC(ddc.Host + ":" + ddc.Port);
+				Assert.True(Pump(() => ctl.systemRegisterReady));
+				Assert.Equal("1.00", ctl.Firmware_Version);
+				Assert.Equal("Idle", ctl.DDC_Status);
+				Assert.StartsWith(DateTime.Now.Year + "/", ctl.LocalTime);
+				ctl.Stop();
+			}
+		}
+
+		[Fact]
+		public void TimerPathPollsAGatewayOverUdp()
+		{
+			using (StandIn ddc = new StandIn())
+			using (CommControl ctl = Control("DDC8", "Gateway"))
+			{
+				try
+				{
+					// Found by its address, filtered as a gateway, selected, then polled.
+					ctl.FindDDC32e(ddc.Host);
+					Assert.True(Pump(() => ctl.systemRegisterReady));
+					Assert.Equal("1.00", ctl.Firmware_Version);
+				}
+				finally
+				{
+					ctl.Stop();
+					UDP_Server gw = (UDP_Server)typeof(CommControl).GetField("gw_UDP", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ctl);
+					if (gw != null)
+					{
+						gw.Close();
+					}
+				}
+			}
 		}
 
 		static byte[] Sub(byte[] data, int start, int length)
