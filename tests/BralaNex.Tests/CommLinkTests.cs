@@ -31,7 +31,7 @@ namespace BralaNex.Tests
 			free.Start();
 			Port = ((IPEndPoint)free.LocalEndpoint).Port;
 			free.Stop();
-			ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Exe + "\" " + Host + " --port " + Port);
+			ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Exe + "\" " + Host + " --port " + Port + " --parent " + Process.GetCurrentProcess().Id);
 			info.UseShellExecute = false;
 			info.RedirectStandardOutput = true;
 			process = Process.Start(info);
