@@ -25,7 +25,7 @@ namespace BralaNex.Comm
 		{
 			this.ddcPassword = ddcPassword;
 			password = pw;
-			Text = LangTools.GetString("sKeyinPassword");
+			Text = LangTools.GetString("sPassword");
 			FormBorderStyle = FormBorderStyle.FixedDialog;
 			MaximizeBox = false;
 			MinimizeBox = false;
@@ -73,14 +73,9 @@ namespace BralaNex.Comm
 		private void btnOk_Click(object sender, EventArgs e)
 		{
 			int pw;
-			if (!int.TryParse(txtPassword.Text.Trim(), out pw) || pw < 0)
+			if (!int.TryParse(txtPassword.Text.Trim(), out pw) || pw < 0 || (ddcPassword && pw > MaxDdcPassword))
 			{
-				MessageBox.Show(LangTools.GetString("sInvalidPassword"), LangTools.GetString("sError"), MessageBoxButtons.OK, MessageBoxIcon.Error);
-				return;
-			}
-			if (ddcPassword && pw > MaxDdcPassword)
-			{
-				MessageBox.Show(LangTools.GetString("sPasswordRange") + pw.ToString(), LangTools.GetString("sError"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBox.Show((ddcPassword ? LangTools.GetString("sPasswordRange") : LangTools.GetString("sNoValidPassword") + " : ") + txtPassword.Text, LangTools.GetString("sError"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
 			}
 			password = pw;

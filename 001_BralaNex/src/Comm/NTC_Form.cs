@@ -9,7 +9,7 @@ namespace BralaNex.Comm
 {
 	/// <summary>
 	/// The controller's NTC table: SystemRegister.NTC_Points points of temperature (S16, 0.1 C)
-	/// and resistance (U32, ohm), read, edited, written back. Import and Export load and save the
+	/// and resistance (U32, ohm), read, edited, written back. Open and Export load and save the
 	/// table as CSV through CSV_Tool, one line "temperature,resistance" a point (temperature in C
 	/// with one decimal, resistance in ohm).
 	/// </summary>
@@ -42,7 +42,7 @@ namespace BralaNex.Comm
 			openCsv.Filter = saveCsv.Filter = "CSV|*.csv";
 			Button btnImport = new Button();
 			btnImport.Name = "btnImport";
-			btnImport.Text = LangTools.GetString("sImport");
+			btnImport.Text = LangTools.GetString("sOpen");
 			btnImport.AutoSize = true;
 			btnImport.Click += new EventHandler(btnImport_Click);
 			Button btnExport = new Button();

@@ -183,7 +183,7 @@ namespace BralaNex.Gateway
 			byte[] data = toBytes(rows);
 			if (data.Length > SystemRegister.TranslatorSize)
 			{
-				MessageBox.Show(LangTools.GetString("sDDCFileSizeOver"), LangTools.GetString("sError"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBox.Show(LangTools.GetString("sParameterOverRange", "Rows") + " : 0~" + ((SystemRegister.TranslatorSize - 2) / RowBytes).ToString(), LangTools.GetString("sError"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
 			}
 			timerRead.Stop();
