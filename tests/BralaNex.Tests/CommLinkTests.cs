@@ -56,7 +56,7 @@ namespace BralaNex.Tests
 		/// <summary>
 		/// Where the build puts it: beside the editor, in virtualddc/.
 		/// </summary>
-		static string Exe
+		public static string Exe
 		{
 			get
 			{
@@ -136,6 +136,22 @@ namespace BralaNex.Tests
 				// The stand-in keeps its port, so another one is refused.
 				Assert.False(finder.WriteNTConfig(found, found.IP, found.MASK, found.GATEWAY, 1234, "Plant-3", false));
 				Assert.Equal("Virtual DDC restarted", finder.WriteRestart(found));
+			}
+		}
+
+		[Fact]
+		public void LauncherFindsTheRunningStandIn()
+		{
+			using (new StandIn())
+			{
+				ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Path.Combine(Path.GetDirectoryName(StandIn.Exe), "LaunchVirtualDDC.exe") + "\"");
+				info.UseShellExecute = false;
+				info.RedirectStandardOutput = true;
+				using (Process p = Process.Start(info))
+				{
+					Assert.Equal("Virtual DDC already exists!", p.StandardOutput.ReadToEnd());
+					p.WaitForExit();
+				}
 			}
 		}
 

@@ -4,6 +4,8 @@ using Xunit;
 
 namespace BralaNex.Tests
 {
+	// Apart from the tests that start the stand-in: the launcher would find it running.
+	[Collection("Controller stand-in")]
 	public class LauncherTests
 	{
 		// The launcher run as a user runs it, from a folder that holds no virtualddc.exe.
