@@ -105,7 +105,7 @@ namespace BralaNex.Comm
 		/// </summary>
 		private void ReadUniqueId_TimeSub()
 		{
-			if (Process_Cnt > 1 || !readUniqueIdStep())
+			if (!readUniqueIdStep())
 			{
 				return;
 			}
@@ -119,11 +119,11 @@ namespace BralaNex.Comm
 			}
 			if (!codes.AddUniqueId(UniqueId))
 			{
-				MessageBox.Show(LangTools.GetString("sSameIdInFile"), LangTools.GetString("sSaveUniqueId"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+				MessageBox.Show(LangTools.GetString("sSameIdInFile"), LangTools.GetString1("sSaveUniqueId"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
 			}
 			if (codes.Save(ReadUniqueIdToFileName))
-				MessageBox.Show(LangTools.GetString("sWriteComplete"), LangTools.GetString("sSaveUniqueId"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+				MessageBox.Show(LangTools.GetString("sWriteComplete"), LangTools.GetString1("sSaveUniqueId"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 			else
 				MessageBox.Show(LangTools.GetString("sWriteFailure"), LangTools.GetString("sError"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
 		}
@@ -175,7 +175,7 @@ namespace BralaNex.Comm
 					{
 						closePort();
 						Do = toDo.Stop;
-						MessageBox.Show(LangTools.GetString("sNoDataOrFailure") + " : " + uniqueIdText(), LangTools.GetString("sSendLicenseCode"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
+						MessageBox.Show(LangTools.GetString("sNoDataOrFailure") + " : " + uniqueIdText(), LangTools.GetString1("sSendLicenseCode"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
 						return;
 					}
 					sendLicenseCode();
@@ -208,7 +208,7 @@ namespace BralaNex.Comm
 						string reason = (keyComm != null) ? keyComm.ErrorMessage : tcpComm.ErrorMessage;
 						closePort();
 						Do = toDo.Stop;
-						MessageBox.Show(reason, LangTools.GetString("sError"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
+						MessageBox.Show(reason, licenseTitle(), MessageBoxButtons.OK, MessageBoxIcon.Stop);
 						return;
 					}
 					wLicenseCode = (keyComm != null) ? keyComm.LicenseCode : tcpComm.LicenseCode;
@@ -222,7 +222,7 @@ namespace BralaNex.Comm
 				{
 					closePort();
 					Do = toDo.Stop;
-					MessageBox.Show(LangTools.GetString("sTimeout"), LangTools.GetString("sError"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
+					MessageBox.Show(LangTools.GetString("sTimeout"), licenseTitle(), MessageBoxButtons.OK, MessageBoxIcon.Stop);
 				}
 				return;
 			}
@@ -230,7 +230,7 @@ namespace BralaNex.Comm
 			{
 				closePort();
 				Do = toDo.Stop;
-				MessageBox.Show(LangTools.GetString("sWriteComplete"), LangTools.GetString("sSendLicenseCode"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+				MessageBox.Show(LangTools.GetString("sWriteComplete"), licenseTitle(), MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
 			}
 			waitOrFail(6, LangTools.GetString("sWriteFailure"));
@@ -249,6 +249,22 @@ namespace BralaNex.Comm
 			sendStep(frame);
 			Process_Cnt = 3;
 			showRxTxPlus();
+		}
+
+		/// <summary>
+		/// The caption of the job's messages: the menu item that started it.
+		/// </summary>
+		private string licenseTitle()
+		{
+			if (keyComm != null)
+			{
+				return LangTools.GetString1("sLicenseCodeGenerator");
+			}
+			if (tcpComm != null)
+			{
+				return LangTools.GetString1("sLicenseByNetwork");
+			}
+			return LangTools.GetString1("sSendLicenseCode");
 		}
 
 		private string uniqueIdText()

@@ -101,8 +101,9 @@ namespace BralaNex.Comm
 		/// <summary>
 		/// One round reads the system-register block, the 64 normal registers, the 64 normal coils
 		/// and, while a debug expression is set, that operand; then it starts over. A round that
-		/// gets no answer (or a refusal) is counted as an error and started again; nothing is shown
-		/// in a box, since this runs all the time the parameter window or debug mode is open.
+		/// gets no answer (or a refusal) is started again and the values shown stay as they were;
+		/// nothing is shown in a box or added to the status line, since this runs all the time the
+		/// parameter window or debug mode is open.
 		/// </summary>
 		private void ReadNormal_TimeSub()
 		{
@@ -201,7 +202,6 @@ namespace BralaNex.Comm
 		{
 			if (isRefused() || waitCnt++ >= 8)
 			{
-				rxError();
 				Process_Cnt = 0;
 			}
 			else
@@ -280,7 +280,7 @@ namespace BralaNex.Comm
 		/// </summary>
 		private void showReadDDC()
 		{
-			string title = (NewDdc == null) ? LangTools.GetString("sReadFromDDC") : LangTools.GetString("sCompareDDC");
+			string title = (NewDdc == null) ? LangTools.GetString1("sReadFromDDC") : LangTools.GetString1("sCompareDDC");
 			if (systemRegister.DDC_Length <= 0)
 			{
 				// No program in the controller: an upload reports it through the decoder, which
@@ -476,10 +476,6 @@ namespace BralaNex.Comm
 			}
 			if (ReadGwStateCnt % 8 == 0)
 			{
-				if (ReadGwStateCnt > 0)
-				{
-					rxError();
-				}
 				sendStep(SystemRegister.ReadGwState(SlaveAddress));
 			}
 			ReadGwStateCnt++;
@@ -529,7 +525,7 @@ namespace BralaNex.Comm
 				closePort();
 				LoadCommType();
 				Do = toDo.Stop;
-				MessageBox.Show(LangTools.GetString("sWriteComplete"), LangTools.GetString("sSetLoaderComm"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+				MessageBox.Show(LangTools.GetString("sWriteComplete"), LangTools.GetString1("sSetLoaderComm"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
 			}
 			waitOrFail(3, LangTools.GetString("sWriteFailure"));
@@ -553,11 +549,11 @@ namespace BralaNex.Comm
 				Do = toDo.Stop;
 				if (index < CommTypes.Length)
 				{
-					MessageBox.Show(CommTypes[index], LangTools.GetString("sGetLoaderComm"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+					MessageBox.Show(CommTypes[index], LangTools.GetString1("sGetLoaderComm"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 				}
 				else
 				{
-					MessageBox.Show("Error Format : " + index.ToString(), LangTools.GetString("sGetLoaderComm"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
+					MessageBox.Show("Error Format : " + index.ToString(), LangTools.GetString1("sGetLoaderComm"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
 				}
 				return;
 			}
