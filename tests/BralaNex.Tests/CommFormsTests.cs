@@ -228,6 +228,73 @@ namespace BralaNex.Tests
 			}
 		}
 
+		/// <summary>
+		/// Copy takes the current row as reference; Paste asks gwReferencePaste how each field
+		/// moves and fills the selected rows: ++ adds k, +n adds n*k, -n subtracts n*k, =n sets n
+		/// for the k-th row; the function code and unchecked fields are copied.
+		/// </summary>
+		[Fact]
+		public void ReferencePasteFillsTheSelectedRows()
+		{
+			using (FormModbusMaster master = new FormModbusMaster(null))
+			using (System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer())
+			{
+				master.Show();
+				DataGridView table = (DataGridView)Find(master, "dgvTable");
+				table.Rows.Add("1", "0", "1", "3", "100");
+				table.Rows.Add("0", "0", "0", "0", "0");
+				table.Rows.Add("0", "0", "0", "0", "0");
+				table.Rows.Add("0", "0", "0", "0", "0");
+				table.Rows.Add("7", "7", "7", "7", "7");
+				table.CurrentCell = table.Rows[0].Cells[0];
+				Click(master, "btnCopy");
+				table.ClearSelection();
+				table.Rows[1].Selected = true;
+				table.Rows[2].Selected = true;
+				table.Rows[3].Selected = true;
+				table.Rows[5].Selected = true;
+				answer.Interval = 50;
+				answer.Tick += delegate
+				{
+					foreach (Form f in Application.OpenForms)
+					{
+						if (f is gwReferencePaste)
+						{
+							answer.Stop();
+							((CheckBox)Find(f, "chkUID")).Checked = true;
+							((CheckBox)Find(f, "chkmReg")).Checked = true;
+							((RadioButton)Find(f, "rdbmRegAdd")).Checked = true;
+							((NumericUpDown)Find(f, "nudmReg")).Value = 2;
+							((CheckBox)Find(f, "chkSlave")).Checked = true;
+							((RadioButton)Find(f, "rdbSlaveEqu")).Checked = true;
+							((NumericUpDown)Find(f, "nudSlave")).Value = 9;
+							((CheckBox)Find(f, "chkReg")).Checked = true;
+							((RadioButton)Find(f, "rdbRegSub")).Checked = true;
+							((NumericUpDown)Find(f, "nudAddr")).Value = 60;
+							((Button)Find(f, "btnOk")).PerformClick();
+							return;
+						}
+					}
+				};
+				answer.Start();
+				Click(master, "btnPaste");
+				string[] expected = { "2,2,9,3,40", "3,4,9,3,0", "4,6,9,3,0" };
+				for (int k = 0; k < expected.Length; k++)
+				{
+					string[] cells = new string[5];
+					for (int c = 0; c < 5; c++)
+					{
+						cells[c] = (string)table.Rows[k + 1].Cells[c].Value;
+					}
+					// 100-2*60 and 100-3*60 are below 0 and are clamped.
+					Assert.Equal(expected[k], string.Join(",", cells));
+				}
+				// A row not selected keeps its values; the new row stays empty.
+				Assert.Equal("7", table.Rows[4].Cells[0].Value);
+				Assert.Equal(6, table.Rows.Count);
+			}
+		}
+
 		[Fact]
 		public void GatewayStateTilesShowTheControllersState()
 		{

@@ -241,8 +241,7 @@ namespace BralaNex.Gateway
 		}
 
 		/// <summary>
-		/// Pastes the reference into the selected rows (a selected new row adds a row), top to
-		/// bottom. For the k-th of them (k = 1, 2, ...) each field checked in gwReferencePaste is
+		/// Pastes the reference into the selected rows, top to bottom. For the k-th of them (k = 1, 2, ...) each field checked in gwReferencePaste is
 		/// "++" reference+k, "+n" reference+n*k, "-n" reference-n*k, "=n" n; an unchecked field
 		/// and the function code are copied. A result outside the column's range is clamped.
 		/// </summary>
@@ -262,22 +261,20 @@ namespace BralaNex.Gateway
 				List<int> targets = new List<int>();
 				foreach (DataGridViewRow r in dgvTable.SelectedRows)
 				{
-					targets.Add(r.Index);
+					if (!r.IsNewRow)
+					{
+						targets.Add(r.Index);
+					}
 				}
 				targets.Sort();
 				for (int k = 1; k <= targets.Count; k++)
 				{
-					int index = targets[k - 1];
-					if (dgvTable.Rows[index].IsNewRow)
+					object[] values = new object[ColumnTitles.Length];
+					for (int c = 0; c < values.Length; c++)
 					{
-						index = dgvTable.Rows.Add();
+						values[c] = Math.Max(ColumnMin[c], Math.Min(ColumnMax[c], pasteValue(ops[c], reference[c], k))).ToString();
 					}
-					for (int c = 0; c < ColumnTitles.Length; c++)
-					{
-						int v = pasteValue(ops[c], reference[c], k);
-						v = Math.Max(ColumnMin[c], Math.Min(ColumnMax[c], v));
-						dgvTable.Rows[index].Cells[c].Value = v.ToString();
-					}
+					dgvTable.Rows[targets[k - 1]].SetValues(values);
 				}
 			}
 		}
