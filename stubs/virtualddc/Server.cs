@@ -1,6 +1,8 @@
 // Stand-in for the controller device: its network side. On one loopback address it serves
 // Modbus TCP on the given port, Modbus over UDP on the gateway port (the frame as for TCP, the
 // protocol id echoed), and the finder's who-is and configuration requests (ezUdpClient).
+// On 127.0.0.1 it leaves the gateway port to the editor, whose end of it is bound there (and the
+// editor never takes 127.0.0.1 for a gateway).
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -55,23 +57,29 @@ namespace VirtualDDC
 			running = true;
 			listener = new TcpListener(address, port);
 			listener.Start();
-			modbusUdp = new UdpClient(new IPEndPoint(address, GatewayUdpPort));
+			if (!address.Equals(IPAddress.Loopback))
+			{
+				modbusUdp = new UdpClient(new IPEndPoint(address, GatewayUdpPort));
+				Run(delegate { UdpLoop(modbusUdp, ModbusUdp); });
+			}
 			finder = new UdpClient(new IPEndPoint(address, ezUdpClient.FinderPort));
 			finderBroadcast = new UdpClient();
 			finderBroadcast.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
 			finderBroadcast.Client.Bind(new IPEndPoint(ezUdpClient.Broadcast, ezUdpClient.FinderPort));
 			Run(AcceptLoop);
-			Run(delegate { UdpLoop(modbusUdp, ModbusUdp); });
 			Run(delegate { UdpLoop(finder, Finder); });
 			Run(delegate { UdpLoop(finderBroadcast, Finder); });
-			log("virtual DDC " + name + " at " + address + ", Modbus TCP port " + port + ", gateway UDP port " + GatewayUdpPort + ", finder UDP port " + ezUdpClient.FinderPort);
+			log("virtual DDC " + name + " at " + address + ", Modbus TCP port " + port + ((modbusUdp != null) ? ", gateway UDP port " + GatewayUdpPort : "") + ", finder UDP port " + ezUdpClient.FinderPort);
 		}
 
 		public void Stop()
 		{
 			running = false;
 			listener.Stop();
-			modbusUdp.Close();
+			if (modbusUdp != null)
+			{
+				modbusUdp.Close();
+			}
 			finder.Close();
 			finderBroadcast.Close();
 		}
