@@ -295,6 +295,37 @@ namespace BralaNex.Tests
 			}
 		}
 
+		static InputRegister Enter(BralaNex.FunctionEnum.ParaRegister para, string text)
+		{
+			InputRegister inp = new InputRegister(para, "0");
+			inp.Show();
+			Find(inp, "txtValue").Text = text;
+			Click(inp, "btnOk");
+			Assert.Equal(DialogResult.Yes, inp.DialogResult);
+			inp.Dispose();
+			return inp;
+		}
+
+		/// <summary>
+		/// The register dialog turns the text into the register's raw value by its format.
+		/// </summary>
+		[Fact]
+		public void RegisterInputGivesTheRawValueOfEachFormat()
+		{
+			Assert.Equal(65534, Enter(BralaNex.FunctionEnum.ParaRegister.cHd4RegS16, "-2").U16Value);
+			Assert.Equal(235, Enter(BralaNex.FunctionEnum.ParaRegister.cHd4RegD1, "23.5").U16Value);
+			Assert.Equal(65301, Enter(BralaNex.FunctionEnum.ParaRegister.cHd4RegD2, "-2.35").U16Value);
+			Assert.Equal(5025, Enter(BralaNex.FunctionEnum.ParaRegister.AOInputMode, "50.25").U16Value);
+			Assert.Equal(4294967295u, Enter(BralaNex.FunctionEnum.ParaRegister.cHd4RegS32, "-1").U32Value);
+			Assert.Equal(1.5f, Enter(BralaNex.FunctionEnum.ParaRegister.cHd4RegFloat, "1.5").FValue);
+			Assert.True(Enter(BralaNex.FunctionEnum.ParaRegister.cHd4RegU16, "65535").Ok);
+			// Out of the format's range, a fraction where whole numbers go, or no number: not Ok.
+			Assert.False(Enter(BralaNex.FunctionEnum.ParaRegister.cHd4RegU16, "65536").Ok);
+			Assert.False(Enter(BralaNex.FunctionEnum.ParaRegister.AOInputMode, "100.5").Ok);
+			Assert.False(Enter(BralaNex.FunctionEnum.ParaRegister.cHd4RegU32, "1.5").Ok);
+			Assert.False(Enter(BralaNex.FunctionEnum.ParaRegister.AOHzMode, "abc").Ok);
+		}
+
 		[Fact]
 		public void GatewayStateTilesShowTheControllersState()
 		{

@@ -41,10 +41,12 @@ namespace BralaNex.Comm
 			lbl.Location = new Point(10, 15);
 			lbl.Size = new Size(110, 20);
 			txtValue = new TextBox();
+			txtValue.Name = "txtValue";
 			txtValue.Location = new Point(125, 12);
 			txtValue.Size = new Size(120, 20);
 			txtValue.Text = current;
 			Button btnOk = new Button();
+			btnOk.Name = "btnOk";
 			btnOk.Text = LangTools.GetString("sBtnOk");
 			btnOk.Location = new Point(50, 50);
 			btnOk.Click += new EventHandler(btnOk_Click);
