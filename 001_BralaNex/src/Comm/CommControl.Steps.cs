@@ -456,13 +456,19 @@ namespace BralaNex.Comm
 		}
 
 		/// <summary>
-		/// While GwState is read (the gateway state window), the state words are asked for again
-		/// after every answer, and after 8 ticks without one. ReadGwStateCnt counts the ticks since
-		/// the last request.
+		/// While GwState is read (the gateway state window), the state words are asked for at once,
+		/// again after every answer, and again after 8 ticks without one. ReadGwStateCnt counts the
+		/// ticks since the last request.
 		/// </summary>
 		private void ReadGwState_TimeSub()
 		{
-			if (ReadGwStateCnt > 0 && ReadData != null && WriteData != null && ReadData[1] == SystemRegister.FC_ReadRegisters && ReadData[1] == WriteData[1] && ReadData.Length >= ReadData[2] + 3)
+			bool asked = WriteData != null && WriteData.Length > 3 && WriteData[1] == SystemRegister.FC_ReadRegisters && ((WriteData[2] << 8) | WriteData[3]) == SystemRegister.GwStateAddress;
+			if (!asked)
+			{
+				// Switched in from another job: ask at once.
+				ReadGwStateCnt = 0;
+			}
+			else if (ReadData != null && ReadData[1] == SystemRegister.FC_ReadRegisters && ReadData.Length >= ReadData[2] + 3)
 			{
 				ushort[] state = new ushort[ReadData[2] / 2];
 				for (int i = 0; i < state.Length; i++)
