@@ -46,7 +46,7 @@ namespace BralaNex
 		{
 			CodeCompletionKeyHandler h = new CodeCompletionKeyHandler(mainForm, editor);
 			editor.ActiveTextAreaControl.TextArea.KeyEventHandler += h.TextAreaKeyEventHandler;
-			editor.Disposed += delegate { h.close(); };
+			editor.Disposed += delegate { h.close(false); };
 			return h;
 		}
 
@@ -65,14 +65,17 @@ namespace BralaNex
 		}
 
 		/// <summary>
-		/// One entry per function: its title, the call text to insert and its description.
+		/// One entry per function that can follow '=' (called by name, with parameters; the
+		/// compiler refuses an operator or a statement there): its name, the call text to insert
+		/// and its description.
 		/// </summary>
 		private static List<CodeCompletionData> functionData()
 		{
 			List<CodeCompletionData> data = new List<CodeCompletionData>();
 			foreach (FunctionBaseClass f in DDC_Const.FunctionList)
 			{
-				data.Add(new CodeCompletionData(f.Title, f.Show, f.Description));
+				if (f.Title == f.Name && f.MinFpNb > 0)
+					data.Add(new CodeCompletionData(f.Title, f.Show, f.Description));
 			}
 			return data;
 		}
@@ -93,7 +96,7 @@ namespace BralaNex
 		/// </summary>
 		private void show(List<CodeCompletionData> data)
 		{
-			close();
+			close(false);
 			if (data.Count == 0)
 				return;
 			list = new ListBox();
@@ -106,10 +109,18 @@ namespace BralaNex
 			list.KeyDown += list_KeyDown;
 			list.KeyPress += list_KeyPress;
 			list.DoubleClick += delegate { insertSelected(); };
-			list.Leave += delegate { close(); };
 			list.SelectedIndexChanged += list_SelectedIndexChanged;
 			tip = new ToolTip();
 			ListBox shown = list;
+			// Focus went elsewhere (a click in the text, a menu): close once that has settled.
+			list.Leave += delegate
+			{
+				mainForm.BeginInvoke((MethodInvoker)delegate
+				{
+					if (list == shown)
+						close(false);
+				});
+			};
 			mainForm.BeginInvoke((MethodInvoker)delegate
 			{
 				if (list != shown)
@@ -147,7 +158,7 @@ namespace BralaNex
 			else if (e.KeyCode == Keys.Escape || e.KeyCode == Keys.Back)
 			{
 				e.Handled = true;
-				close();
+				close(true);
 			}
 		}
 
@@ -159,7 +170,7 @@ namespace BralaNex
 			if (e.KeyChar < ' ')
 				return;
 			e.Handled = true;
-			close();
+			close(true);
 			editor.ActiveTextAreaControl.TextArea.SimulateKeyPress(e.KeyChar);
 		}
 
@@ -177,7 +188,7 @@ namespace BralaNex
 		private void insertSelected()
 		{
 			CodeCompletionData d = list == null ? null : list.SelectedItem as CodeCompletionData;
-			close();
+			close(true);
 			if (d == null || editor.Document.ReadOnly)
 				return;
 			TextArea ta = editor.ActiveTextAreaControl.TextArea;
@@ -193,7 +204,10 @@ namespace BralaNex
 			editor.Focus();
 		}
 
-		private void close()
+		/// <summary>
+		/// Removes the list; focusEditor gives the keyboard back to the text.
+		/// </summary>
+		private void close(bool focusEditor)
 		{
 			if (tip != null)
 			{
@@ -207,7 +221,8 @@ namespace BralaNex
 				if (l.Parent != null)
 					l.Parent.Controls.Remove(l);
 				l.Dispose();
-				editor.Focus();
+				if (focusEditor)
+					editor.Focus();
 			}
 		}
 	}
