@@ -31,7 +31,16 @@ namespace BralaNex.Tests
 
 		public CommRig(string commItem = null)
 		{
-			Ctl = new CommControl(new ToolStripButton());
+			try
+			{
+				Ctl = new CommControl(new ToolStripButton());
+			}
+			catch
+			{
+				// The stand-in must not outlive a failed start.
+				Ddc.Dispose();
+				throw;
+			}
 			Ctl.TSSLbl = new ToolStripStatusLabel();
 			ToolStripComboBox comm = new ToolStripComboBox();
 			ToolStripComboBox mode = new ToolStripComboBox();
