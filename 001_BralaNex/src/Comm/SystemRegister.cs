@@ -58,9 +58,7 @@ namespace BralaNex.Comm
 		public const byte FC_WriteRegisters = 0x10;
 
 		public const int NormalRegisterAddress = 0x0000;
-		public const int NormalRegisterCount = 64;
 		public const int NormalCoilAddress = 0x0000;
-		public const int NormalCoilCount = 64;
 
 		public const int ProgramAddress = 0x1000;
 		public const int ProgramSize = 0x4000;
