@@ -232,10 +232,10 @@ namespace BralaNex.Tests
 			image[299] = 0x5A;
 			byte[] last = SystemRegister.WriteDDC(image, 2, 1, 100);
 			// Block 2 holds bytes 256..299 at register ProgramAddress + 128: 22 registers.
-			Assert.Equal(new byte[] { 1, 0x10, 0x10, 0x80, 0, 22, 44 }, Sub(last, 0, 7));
+			Assert.Equal(new byte[] { 1, 0x10, 0x60, 0x80, 0, 22, 44 }, Sub(last, 0, 7));
 			Assert.Equal(0x5A, last[last.Length - 1]);
 			Assert.Null(SystemRegister.WriteDDC(image, 3, 1, 100));
-			Assert.Equal(new byte[] { 1, 3, 0x10, 0x80, 0, 22 }, SystemRegister.ReadDDC(300, 2, 1, 100));
+			Assert.Equal(new byte[] { 1, 3, 0x60, 0x80, 0, 22 }, SystemRegister.ReadDDC(300, 2, 1, 100));
 			Assert.Null(SystemRegister.ReadDDC(300, 3, 1, 100));
 			// 256 bytes of licence code: the byte count goes out as 0.
 			Assert.Equal(new byte[] { 1, 0x10, 0x30, 0x00, 0, 128, 0 }, Sub(SystemRegister.WriteLicenseCode(new byte[256], 1), 0, 7));

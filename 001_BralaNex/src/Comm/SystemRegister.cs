@@ -11,8 +11,10 @@ namespace BralaNex.Comm
 	/// 16-bit and big-endian; a 32-bit value has its high word at the lower address.
 	///
 	/// Holding registers (FC03 read, FC06 write one, FC10 write many):
-	///   0x0000-0x003F  normal registers R0..R63 (NormalRegister; IO values: port*4+channel-1)
-	///   0x1000-0x2FFF  program area, 16 KB (DDC_Start_Address, DDC_Size); the image is moved in
+	///   0x0000-0x1FFF  operands by their id: normal registers R0.. (IO values at port*4+channel-1;
+	///                  the parameter window reads 64 from a start, NormalRegister) and, from
+	///                  DDC_Const.SlaveCoilRegId, the slave operands UuRr
+	///   0x6000-0x7FFF  program area, 16 KB (DDC_Start_Address, DDC_Size); the image is moved in
 	///                  blocks of DDC_Const.DDC_Comm_Buffer_Nb bytes, block n at
 	///                  ProgramAddress + n*DDC_Comm_Buffer_Nb/2
 	///   0x3000-0x307F  licence code, 256 bytes (128 registers; the byte count 0 stands for 256)
@@ -45,7 +47,7 @@ namespace BralaNex.Comm
 	///   0xF045         loader comm type (index into CommControl.CommTypes)
 	///   0xF046,0xF047  firmware length (U32, write ends an upgrade: load the firmware)
 	///   0xF050-0xF058  unique id (12 bytes), 2 reserved bytes, licence key (4 bytes, little-endian)
-	/// Coils (FC01 read, FC05 write 0xFF00/0x0000): 0x0000-0x003F, normal coils C0..C63.
+	/// Coils (FC01 read, FC05 write 0xFF00/0x0000): 0x0000-0x1FFF, operands by their id as above.
 	/// Loader (unit 0xFF): firmware block n (128 bytes, the last one padded with 0xFF) is an FC10
 	/// write of 64 registers at register n.
 	/// </summary>
@@ -60,7 +62,7 @@ namespace BralaNex.Comm
 		public const int NormalRegisterAddress = 0x0000;
 		public const int NormalCoilAddress = 0x0000;
 
-		public const int ProgramAddress = 0x1000;
+		public const int ProgramAddress = 0x6000;
 		public const int ProgramSize = 0x4000;
 		public const int LicenseCodeAddress = 0x3000;
 		public const int LicenseCodeBytes = 256;
