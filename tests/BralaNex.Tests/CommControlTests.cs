@@ -26,6 +26,7 @@ namespace BralaNex.Tests
 		public readonly StandIn Ddc = new StandIn();
 		public readonly CommControl Ctl;
 		public readonly RichTextBox Rtb = new RichTextBox();
+		public readonly ToolStripButton DebugButton = new ToolStripButton();
 		public readonly List<string> Boxes = new List<string>();
 		readonly System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer();
 
@@ -33,7 +34,7 @@ namespace BralaNex.Tests
 		{
 			try
 			{
-				Ctl = new CommControl(new ToolStripButton());
+				Ctl = new CommControl(DebugButton);
 			}
 			catch
 			{
@@ -187,9 +188,12 @@ namespace BralaNex.Tests
 				rig.Download(code, comments, 1234);
 				Assert.Equal(LangTools.GetString("sWriteComplete"), rig.Boxes[rig.Boxes.Count - 1]);
 
+				// Debug mode is enabled once the uploaded text is in the editor.
+				rig.DebugButton.Enabled = false;
 				TextEditorControl target = Editor("");
 				Assert.True(rig.Ctl.LoadDDC(target, rig.Rtb));
 				rig.UntilStop();
+				Assert.True(rig.DebugButton.Enabled);
 				Assert.Equal(code, Compile(target));
 				Assert.Contains("// offset", target.Text);
 				Assert.Contains("// pump control", target.Text);
@@ -199,9 +203,11 @@ namespace BralaNex.Tests
 				rig.UntilStop();
 				Assert.Equal(LangTools.GetString("sComplete"), rig.Boxes[rig.Boxes.Count - 1]);
 				byte[] edited = Compile(Editor(Source.Replace("+ 5", "+ 6")));
+				rig.DebugButton.Enabled = false;
 				Assert.True(rig.Ctl.compareDDC(target, rig.Rtb, edited, comments));
 				rig.UntilStop();
 				Assert.Equal(LangTools.GetString("sNoMatchString"), rig.Boxes[rig.Boxes.Count - 1]);
+				Assert.False(rig.DebugButton.Enabled);
 			}
 		}
 
