@@ -36,9 +36,17 @@ namespace BralaNex.Comm
 				pnl.Controls.Add(tiles[i]);
 			}
 			Controls.Add(pnl);
-			ClientSize = new Size(8 * 84 + 24, 8 * 54 + 8);
 			timer1.Interval = 500;
 			timer1.Tick += new EventHandler(timer1_Tick);
+		}
+
+		/// <summary>
+		/// Eight tiles a row, at the size the tiles took once scaled.
+		/// </summary>
+		protected override void OnLoad(EventArgs e)
+		{
+			base.OnLoad(e);
+			ClientSize = new Size(8 * (tiles[0].Width + 4) + SystemInformation.VerticalScrollBarWidth + 4, 8 * (tiles[0].Height + 4) + 4);
 		}
 
 		protected override void OnShown(EventArgs e)

@@ -220,11 +220,11 @@ namespace BralaNex.Gateway
 		}
 
 		/// <summary>
-		/// The selected row becomes the reference that Paste copies.
+		/// The selected row (or the current one) becomes the reference that Paste copies.
 		/// </summary>
 		private void btnCopy_Click(object sender, EventArgs e)
 		{
-			DataGridViewRow r = dgvTable.CurrentRow;
+			DataGridViewRow r = (dgvTable.SelectedRows.Count == 1) ? dgvTable.SelectedRows[0] : dgvTable.CurrentRow;
 			if (r == null || r.IsNewRow)
 			{
 				return;
