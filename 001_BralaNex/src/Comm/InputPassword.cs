@@ -13,7 +13,7 @@ namespace BralaNex.Comm
 	/// </summary>
 	public class InputPassword : Form
 	{
-		public const int MaxDdcPassword = 99999999;
+		private const int MaxDdcPassword = 99999999;
 
 		private TextBox txtPassword;
 		private Button btnOk;

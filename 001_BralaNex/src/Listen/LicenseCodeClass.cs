@@ -19,8 +19,8 @@ namespace BralaNex.Listen
 	{
 		private const string Header = "LCS 1";
 		private const string DateFormat = "yyyy-MM-dd HH:mm:ss";
-		public const int UniqueIdLength = 12;
-		public const int LicenseCodeLength = 256;
+		private const int UniqueIdLength = 12;
+		private const int LicenseCodeLength = 256;
 
 		private List<byte[]> uniqueIds = new List<byte[]>();
 		private List<byte[]> licenseCodes = new List<byte[]>();
