@@ -101,8 +101,9 @@ namespace BralaNex.Comm
 		/// <summary>
 		/// One round reads the system-register block, the 64 normal registers, the 64 normal coils
 		/// and, while a debug expression is set, that operand; then it starts over. A round that
-		/// gets no answer (or a refusal) is counted as an error and started again; nothing is shown
-		/// in a box, since this runs all the time the parameter window or debug mode is open.
+		/// gets no answer (or a refusal) is started again and the values shown stay as they were;
+		/// nothing is shown in a box or added to the status line, since this runs all the time the
+		/// parameter window or debug mode is open.
 		/// </summary>
 		private void ReadNormal_TimeSub()
 		{
@@ -201,7 +202,6 @@ namespace BralaNex.Comm
 		{
 			if (isRefused() || waitCnt++ >= 8)
 			{
-				rxError();
 				Process_Cnt = 0;
 			}
 			else
@@ -280,7 +280,7 @@ namespace BralaNex.Comm
 		/// </summary>
 		private void showReadDDC()
 		{
-			string title = (NewDdc == null) ? LangTools.GetString("sReadFromDDC") : LangTools.GetString("sCompareDDC");
+			string title = (NewDdc == null) ? LangTools.GetString1("sReadFromDDC") : LangTools.GetString1("sCompareDDC");
 			if (systemRegister.DDC_Length <= 0)
 			{
 				// No program in the controller: an upload reports it through the decoder, which
@@ -456,13 +456,19 @@ namespace BralaNex.Comm
 		}
 
 		/// <summary>
-		/// While GwState is read (the gateway state window), the state words are asked for again
-		/// after every answer, and after 8 ticks without one. ReadGwStateCnt counts the ticks since
-		/// the last request.
+		/// While GwState is read (the gateway state window), the state words are asked for at once,
+		/// again after every answer, and again after 8 ticks without one. ReadGwStateCnt counts the
+		/// ticks since the last request.
 		/// </summary>
 		private void ReadGwState_TimeSub()
 		{
-			if (ReadGwStateCnt > 0 && ReadData != null && WriteData != null && ReadData[1] == SystemRegister.FC_ReadRegisters && ReadData[1] == WriteData[1] && ReadData.Length >= ReadData[2] + 3)
+			bool asked = WriteData != null && WriteData.Length > 3 && WriteData[1] == SystemRegister.FC_ReadRegisters && ((WriteData[2] << 8) | WriteData[3]) == SystemRegister.GwStateAddress;
+			if (!asked)
+			{
+				// Switched in from another job: ask at once.
+				ReadGwStateCnt = 0;
+			}
+			else if (ReadData != null && ReadData[1] == SystemRegister.FC_ReadRegisters && ReadData.Length >= ReadData[2] + 3)
 			{
 				ushort[] state = new ushort[ReadData[2] / 2];
 				for (int i = 0; i < state.Length; i++)
@@ -476,10 +482,6 @@ namespace BralaNex.Comm
 			}
 			if (ReadGwStateCnt % 8 == 0)
 			{
-				if (ReadGwStateCnt > 0)
-				{
-					rxError();
-				}
 				sendStep(SystemRegister.ReadGwState(SlaveAddress));
 			}
 			ReadGwStateCnt++;
@@ -529,7 +531,7 @@ namespace BralaNex.Comm
 				closePort();
 				LoadCommType();
 				Do = toDo.Stop;
-				MessageBox.Show(LangTools.GetString("sWriteComplete"), LangTools.GetString("sSetLoaderComm"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+				MessageBox.Show(LangTools.GetString("sWriteComplete"), LangTools.GetString1("sSetLoaderComm"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
 			}
 			waitOrFail(3, LangTools.GetString("sWriteFailure"));
@@ -553,11 +555,11 @@ namespace BralaNex.Comm
 				Do = toDo.Stop;
 				if (index < CommTypes.Length)
 				{
-					MessageBox.Show(CommTypes[index], LangTools.GetString("sGetLoaderComm"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+					MessageBox.Show(CommTypes[index], LangTools.GetString1("sGetLoaderComm"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 				}
 				else
 				{
-					MessageBox.Show("Error Format : " + index.ToString(), LangTools.GetString("sGetLoaderComm"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
+					MessageBox.Show("Error Format : " + index.ToString(), LangTools.GetString1("sGetLoaderComm"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
 				}
 				return;
 			}
