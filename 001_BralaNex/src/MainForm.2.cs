@@ -88,6 +88,8 @@ namespace BralaNex {
 				int Offset = textEditorControl1.ActiveTextAreaControl.Caret.Offset;
 				int TextLen = t.SelectionManager.SelectedText.Length;
 				textEditorControl1.Document.Replace(Offset, TextLen, ReplaceText);
+				// The search goes on after the new text, which may itself contain FindText.
+				t.Caret.Position = t.Document.OffsetToPosition(Offset + ReplaceText.Length);
 				//比對失敗
 				rtn = !cmpString(ReplaceText, FindText, IgnoreCase);
 			}
@@ -151,8 +153,8 @@ namespace BralaNex {
 						}
 						break;
 					case FindCommand.ReplaceAll:
-						// Rep counts the calls that returned true, and that count is shown to the
-						// user as the number of replacements.
+						// Rep counts the calls that returned true; the first call only finds, so
+						// one less is shown as the number of replacements.
 						int Rep = 0;
 						bool next = true;
 						// ReplaceAll always starts from the top of the document with no selection,
@@ -171,7 +173,7 @@ namespace BralaNex {
 										MessageBoxButtons.OK,
 										MessageBoxIcon.Warning);
 						} else {
-							MessageBox.Show(LangTools.GetString("sReplaceNb",Rep.ToString()), LangTools.GetString1("sReplaceAll"),
+							MessageBox.Show(LangTools.GetString("sReplaceNb",(Rep - 1).ToString()), LangTools.GetString1("sReplaceAll"),
 										MessageBoxButtons.OK,
 										MessageBoxIcon.Information);
 						}
@@ -704,13 +706,12 @@ namespace BralaNex {
 			hf = new FindForm();
 			hf.FindEvent += new FindForm.myDelegate(hf_FindEvent);
 			projectControl1.SystemXml = systemXml;
+			this.Text = defaultName;
 			if (FileName != null) {
 				openFile(FileName);
 			} else if (ProjectName != null) {
 				OpenProject(ProjectName);
 			}
-			// The title is reset to defaultName after any startup file or project is opened.
-			this.Text = defaultName;
 			// Saved port, format, slave and DDC32e selections are restored last. Any failure is
 			// shown instead of stopping the form from loading.
 			try {
