@@ -464,7 +464,8 @@ namespace BralaNex {
 							LangTools.GetString("sError"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
 			}
-			openFile((string)MenuItem.Tag);
+			if (!checkSaveOrCancel())
+				openFile((string)MenuItem.Tag);
 		}
 		/// <summary>
 		/// 開啟專案
