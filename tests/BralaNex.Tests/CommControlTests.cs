@@ -17,6 +17,45 @@ using Xunit;
 namespace BralaNex.Tests
 {
 	/// <summary>
+	/// Records and closes every message box the program shows while the message loop runs; a box
+	/// whose text is YesTo is answered Yes instead.
+	/// </summary>
+	sealed class BoxCloser : IDisposable
+	{
+		public readonly List<string> Boxes = new List<string>();
+		public string YesTo;
+		readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+
+		public BoxCloser()
+		{
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				foreach (Form f in new List<Form>(Application.OpenForms.Cast()))
+				{
+					FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+					if (text != null)
+					{
+						string s = (string)text.GetValue(f);
+						Boxes.Add(s);
+						if (s == YesTo)
+						{
+							f.DialogResult = DialogResult.Yes;
+						}
+						f.Close();
+					}
+				}
+			};
+			timer.Start();
+		}
+
+		public void Dispose()
+		{
+			timer.Stop();
+		}
+	}
+
+	/// <summary>
 	/// CommControl driven as MainForm drives it, in Virtual DDC mode against the controller
 	/// stand-in: its own timer runs the jobs, and every message box the jobs show is recorded
 	/// and closed.
@@ -27,8 +66,7 @@ namespace BralaNex.Tests
 		public readonly CommControl Ctl;
 		public readonly RichTextBox Rtb = new RichTextBox();
 		public readonly ToolStripButton DebugButton = new ToolStripButton();
-		public readonly List<string> Boxes = new List<string>();
-		readonly System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer();
+		readonly BoxCloser closer = new BoxCloser();
 
 		public CommRig(string commItem = null)
 		{
@@ -60,20 +98,11 @@ namespace BralaNex.Tests
 			Ctl.initCommLst(comm, new ToolStripComboBox(), mode);
 			Set("ipAddress", Ddc.Host);
 			Set("_port", Ddc.Port);
-			closer.Interval = 50;
-			closer.Tick += delegate
-			{
-				foreach (Form f in new List<Form>(Application.OpenForms.Cast()))
-				{
-					FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-					if (text != null)
-					{
-						Boxes.Add((string)text.GetValue(f));
-						f.Close();
-					}
-				}
-			};
-			closer.Start();
+		}
+
+		public List<string> Boxes
+		{
+			get { return closer.Boxes; }
 		}
 
 		public T Get<T>(string field)
@@ -128,7 +157,7 @@ namespace BralaNex.Tests
 
 		public void Dispose()
 		{
-			closer.Stop();
+			closer.Dispose();
 			Ctl.Stop();
 			Ddc.Dispose();
 		}
