@@ -39,7 +39,7 @@ namespace BralaNex {
 
 			// 已選取搜尋的文字時，跳過已選取的文字
 			if (cmpString(t.SelectionManager.SelectedText,FindText,IgnoreCase))
-				First += FindText.Length;
+				First = t.SelectionManager.SelectionCollection[0].Offset + FindText.Length;
 
 			// Substring keeps offsets relative to First, so a match at Index maps back to the
 			// document offset Index + First.
@@ -83,9 +83,9 @@ namespace BralaNex {
 			bool rtn = false;
 			//尋求比對到
 			if (cmpString(t.SelectionManager.SelectedText, FindText, IgnoreCase)) {
-				// The replaced range starts at the caret offset and spans the current selection.
+				// The replaced range is the current selection, wherever the caret is in it.
 				// It is only touched when the selection matches FindText.
-				int Offset = textEditorControl1.ActiveTextAreaControl.Caret.Offset;
+				int Offset = t.SelectionManager.SelectionCollection[0].Offset;
 				int TextLen = t.SelectionManager.SelectedText.Length;
 				textEditorControl1.Document.Replace(Offset, TextLen, ReplaceText);
 				// The search goes on after the new text, which may itself contain FindText.

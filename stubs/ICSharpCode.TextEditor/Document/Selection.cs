@@ -1,6 +1,7 @@
 // Stand-in for ICSharpCode.TextEditor.Document.ISelection, DefaultSelection and
 // SelectionManager: the selected range of a text area.
 using System;
+using System.Collections.Generic;
 
 namespace ICSharpCode.TextEditor.Document
 {
@@ -73,6 +74,12 @@ namespace ICSharpCode.TextEditor.Document
 		public string SelectedText
 		{
 			get { return HasSomethingSelected ? selection.SelectedText : ""; }
+		}
+
+		/// <summary>The selection as a list: empty, or the one selected range.</summary>
+		public List<ISelection> SelectionCollection
+		{
+			get { return HasSomethingSelected ? new List<ISelection> { selection } : new List<ISelection>(); }
 		}
 
 		internal ISelection Selection
