@@ -103,6 +103,13 @@ namespace BralaNex.Tests
 			call(form, "hf_FindEvent", request);
 		}
 
+		private static void select(MainForm form, int start, int end)
+		{
+			TextArea ta = editor(form).ActiveTextAreaControl.TextArea;
+			ta.Caret.Position = ta.Document.OffsetToPosition(end);
+			ta.SelectionManager.SetSelection(new DefaultSelection(ta.Document, ta.Document.OffsetToPosition(start), ta.Caret.Position));
+		}
+
 		// Replace All goes on after each new text (which holds the searched one here) and counts
 		// the replacements; Find wraps to the top; text that is absent gives the program's message.
 		[Fact]
@@ -118,8 +125,14 @@ namespace BralaNex.Tests
 				boxes.YesTo = LangTools.GetString("sNoMatchStringAgain");
 				find(form, FindCommand.Find, "R290", "");
 				Assert.Equal("R290", editor(form).ActiveTextAreaControl.TextArea.SelectionManager.SelectedText);
+				// A word the user selected has the caret at its end: Replace and Find still start
+				// from the selection (Find again runs to the end, then wraps).
+				select(form, 6, 10);
 				find(form, FindCommand.Replace, "R290", "C1");
 				Assert.Equal("R29 = C1 + R29\n", editor(form).Text);
+				select(form, 11, 14);
+				find(form, FindCommand.Find, "R29", "");
+				Assert.Equal(0, editor(form).ActiveTextAreaControl.Caret.Offset);
 
 				find(form, FindCommand.ReplaceAll, "C7", "C8");
 				Assert.Equal(LangTools.GetString("sNoMatchString"), boxes.Boxes[boxes.Boxes.Count - 1]);
