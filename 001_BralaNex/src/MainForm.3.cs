@@ -122,7 +122,8 @@ namespace BralaNex
 
         void tsbDebug_EnabledChanged(object sender, EventArgs e)
         {
-            if (!tsbDebug.Enabled)
+            // Mono disables the whole form while a message box is up; that must not end debug mode.
+            if (!tsbDebug.Enabled && this.Enabled)
                 tsbDebug.Checked = false;
         }
 

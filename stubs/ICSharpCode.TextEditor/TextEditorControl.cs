@@ -154,6 +154,13 @@ namespace ICSharpCode.TextEditor
 			}
 		}
 
+		/// <summary>Mono's Refresh repaints only the direct children: the text area sits deeper.</summary>
+		public override void Refresh()
+		{
+			base.Refresh();
+			Redraw();
+		}
+
 		void Redraw()
 		{
 			textAreaControl.UpdateScrollBars();

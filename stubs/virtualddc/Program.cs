@@ -83,7 +83,8 @@ namespace VirtualDDC
 		/// <summary>
 		/// On Linux, Mono's process list names a managed program after the runtime ("mono-sgen"),
 		/// but the editor and LaunchVirtualDDC look for the simulator by the name "virtualddc".
-		/// So the program starts itself again (same process id) under a copy of the runtime
+		/// So the program starts itself again (same process id, or a new one when the editor or the
+		/// launcher started it) under a copy of the runtime
 		/// named virtualddc, kept in the temporary folder. Elsewhere, or if that fails, it just
 		/// goes on.
 		/// </summary>
@@ -128,6 +129,13 @@ namespace VirtualDDC
 				argv[0] = named;
 				argv[1] = typeof(Program).Assembly.Location;
 				args.CopyTo(argv, 2);
+				if (Array.IndexOf(args, "--parent") < 0)
+				{
+					// Mono lists its own child under the runtime's path, so the editor that launched the
+					// simulator would not find it by name: it goes on as a process of its own instead.
+					Process.Start(new ProcessStartInfo(named, "\"" + string.Join("\" \"", argv, 1, args.Length + 1) + "\"") { UseShellExecute = false });
+					Environment.Exit(0);
+				}
 				execv(named, argv);
 			}
 			catch (Exception)
