@@ -206,7 +206,7 @@ namespace BralaNex.Tests
 				rig.DebugButton.Enabled = false;
 				Assert.True(rig.Ctl.compareDDC(target, rig.Rtb, edited, comments));
 				rig.UntilStop();
-				Assert.Equal(LangTools.GetString("sNoMatchString"), rig.Boxes[rig.Boxes.Count - 1]);
+				Assert.Equal(LangTools.GetString("sCompareDiffers"), rig.Boxes[rig.Boxes.Count - 1]);
 				Assert.False(rig.DebugButton.Enabled);
 			}
 		}

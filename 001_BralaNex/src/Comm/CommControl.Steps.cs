@@ -331,7 +331,7 @@ namespace BralaNex.Comm
 			}
 			else
 			{
-				MessageBox.Show(LangTools.GetString("sNoMatchString"), title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				MessageBox.Show(LangTools.GetString("sCompareDiffers"), title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
 		}
 
