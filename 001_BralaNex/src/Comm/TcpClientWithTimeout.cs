@@ -6,8 +6,8 @@ namespace BralaNex.myTcpClient
 {
 	/// <summary>
 	/// A Modbus TCP connection with a time limit on connecting and on each exchange. Write sends
-	/// one frame and returns the one reply that the MBAP length field describes, or null. This
-	/// build talks to loopback addresses (127.0.0.0/8) only; any other host stays closed.
+	/// one frame and returns the one reply that the MBAP length field describes, or null. A host
+	/// outside the network of NetworkSetting (network.ini) stays closed.
 	/// </summary>
 	public class TcpClientWithTimeout : IDisposable
 	{
@@ -34,7 +34,7 @@ namespace BralaNex.myTcpClient
 		{
 			Close();
 			IPAddress address;
-			if (!IPAddress.TryParse(hostname, out address) || !IPAddress.IsLoopback(address))
+			if (!IPAddress.TryParse(hostname, out address) || !BralaNex.Comm.NetworkSetting.Contains(address))
 			{
 				return;
 			}

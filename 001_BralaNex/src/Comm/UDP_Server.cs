@@ -7,9 +7,9 @@ using System.Threading;
 namespace BralaNex.Comm
 {
 	/// <summary>
-	/// The gateway's Modbus-over-UDP endpoint: bound to 127.0.0.1 on localPort, it appends every
-	/// datagram it receives to the caller's queue and sends to the same port of a host. This build
-	/// talks to loopback addresses (127.0.0.0/8) only.
+	/// The gateway's Modbus-over-UDP endpoint: bound to localPort, it appends every datagram it
+	/// receives to the caller's queue and sends to the same port of a host, inside the network of
+	/// NetworkSetting (network.ini) only.
 	/// </summary>
 	public class UDP_Server : IDisposable
 	{
@@ -42,7 +42,7 @@ namespace BralaNex.Comm
 			this.rxQueue = rxQueue;
 			try
 			{
-				udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, localPort));
+				udp = new UdpClient(new IPEndPoint(NetworkSetting.BindAddress, localPort));
 				rxThread = new Thread(Receive);
 				rxThread.IsBackground = true;
 				rxThread.Start();
@@ -82,7 +82,7 @@ namespace BralaNex.Comm
 		public void Send(byte[] data, string host)
 		{
 			IPAddress address;
-			if ((udp == null) || (data == null) || !IPAddress.TryParse(host, out address) || !IPAddress.IsLoopback(address))
+			if ((udp == null) || (data == null) || !IPAddress.TryParse(host, out address) || !NetworkSetting.Contains(address))
 			{
 				return;
 			}

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using BralaNex.Comm;
 
 namespace BralaNex.UcpClient
 {
@@ -16,8 +17,8 @@ namespace BralaNex.UcpClient
 	///   [CmdRestart][uid 12]
 	/// A controller answers who-is and both configs with its I-AM record (DDC32eFinder, 128-byte
 	/// payload), and a restart with [CmdRestart][ASCII text]; one whose uid differs stays silent.
-	/// This build talks to loopback addresses (127.0.0.0/8) only: who-is goes to the loopback
-	/// broadcast 127.255.255.255, and a request to any other address is not sent.
+	/// It talks only inside the network of NetworkSetting (network.ini): who-is goes to that
+	/// network's broadcast address, and a request to an address outside it is not sent.
 	/// </summary>
 	public class ezUdpClient : IDisposable
 	{
@@ -27,7 +28,7 @@ namespace BralaNex.UcpClient
 		public const byte CmdHWConfig = 2;
 		public const byte CmdRestart = 3;
 		public const int NameBytes = 32;
-		public static readonly IPAddress Broadcast = IPAddress.Parse("127.255.255.255");
+		public static readonly IPAddress Broadcast = NetworkSetting.Broadcast;
 		const int SearchMs = 2000;
 		const int ReplyMs = 1000;
 
@@ -36,7 +37,7 @@ namespace BralaNex.UcpClient
 
 		public ezUdpClient()
 		{
-			udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+			udp = new UdpClient(new IPEndPoint(NetworkSetting.BindAddress, 0));
 			udp.EnableBroadcast = true;
 		}
 
@@ -62,7 +63,7 @@ namespace BralaNex.UcpClient
 
 		bool Send(byte[] payload, IPAddress to)
 		{
-			if (!IPAddress.IsLoopback(to))
+			if (!NetworkSetting.Contains(to))
 			{
 				return false;
 			}
