@@ -21,11 +21,6 @@ namespace ICSharpCode.TextEditor
 		/// <summary>The margin's area in the text area's client coordinates (empty when hidden).</summary>
 		public Rectangle DrawingPosition { get; internal set; }
 
-		public virtual bool IsVisible
-		{
-			get { return true; }
-		}
-
 		public event MarginMouseEventHandler MouseDown;
 
 		internal void OnMouseDown(Point mousepos, MouseButtons mouseButtons)
@@ -44,11 +39,6 @@ namespace ICSharpCode.TextEditor
 
 		internal IconBarMargin(TextArea textArea) : base(textArea)
 		{
-		}
-
-		public override bool IsVisible
-		{
-			get { return TextArea.IconBarVisible; }
 		}
 	}
 

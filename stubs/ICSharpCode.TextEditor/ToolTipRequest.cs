@@ -2,7 +2,6 @@
 // TextArea.ToolTipRequest is raised when the mouse rests over the text area; a handler that
 // calls ShowToolTip(text) gets that text shown in a tooltip at the mouse.
 using System;
-using System.Drawing;
 
 namespace ICSharpCode.TextEditor
 {
@@ -10,15 +9,11 @@ namespace ICSharpCode.TextEditor
 
 	public class ToolTipRequestEventArgs : EventArgs
 	{
-		public ToolTipRequestEventArgs(Point mousePosition, TextLocation logicalPosition, bool inDocument)
+		public ToolTipRequestEventArgs(TextLocation logicalPosition, bool inDocument)
 		{
-			MousePosition = mousePosition;
 			LogicalPosition = logicalPosition;
 			InDocument = inDocument;
 		}
-
-		/// <summary>The mouse in the text area's client coordinates.</summary>
-		public Point MousePosition { get; private set; }
 
 		/// <summary>The position of the character under the mouse.</summary>
 		public TextLocation LogicalPosition { get; private set; }

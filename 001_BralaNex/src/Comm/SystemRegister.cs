@@ -55,7 +55,6 @@ namespace BralaNex.Comm
 	{
 		public const byte FC_ReadCoils = 0x01;
 		public const byte FC_ReadRegisters = 0x03;
-		public const byte FC_WriteCoil = 0x05;
 		public const byte FC_WriteRegister = 0x06;
 		public const byte FC_WriteRegisters = 0x10;
 

@@ -9,8 +9,6 @@ namespace ICSharpCode.TextEditor.Document
 	{
 		TextLocation StartPosition { get; }
 
-		TextLocation EndPosition { get; }
-
 		int Offset { get; }
 
 		int Length { get; }
@@ -35,11 +33,6 @@ namespace ICSharpCode.TextEditor.Document
 		public TextLocation StartPosition
 		{
 			get { return document.OffsetToPosition(Offset); }
-		}
-
-		public TextLocation EndPosition
-		{
-			get { return document.OffsetToPosition(Offset + Length); }
 		}
 
 		public int Offset { get; private set; }

@@ -14,12 +14,9 @@ namespace ICSharpCode.SharpDevelop.Dom
 		public DomRegion(int beginLine, int beginColumn)
 		{
 			BeginLine = beginLine;
-			BeginColumn = beginColumn;
 		}
 
 		public int BeginLine { get; private set; }
-
-		public int BeginColumn { get; private set; }
 
 		public bool IsEmpty
 		{

@@ -17,8 +17,6 @@ namespace ICSharpCode.TextEditor.Undo
 		readonly Action<int, int, string> replace;
 		readonly List<List<Operation>> undoGroups = new List<List<Operation>>();
 		readonly List<List<Operation>> redoGroups = new List<List<Operation>>();
-		List<Operation> openGroup;
-		int groupDepth;
 		bool lastWasTyping;
 
 		/// <param name="replace">replaces text without recording it</param>
@@ -27,46 +25,12 @@ namespace ICSharpCode.TextEditor.Undo
 			this.replace = replace;
 		}
 
-		public bool CanUndo
-		{
-			get { return undoGroups.Count > 0; }
-		}
-
-		public bool CanRedo
-		{
-			get { return redoGroups.Count > 0; }
-		}
-
 		/// <summary>Forgets the whole history: nothing can be undone or redone.</summary>
 		public void ClearAll()
 		{
 			undoGroups.Clear();
 			redoGroups.Clear();
-			openGroup = null;
-			groupDepth = 0;
 			lastWasTyping = false;
-		}
-
-		/// <summary>Changes made until the matching EndUndoGroup are undone as one.</summary>
-		internal void StartUndoGroup()
-		{
-			if (groupDepth++ == 0)
-			{
-				openGroup = new List<Operation>();
-			}
-		}
-
-		internal void EndUndoGroup()
-		{
-			if (groupDepth == 0 || --groupDepth > 0)
-			{
-				return;
-			}
-			if (openGroup.Count > 0)
-			{
-				undoGroups.Add(openGroup);
-			}
-			openGroup = null;
 		}
 
 		/// <summary>
@@ -77,12 +41,6 @@ namespace ICSharpCode.TextEditor.Undo
 		{
 			Operation op = new Operation { Offset = offset, Removed = removed, Inserted = inserted };
 			redoGroups.Clear();
-			if (openGroup != null)
-			{
-				openGroup.Add(op);
-				lastWasTyping = false;
-				return;
-			}
 			if (typing && lastWasTyping && undoGroups.Count > 0 && removed.Length == 0 && inserted.IndexOfAny(new char[] { '\r', '\n' }) < 0)
 			{
 				List<Operation> last = undoGroups[undoGroups.Count - 1];
