@@ -161,7 +161,7 @@ namespace BralaNex.Tests
 			using (ezUdpClient finder = new ezUdpClient())
 			{
 				Assert.Null(finder.askWhoIsIP("127.0.0.254"));
-				// This build sends to loopback addresses only.
+				// Nothing goes outside the network of network.ini (loopback here).
 				Assert.Null(finder.askWhoIsIP("192.168.1.110"));
 				Assert.Equal("No response", finder.WriteRestart(new DDC32eFinder("192.168.1.110")));
 			}
