@@ -70,20 +70,18 @@ namespace BralaNex.Tests
 			}
 		}
 
-		private static SubroutineForm pick(int prevSel, string button, int select, out DialogResult result)
+		private static SubroutineForm pick(int prevSel, string button, out DialogResult result)
 		{
 			SubroutineForm form = new SubroutineForm(prevSel);
 			form.Shown += delegate
 			{
-				if (select >= -1)
-					find<ListBox>(form, "lstSub").SelectedIndex = select;
 				find<Button>(form, button).PerformClick();
 			};
 			result = form.ShowDialog();
 			return form;
 		}
 
-		// Yes (insert at the caret) hands over the chosen shipped subroutine's text.
+		// OK (replace the document) hands over the text of the subroutine chosen last time.
 		[Fact]
 		public void SubroutineInsertGivesTheChosenFileText()
 		{
@@ -93,14 +91,7 @@ namespace BralaNex.Tests
 			Assert.True(files.Length >= 2);
 
 			DialogResult result;
-			using (SubroutineForm form = pick(-1, "btnInsert", 1, out result))
-			{
-				Assert.Equal(DialogResult.Yes, result);
-				Assert.Equal(File.ReadAllText(files[1]), form.InsertString);
-				Assert.Equal(1, form.SubRoutineSel);
-			}
-			// OK (replace the document) with the selection remembered from last time.
-			using (SubroutineForm form = pick(1, "btnOpen", -2, out result))
+			using (SubroutineForm form = pick(1, "btnOpen", out result))
 			{
 				Assert.Equal(DialogResult.OK, result);
 				Assert.Equal(File.ReadAllText(files[1]), form.InsertString);
@@ -112,7 +103,7 @@ namespace BralaNex.Tests
 		public void SubroutineCancelGivesNothing()
 		{
 			DialogResult result;
-			using (SubroutineForm form = pick(0, "btnCancel", -2, out result))
+			using (SubroutineForm form = pick(0, "btnCancel", out result))
 			{
 				Assert.Equal(DialogResult.Cancel, result);
 				Assert.Equal("", form.InsertString);

@@ -179,8 +179,8 @@ namespace BralaNex.Tests
 			}
 		}
 
-		// Tools › Language › zh-CN, confirmed: the window is relabelled, and the next window
-		// starts in zh-CN (Language.conf).
+		// Tools › Language › zh-CN, confirmed: the window is relabelled and zh-CN is the choice
+		// (LanguageTests reads it back from Language.conf on the next start).
 		[Fact]
 		public void LanguageSwitchRelabelsAndIsRemembered()
 		{
@@ -193,13 +193,6 @@ namespace BralaNex.Tests
 				Assert.Equal("zh-CN", LangTools.LanguageType);
 				Assert.Equal(LangTools.GetString("sFile"), file.Text);
 				Assert.Contains("文件", file.Text);
-			}
-			// The next start takes the file's choice over the culture.
-			Thread.CurrentThread.CurrentUICulture = CultureInfo.InvariantCulture;
-			using (MainForm form = open(""))
-			{
-				Assert.Equal("zh-CN", LangTools.LanguageType);
-				Assert.Contains("文件", field<ToolStripMenuItem>(form, "tsmiFile").Text);
 			}
 		}
 	}
