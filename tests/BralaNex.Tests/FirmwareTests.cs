@@ -6,8 +6,8 @@ namespace BralaNex.Tests
 {
 	public class FirmwareTests
 	{
-		// The upgrade starts only with a file whose checksum holds; a changed byte or a missing
-		// file leaves Ok false, so nothing is sent.
+		// The upgrade starts only with a file whose checksum holds; a file whose last two bytes
+		// are not its checksum, or a missing file, leaves Ok false, so nothing is sent.
 		[Fact]
 		public void FileWithoutMatchingChecksumIsRefused()
 		{
