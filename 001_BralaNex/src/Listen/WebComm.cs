@@ -16,7 +16,7 @@ namespace BralaNex.Listen
 	/// and a server that grants answers 200 with the 256-byte code as 512 hex digits; any other
 	/// answer is a refusal whose body text is the reason.
 	/// </summary>
-	public class WebComm : IDisposable
+	public class WebComm
 	{
 		public const string SettingFile = "licenseserver.ini";
 		public const string DefaultServer = "http://127.0.0.1:47390/";
@@ -121,11 +121,6 @@ namespace BralaNex.Listen
 				thread.Join(2000);
 				thread = null;
 			}
-		}
-
-		public void Dispose()
-		{
-			Close();
 		}
 
 		private void ask()
