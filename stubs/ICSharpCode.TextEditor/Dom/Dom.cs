@@ -40,11 +40,6 @@ namespace ICSharpCode.SharpDevelop.Dom
 		}
 
 		public DomRegion Region { get; set; }
-
-		public override string ToString()
-		{
-			return "[ExpressionResult " + Expression + "]";
-		}
 	}
 
 	/// <summary>Finds the expression around an offset of a text.</summary>
