@@ -154,7 +154,8 @@ namespace BralaNex {
 						break;
 					case FindCommand.ReplaceAll:
 						// Rep counts the calls that returned true; the first call only finds, so
-						// one less is shown as the number of replacements.
+						// one less is shown, unless the last replacement returned false (its new
+						// text matches FindText).
 						int Rep = 0;
 						bool next = true;
 						// ReplaceAll always starts from the top of the document with no selection,
@@ -173,7 +174,7 @@ namespace BralaNex {
 										MessageBoxButtons.OK,
 										MessageBoxIcon.Warning);
 						} else {
-							MessageBox.Show(LangTools.GetString("sReplaceNb",(Rep - 1).ToString()), LangTools.GetString1("sReplaceAll"),
+							MessageBox.Show(LangTools.GetString("sReplaceNb",(cmpString(ReplaceText, FindText, IgnoreCase) ? Rep : Rep - 1).ToString()), LangTools.GetString1("sReplaceAll"),
 										MessageBoxButtons.OK,
 										MessageBoxIcon.Information);
 						}

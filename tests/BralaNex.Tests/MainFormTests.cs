@@ -136,6 +136,9 @@ namespace BralaNex.Tests
 
 				find(form, FindCommand.ReplaceAll, "C7", "C8");
 				Assert.Equal(LangTools.GetString("sNoMatchString"), boxes.Boxes[boxes.Boxes.Count - 1]);
+				// A new text equal to the searched one (case only) counts each replacement too.
+				find(form, FindCommand.ReplaceAll, "r29", "R29");
+				Assert.Equal(LangTools.GetString("sReplaceNb", "2"), boxes.Boxes[boxes.Boxes.Count - 1]);
 			}
 		}
 
