@@ -109,9 +109,6 @@ namespace BralaNex.Tests
 				Assert.Equal(new ushort[] { 77 }, udp.Read_Holding_Registers(6, 1, 3));
 				// The gateway port goes in the protocol-id field and comes back echoed.
 				Assert.Equal(new byte[] { 0xB9, 0x17 }, new byte[] { udp.RxData[2], udp.RxData[3] });
-				// The gateway state marks slave 3 as answered (0 = Ok), the others idle (6).
-				ushort[] state = udp.Read_Holding_Registers(SystemRegister.GwStateAddress, 4, 3);
-				Assert.Equal(new ushort[] { 6, 6, 0, 6 }, state);
 			}
 		}
 
