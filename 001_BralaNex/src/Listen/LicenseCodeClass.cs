@@ -234,7 +234,7 @@ namespace BralaNex.Listen
 			return -1;
 		}
 
-		private static string toHex(byte[] data)
+		internal static string toHex(byte[] data)
 		{
 			StringBuilder sb = new StringBuilder(data.Length * 2);
 			foreach (byte b in data)
@@ -244,7 +244,7 @@ namespace BralaNex.Listen
 			return sb.ToString();
 		}
 
-		private static byte[] fromHex(string text, int length)
+		internal static byte[] fromHex(string text, int length)
 		{
 			if (text.Length != length * 2)
 			{

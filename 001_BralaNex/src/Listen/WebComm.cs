@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -125,16 +124,11 @@ namespace BralaNex.Listen
 
 		private void ask()
 		{
-			StringBuilder uid = new StringBuilder();
-			foreach (byte b in uniqueID)
-			{
-				uid.Append(b.ToString("X2"));
-			}
 			string body;
 			HttpStatusCode status = 0;
 			try
 			{
-				request = (HttpWebRequest)WebRequest.Create(server.TrimEnd('/') + "/license?uid=" + uid.ToString());
+				request = (HttpWebRequest)WebRequest.Create(server.TrimEnd('/') + "/license?uid=" + LicenseCodeClass.toHex(uniqueID));
 				request.Timeout = 5000;
 				request.ReadWriteTimeout = 5000;
 				using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
@@ -169,7 +163,7 @@ namespace BralaNex.Listen
 				finish(null, ((int)status).ToString() + " " + body);
 				return;
 			}
-			byte[] code = fromHex(body, 256);
+			byte[] code = LicenseCodeClass.fromHex(body, 256);
 			if (code == null)
 			{
 				finish(null, "invalid answer");
@@ -218,23 +212,6 @@ namespace BralaNex.Listen
 			{
 				return "";
 			}
-		}
-
-		private static byte[] fromHex(string text, int length)
-		{
-			if (text == null || text.Length != length * 2)
-			{
-				return null;
-			}
-			byte[] data = new byte[length];
-			for (int i = 0; i < length; i++)
-			{
-				if (!byte.TryParse(text.Substring(i * 2, 2), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out data[i]))
-				{
-					return null;
-				}
-			}
-			return data;
 		}
 
 		/// <summary>
