@@ -44,7 +44,7 @@ namespace BralaNex.Tests
 		}
 
 		// MainForm's title is defaultName(name); checkSaveOrCancel passes what follows the first
-		// backslash, less the closing bracket (MainForm.cs:433-442).
+		// backslash, less the closing bracket.
 		private static string nameFromTitle(string loadedName)
 		{
 			string title = "*PRIVOVO DDC8(" + loadedName + ")";
@@ -52,7 +52,7 @@ namespace BralaNex.Tests
 			return name.Substring(0, name.Length - 1);
 		}
 
-		// MainForm's loadText handler (MainForm.3.cs:855-872): an edited block is saved through
+		// MainForm's loadText handler (projectControl1_projectEvent): an edited block is saved through
 		// checkSaveOrCancel first, then the chosen block's text is shown.
 		private class Editor
 		{

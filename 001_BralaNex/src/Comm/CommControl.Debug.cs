@@ -300,7 +300,7 @@ namespace BralaNex.Comm
 
 		/// <summary>
 		/// A 2PWM port has frequency outputs o5/o6 on its first two channels and the duty cycles
-		/// on the other two (shown as PWM1/PWM2, CommControl.3.cs:912).
+		/// on the other two (shown as PWM1/PWM2 by trvIO_DoubleClick).
 		/// </summary>
 		private bool isPWM_Hz(IO_Type type, int channel)
 		{
