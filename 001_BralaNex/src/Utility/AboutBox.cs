@@ -36,14 +36,17 @@ namespace BralaNex.Utility
 		/// </summary>
 		internal const string IconResource = "BralaNex.app.ico";
 
+		private readonly string company;
+		private readonly Button btnOk = new Button();
+
 		protected AboutBox(string company)
 		{
+			this.company = company;
 			Assembly asm = typeof(AboutBox).Assembly;
 			using (System.IO.Stream s = asm.GetManifestResourceStream(IconResource))
 			{
 				Icon = new Icon(s);
 			}
-			Text = LangTools.GetString1("sAbout") + " " + company;
 			FormBorderStyle = FormBorderStyle.FixedDialog;
 			MaximizeBox = false;
 			MinimizeBox = false;
@@ -67,8 +70,6 @@ namespace BralaNex.Utility
 			lblCopyright.Text = "Copyright (C) " + company;
 			lblCopyright.SetBounds(12, 66, 296, 20);
 
-			Button btnOk = new Button();
-			btnOk.Text = LangTools.GetString1("sBtnOk");
 			btnOk.DialogResult = DialogResult.OK;
 			btnOk.SetBounds(233, 105, 75, 23);
 
@@ -78,6 +79,19 @@ namespace BralaNex.Utility
 			Controls.Add(btnOk);
 			AcceptButton = btnOk;
 			CancelButton = btnOk;
+		}
+
+		/// <summary>
+		/// The box is built once at start; its caption and button follow the language chosen now.
+		/// </summary>
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			if (Visible)
+			{
+				Text = LangTools.GetString1("sAbout") + " " + company;
+				btnOk.Text = LangTools.GetString1("sBtnOk");
+			}
+			base.OnVisibleChanged(e);
 		}
 	}
 }
