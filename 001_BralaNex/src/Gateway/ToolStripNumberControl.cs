@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace BralaNex.Gateway
@@ -18,6 +19,15 @@ namespace BralaNex.Gateway
 					ValueChanged(this, e);
 				}
 			};
+		}
+
+		/// <summary>
+		/// Keeps the designer's size when AutoSize is false (Mono lays a hosted control out at its
+		/// preferred size, which hides the number behind the arrows).
+		/// </summary>
+		public override Size GetPreferredSize(Size constrainingSize)
+		{
+			return AutoSize ? base.GetPreferredSize(constrainingSize) : Size;
 		}
 
 		public NumericUpDown NumericUpDown
