@@ -251,10 +251,17 @@ namespace BralaNex.Tests
 				rig.Download(code, null, 4321);
 				Assert.Equal(LangTools.GetString("sPasswordErr"), rig.Boxes[rig.Boxes.Count - 1]);
 
+				// Nor is the locked program read under that password.
+				rig.Boxes.Clear();
+				TextEditorControl target = Editor("kept");
+				Assert.True(rig.Ctl.LoadDDC(target, rig.Rtb));
+				rig.UntilStop();
+				Assert.Equal(new[] { LangTools.GetString("sPasswordErr") }, rig.Boxes);
+				Assert.Equal("kept", target.Text);
+
 				rig.Ctl.ChangeDDC(toDo.EraseDDC);
 				rig.UntilStop();
 				Assert.Equal(LangTools.GetString("sComplete"), rig.Boxes[rig.Boxes.Count - 1]);
-				TextEditorControl target = Editor("kept");
 				Assert.True(rig.Ctl.LoadDDC(target, rig.Rtb));
 				rig.UntilStop();
 				Assert.Contains(LangTools.GetString("sBlankDDC"), rig.Rtb.Text);

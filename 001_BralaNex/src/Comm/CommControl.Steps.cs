@@ -211,11 +211,12 @@ namespace BralaNex.Comm
 		}
 
 		/// <summary>
-		/// Upload and compare (LoadDDC / compareDDC): read the system-register block for the
-		/// program's length, address and the firmware version, let the worker thread read the image
-		/// (doReadDDC), then check it with checkDDC and either decode it into the editor or compare
-		/// it with the compiled code. Debug mode is enabled only after the decoded text is in the
-		/// editor, because pasting it runs the editor's change handler, which disables it.
+		/// Upload and compare (LoadDDC / compareDDC): write the keyed-in password as the download
+		/// does, read the system-register block for the security, the program's length, address and
+		/// the firmware version, let the worker thread read the image (doReadDDC), then check it
+		/// with checkDDC and either decode it into the editor or compare it with the compiled code.
+		/// Debug mode is enabled only after the decoded text is in the editor, because pasting it
+		/// runs the editor's change handler, which disables it.
 		/// </summary>
 		private void ReadDDC_TimeSub()
 		{
@@ -225,11 +226,25 @@ namespace BralaNex.Comm
 				case 0:
 					ReadData = null;
 					waitCnt = 0;
-					SendReadSystemRegister();
+					SendPassword();
 					Process_Cnt++;
 					showRxTxPlus();
 					break;
 				case 1:
+					if (ReadData != null && ReadData[1] == WriteData[1] && ReadData[3] == WriteData[3] && ReadData[5] == WriteData[5])
+					{
+						ReadData = null;
+						waitCnt = 0;
+						SendReadSystemRegister();
+						Process_Cnt++;
+						showRxTxPlus();
+					}
+					else
+					{
+						waitOrFail(6, LangTools.GetString("sReadFailure"));
+					}
+					break;
+				case 2:
 					if (ReadData != null && ReadData[1] == SystemRegister.FC_ReadRegisters)
 					{
 						ReadSystemRegister(ReadData, 2);
@@ -242,6 +257,13 @@ namespace BralaNex.Comm
 							return;
 						}
 						updateSystemRegister();
+						if (systemRegister.DDC_Securiry != DdcSecuriry.Unlocked)
+						{
+							closePort();
+							MessageBox.Show(LangTools.GetString("sPasswordErr"), LangTools.GetString("sError"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
+							Do = toDo.Stop;
+							return;
+						}
 						Process_Cnt++;
 						showRxTxPlus();
 						// Finish is static and only the worker clears it; it is cleared here too so
