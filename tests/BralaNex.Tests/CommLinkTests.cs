@@ -310,6 +310,26 @@ namespace BralaNex.Tests
 		}
 
 		[Fact]
+		public void AJobGoesToTheControllerChosenNow()
+		{
+			using (StandIn a = new StandIn())
+			using (StandIn b = new StandIn())
+			using (CommControl ctl = Control("DDC32", "DDC32e"))
+			using (ModbusTcp readA = new ModbusTcp(a.Host, a.Port))
+			using (ModbusTcp readB = new ModbusTcp(b.Host, b.Port))
+			{
+				// Each controller found is chosen in the device list; A is polled first.
+				ctl.FindDDC32e(a.Host);
+				Assert.True(Pump(() => ctl.systemRegisterReady));
+				ctl.FindDDC32e(b.Host);
+				ctl.SendWriteNormalRegister(5, (ushort)4321);
+				Assert.True(Pump(() => readB.Read_Holding_Registers(5, 1, 1)[0] == 4321));
+				Assert.Equal(new ushort[] { 0 }, readA.Read_Holding_Registers(5, 1, 1));
+				ctl.Stop();
+			}
+		}
+
+		[Fact]
 		public void TimerPathPollsAGatewayOverUdp()
 		{
 			using (StandIn ddc = new StandIn())

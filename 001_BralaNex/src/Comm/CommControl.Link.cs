@@ -67,7 +67,16 @@ namespace BralaNex.Comm
 		void getHostname()
 		{
 			ipAddress = "";
-			DDC32eFinder finder = FindDDCByName(tscbDDC32e.Tag as List<DDC32eFinder>, tscbDDC32e.SelectedItem as string);
+			List<DDC32eFinder> list = tscbDDC32e.Tag as List<DDC32eFinder>;
+			DDC32eFinder finder = FindDDCByName(list, tscbDDC32e.SelectedItem as string);
+			int row = tscbDDC32e.SelectedIndex;
+			if ((finder == null) && (list != null) && (row >= 0) && (row < list.Count) && (row < tscbDDC32e1.Items.Count))
+			{
+				// A Config write renames the chosen controller in the list (ezUdpClient.Config):
+				// its rows show it as it stands now, so Restart and the next jobs find it.
+				finder = list[row];
+				tscbDDC32e.Items[row] = tscbDDC32e1.Items[row] = finder.Descriprion;
+			}
 			if (finder == null)
 			{
 				return;
@@ -102,7 +111,8 @@ namespace BralaNex.Comm
 			{
 				if (isDDC32eMode || isVirtualDDCMode)
 				{
-					if ((TcpConnection == null) || !TcpConnection.IsOpen)
+					// An open connection serves only the controller chosen now.
+					if ((TcpConnection == null) || !TcpConnection.IsOpen || !TcpConnection.IsTo(ipAddress, _port))
 					{
 						if (TcpConnection != null)
 						{

@@ -30,6 +30,14 @@ namespace BralaNex.myTcpClient
 			get { return (client != null) && client.Connected && (stream != null); }
 		}
 
+		/// <summary>
+		/// True when this connection is to host:port.
+		/// </summary>
+		public bool IsTo(string host, int port)
+		{
+			return (hostname == host) && (this.port == port);
+		}
+
 		void Connect()
 		{
 			Close();
