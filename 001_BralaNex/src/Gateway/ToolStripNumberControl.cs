@@ -12,6 +12,15 @@ namespace BralaNex.Gateway
 		public ToolStripNumberControl()
 			: base(new NumericUpDown())
 		{
+			// Mono docks the number's text box before the arrows, so it runs under them and a
+			// centred number hides there; laid out after them, it fills the room beside them.
+			foreach (Control part in NumericUpDown.Controls)
+			{
+				if (part is TextBox)
+				{
+					part.BringToFront();
+				}
+			}
 			NumericUpDown.ValueChanged += delegate(object sender, EventArgs e)
 			{
 				if (ValueChanged != null)
@@ -22,12 +31,12 @@ namespace BralaNex.Gateway
 		}
 
 		/// <summary>
-		/// Keeps the designer's size when AutoSize is false (Mono lays a hosted control out at its
-		/// preferred size, which hides the number behind the arrows).
+		/// The designer's size, autosized or not: under Mono a NumericUpDown reports no usable
+		/// preferred size (20 x 4), and laid out at it the number hides behind the arrows.
 		/// </summary>
 		public override Size GetPreferredSize(Size constrainingSize)
 		{
-			return AutoSize ? base.GetPreferredSize(constrainingSize) : Size;
+			return Size;
 		}
 
 		public NumericUpDown NumericUpDown
