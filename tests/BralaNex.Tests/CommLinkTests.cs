@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -325,6 +326,19 @@ namespace BralaNex.Tests
 				ctl.SendWriteNormalRegister(5, (ushort)4321);
 				Assert.True(Pump(() => readB.Read_Holding_Registers(5, 1, 1)[0] == 4321));
 				Assert.Equal(new ushort[] { 0 }, readA.Read_Holding_Registers(5, 1, 1));
+
+				// A Config write renames B as btnWrite_Click does: the chosen entry takes the new
+				// name, so the jobs after it still find B.
+				ToolStripComboBox devices = (ToolStripComboBox)typeof(CommControl).GetField("tscbDDC32e", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ctl);
+				DDC32eFinder chosen = ((List<DDC32eFinder>)devices.Tag).Find(x => x.ipAddress == b.Host);
+				using (ezUdpClient udp = new ezUdpClient())
+				{
+					Assert.True(udp.WriteNTConfig(chosen, chosen.IP, new byte[] { 255, 0, 0, 0 }, new byte[] { 127, 0, 0, 1 }, chosen.PORT, "B2", false));
+				}
+				typeof(CommControl).GetMethod("getHostname", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ctl, null);
+				Assert.Equal("B2@" + b.Host, devices.Text);
+				ctl.SendWriteNormalRegister(6, (ushort)99);
+				Assert.True(Pump(() => readB.Read_Holding_Registers(6, 1, 1)[0] == 99));
 				ctl.Stop();
 			}
 		}

@@ -70,12 +70,15 @@ namespace BralaNex.Comm
 			List<DDC32eFinder> list = tscbDDC32e.Tag as List<DDC32eFinder>;
 			DDC32eFinder finder = FindDDCByName(list, tscbDDC32e.SelectedItem as string);
 			int row = tscbDDC32e.SelectedIndex;
-			if ((finder == null) && (list != null) && (row >= 0) && (row < list.Count) && (row < tscbDDC32e1.Items.Count))
+			if ((finder == null) && (list != null) && (row >= 0))
 			{
-				// A Config write renames the chosen controller in the list (ezUdpClient.Config):
-				// its rows show it as it stands now, so Restart and the next jobs find it.
-				finder = list[row];
-				tscbDDC32e.Items[row] = tscbDDC32e1.Items[row] = finder.Descriprion;
+				// A Config write renames the chosen controller in the list (ezUdpClient.Config): the
+				// chosen rows take the name that no row shows, so Restart and the next jobs find it.
+				finder = list.Find(delegate(DDC32eFinder ddc) { return !tscbDDC32e.Items.Contains(ddc.Descriprion); });
+				if (finder != null)
+				{
+					tscbDDC32e.Items[row] = tscbDDC32e1.Items[row] = finder.Descriprion;
+				}
 			}
 			if (finder == null)
 			{
