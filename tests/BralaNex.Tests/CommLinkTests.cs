@@ -108,8 +108,8 @@ namespace BralaNex.Tests
 			{
 				Assert.True(udp.Preset_Single_Register(6, 77, 3));
 				Assert.Equal(new ushort[] { 77 }, udp.Read_Holding_Registers(6, 1, 3));
-				// The gateway port goes in the protocol-id field and comes back echoed.
-				Assert.Equal(new byte[] { 0xB9, 0x17 }, new byte[] { udp.RxData[2], udp.RxData[3] });
+				// Modbus's protocol id 0 goes out and comes back echoed.
+				Assert.Equal(new byte[] { 0, 0, 0, 0 }, new byte[] { udp.TxData[2], udp.TxData[3], udp.RxData[2], udp.RxData[3] });
 			}
 		}
 

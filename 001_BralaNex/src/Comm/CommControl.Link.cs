@@ -124,7 +124,7 @@ namespace BralaNex.Comm
 						TcpConnection = new TcpClientWithTimeout(ipAddress, _port, 2000);
 					}
 					TransId++;
-					byte[] reply = TcpConnection.Write(MbapFrame(data, TransId, 0));
+					byte[] reply = TcpConnection.Write(MbapFrame(data, TransId));
 					if ((reply != null) && (reply.Length > 7) && (((reply[0] << 8) | reply[1]) == TransId))
 					{
 						byte[] frame = new byte[reply.Length - 6];
@@ -139,7 +139,7 @@ namespace BralaNex.Comm
 						gw_UDP = new UDP_Server(gw_udp_port, udpArray);
 					}
 					TransId = UDP_Server.TransId;
-					gw_UDP.Send(MbapFrame(data, TransId, gw_udp_port), ipAddress);
+					gw_UDP.Send(MbapFrame(data, TransId), ipAddress);
 				}
 				else
 				{
@@ -163,16 +163,13 @@ namespace BralaNex.Comm
 		}
 
 		/// <summary>
-		/// [transaction id][protocol id][length][unit][pdu] for Modbus TCP (protocol 0) and the
-		/// gateway's UDP (the port as protocol id).
+		/// [transaction id][protocol id 0][length][unit][pdu], for Modbus TCP and the gateway's UDP.
 		/// </summary>
-		static byte[] MbapFrame(byte[] data, ushort tid, int protocol)
+		static byte[] MbapFrame(byte[] data, ushort tid)
 		{
 			byte[] frame = new byte[data.Length + 6];
 			frame[0] = (byte)(tid >> 8);
 			frame[1] = (byte)(tid & 255);
-			frame[2] = (byte)(protocol >> 8);
-			frame[3] = (byte)(protocol & 255);
 			frame[4] = (byte)(data.Length >> 8);
 			frame[5] = (byte)(data.Length & 255);
 			data.CopyTo(frame, 6);

@@ -533,9 +533,9 @@ namespace BralaNex.Comm
 
             this.txdata[0] = (byte)(TransId >> 8);
             this.txdata[1] = (byte)(TransId);
-            // Protocol identifier
-            this.txdata[2] = (byte)(_port >> 8);
-            this.txdata[3] = (byte)(_port);
+            // Protocol identifier: 0 for Modbus
+            this.txdata[2] = 0;
+            this.txdata[3] = 0;
             // Length field
             this.txdata[4] = (byte)((message.Length + 1) >> 8);
             this.txdata[5] = (byte)(message.Length + 1);
@@ -557,9 +557,9 @@ namespace BralaNex.Comm
 
             this.txdata[0] = (byte)(TransId >> 8);
             this.txdata[1] = (byte)(TransId);
-            // Protocol identifier
-            this.txdata[2] = (byte)(_port >> 8);
-            this.txdata[3] = (byte)(_port);
+            // Protocol identifier: 0 for Modbus
+            this.txdata[2] = 0;
+            this.txdata[3] = 0;
             // Length field
             this.txdata[4] = (byte)((message.Length) >> 8);
             this.txdata[5] = (byte)(message.Length);
