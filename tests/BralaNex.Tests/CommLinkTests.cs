@@ -97,6 +97,15 @@ namespace BralaNex.Tests
 				// More than the stand-in serves at once: its exception comes back as the code.
 				Assert.Null(tcp.Read_Holding_Registers(0, 200, 1));
 				Assert.Equal(Exception_Codes.ILLEGAL_DATA_ADDRESS, tcp.ErrorCode);
+
+				// A transfer that gets no answer shows its failure, whatever an earlier call left.
+				using (ModbusTcp none = new ModbusTcp(ddc.Host, 1))
+				{
+					none.ErrorCode = tcp.ErrorCode;
+					firmwareutility.Finish = false;
+					none.WriteDDC(new byte[10], 1, 0);
+					Assert.True(firmwareutility.Finish && firmwareutility.Error);
+				}
 			}
 		}
 

@@ -270,8 +270,8 @@ namespace BralaNex.Comm
                 Send(txdata, UnitId);
                 Ec = isError();
             }
-            if (Ec != Exception_Codes.OK) ErrorMessage = "Error : " + Ec;
             ErrorCode = Ec;
+            if (Ec != Exception_Codes.OK) ErrorMessage = "Error : " + Ec;
             return (Ec == Exception_Codes.OK);
         }
         public bool Preset_Multiple_Regs(UInt16 CoilAddr, UInt16[] data, byte UnitId)
@@ -306,8 +306,8 @@ namespace BralaNex.Comm
                 Send(txdata, UnitId);
                 Ec = isError();
             }
-            if (Ec != Exception_Codes.OK) ErrorMessage = "Error : " + Ec;
             ErrorCode = Ec;
+            if (Ec != Exception_Codes.OK) ErrorMessage = "Error : " + Ec;
             return (Ec == Exception_Codes.OK);
         }
         public UInt16[] Read_Holding_Registers(UInt16 RegAddr, UInt16 Length, byte UnitId)
@@ -525,6 +525,7 @@ namespace BralaNex.Comm
                 Send(message);
                 Ec = isError();
             }
+            ErrorCode = Ec;
             if (Ec != Exception_Codes.OK)
             {
                 if (showError)

@@ -338,11 +338,11 @@ namespace BralaNex.Comm
         Send(message, UnitId);
         Ec = isError();
       }
+      ErrorCode = Ec;
       if (Ec != Exception_Codes.OK)
       {
         ErrorMessage = "Error : " + Ec.ToString();
       }
-      ErrorCode = Ec;
       return Ec == Exception_Codes.OK;
     }
 
@@ -390,11 +390,11 @@ namespace BralaNex.Comm
         Send(message, UnitId);
         Ec = isError();
       }
+      ErrorCode = Ec;
       if (Ec != Exception_Codes.OK)
       {
         ErrorMessage = "Error : " + Ec.ToString();
       }
-      ErrorCode = Ec;
       return Ec == Exception_Codes.OK;
     }
 
@@ -583,6 +583,7 @@ namespace BralaNex.Comm
         Send(message);
         Ec = isError();
       }
+      ErrorCode = Ec;
       if (Ec != Exception_Codes.OK)
       {
         if (stopThread)

@@ -333,9 +333,9 @@ namespace BralaNex.Comm
                 Send(m_reqTCP, UnitId);
                 err = isError();
             }
+            ErrorCode = err;
             if (err != Exception_Codes.OK)
                 ErrorMessage = "Error : " + err;
-            ErrorCode = err;
             return err == Exception_Codes.OK;
         }
         /// <summary>
@@ -378,9 +378,9 @@ namespace BralaNex.Comm
                 Send(m_reqTCP, UnitId);
                 err = isError();
             }
+            ErrorCode = err;
             if (err != Exception_Codes.OK)
                 ErrorMessage = "Error : " + err;
-            ErrorCode = err;
             return err == Exception_Codes.OK;
         }
         /// <summary>
@@ -626,6 +626,7 @@ namespace BralaNex.Comm
                 Send(message);
                 Ec = isError();
             }
+            ErrorCode = Ec;
             if (Ec != Exception_Codes.OK)
             {
                 ErrorMessage = Ec.ToString();
