@@ -127,7 +127,7 @@ namespace BralaNex.Tests
 		[InlineData("R1 = R2 * R3", "19 81 82 83 FF")]
 		[InlineData("R1 = R2 / R3", "1A 81 82 83 FF")]
 		[InlineData("R1 = R2 % R3", "1B 81 82 83 FF")]
-		[InlineData("if R2 > R3", "05 D7 C8 82 83 FF")]
+		[InlineData("if R2 > R3\nendif", "05 D7 C8 82 83 FF 3B FF")]
 		public void EachOperatorCodesItsFunction(string line, string record)
 		{
 			Assert.Equal(record, Hex(Compile(line), 4));
@@ -216,6 +216,10 @@ namespace BralaNex.Tests
 			uint stored = 1234 ^ DDC_Const.passwordXor;
 			Assert.Equal(new byte[] { (byte)(stored >> 24), (byte)(stored >> 16), (byte)(stored >> 8), (byte)stored }, code.Take(4));
 			Assert.Equal("1234", coder.Password);
+			// Coding again (a recompile after an edit) gives the same image and one entry a line.
+			Assert.Equal(code, coder.Code);
+			Assert.Equal(0, coder.ErrorCount);
+			Assert.Equal(2, coder.Functions.Count);
 
 			code = Compile(Editor("C1 = C2"), new RichTextBox(), out coder);
 			Assert.Equal(DDC_Const.passwordXor, (uint)(code[0] << 24 | code[1] << 16 | code[2] << 8 | code[3]));
@@ -248,6 +252,7 @@ namespace BralaNex.Tests
 				new[] { "C1 = C2\nelse\n", "2 : " + LangTools.GetString("sElseNeedIf") },
 				new[] { "endif\n", "1 : " + LangTools.GetString("sEndifNeedIf") },
 				new[] { "if C1\nelse\nelif C2\nendif\n", "3 : " + LangTools.GetString("sElseNeedIf") },
+				new[] { "if C1\nC2 = C3\n", "3 : " + LangTools.GetString("sIfNeedEndif") },
 			};
 			foreach (string[] c in cases)
 			{
@@ -255,13 +260,16 @@ namespace BralaNex.Tests
 				RichTextBox rtb = new RichTextBox();
 				Compile(Editor(c[0]), rtb, out coder);
 				Assert.Contains(LangTools.GetString("sLine") + c[1], rtb.Text);
+				Assert.Equal(1, coder.ErrorCount);
 			}
 
 			DDC_Coder coder2;
 			RichTextBox rtb2 = new RichTextBox();
 			Compile(Editor("if C1\nendif C2\n"), rtb2, out coder2);
-			Assert.Equal(1, coder2.ErrorCount);
+			// The endif line is an error, so the if is left open too.
+			Assert.Equal(2, coder2.ErrorCount);
 			Assert.Contains(LangTools.GetString("sNoVarAfterEndif"), rtb2.Text);
+			Assert.Contains(LangTools.GetString("sIfNeedEndif"), rtb2.Text);
 		}
 
 		[Fact]

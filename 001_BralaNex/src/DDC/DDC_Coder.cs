@@ -36,7 +36,7 @@ namespace BralaNex.DDC
 		
 		/// <summary>
 		/// Holds one entry per editor line, in line order, with null for a line that failed to
-		/// code. Nothing here clears it, so calling Code again appends another set of entries.
+		/// code. Code starts it anew on each call.
 		/// </summary>
 		private List<FunctionBaseClass> functions = new List<FunctionBaseClass>();
 		private string password = "unknow";
@@ -208,9 +208,12 @@ namespace BralaNex.DDC
 				int i;
 				byte[] function_code;
 				
-				// Errors are counted again from zero on each call; error markers are only added
-				// and never cleared here.
+				// Errors, functions, definitions and the if nesting start anew on each call; error
+				// markers are only added and never cleared here.
 				errorCnt = 0;
+				functions.Clear();
+				defined.Clear();
+				listIF.Clear();
 				
 				for (int line_cnt = 0; line_cnt < count; line_cnt++)
 				{
@@ -243,11 +246,12 @@ namespace BralaNex.DDC
 					}
 					else  // pas d'erreur
 					{
-						// A bad if nesting gets a marker and a message but does not add to
-						// errorCnt, and the line's code is still kept.
+						// A bad if nesting gets a marker and a message and counts as an error;
+						// the line's code is still kept.
 						if (fc.EnumIf != EnumIF.NONE)
 							if (CheckIf(fc.EnumIf, line_cnt) == false)
 							{
+								errorCnt ++;
 								TextMarker tm = new TextMarker (offset + words[0].Offset, words[0].Word.Length, TextMarkerType.WaveLine, Color.Blue, Color.Blue);
 								txtEditor.Document.MarkerStrategy.AddMarker(tm);
 							}
@@ -257,6 +261,12 @@ namespace BralaNex.DDC
 					// TotalLength includes the line break, so offset stays in step with document
 					// positions.
 					offset += txtEditor.Document.GetLineSegment(line_cnt).TotalLength;
+				}
+				// An if block still open at the end is reported on the last line.
+				if (listIF.Count > 0)
+				{
+					errorCnt ++;
+					showMessage (LangTools.GetString("sIfNeedEndif"), true, count-1);
 				}
 				// revoi la passe + mot de passe avant
 				// calcul le mot de passe
