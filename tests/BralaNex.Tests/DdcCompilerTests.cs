@@ -108,6 +108,20 @@ namespace BralaNex.Tests
 			string text = Decode(code, null, rtb);
 			Assert.Equal(Program + " ", text);
 			Assert.Equal(code, Compile(text));
+
+			// Where "$" is a delimiter, the defined name comes as the three words $, max and $.
+			string folder = Path.Combine(Path.GetTempPath(), "syn_" + Path.GetRandomFileName());
+			Directory.CreateDirectory(folder);
+			string ddc8 = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SyntaxModes", "DDC8.syn"));
+			File.WriteAllText(Path.Combine(folder, "dollar.syn"), ddc8.Replace("Name=DDC8", "Name=DDC8$").Replace(";#", ";$#"));
+			HighlightingManager.AddSyntaxModeFolder(folder);
+			Directory.Delete(folder, true);
+			TextEditorControl editor = new TextEditorControl();
+			editor.SetHighlighting("DDC8$");
+			editor.Text = source;
+			DDC_Coder coder;
+			Assert.Equal(code, Compile(editor, new RichTextBox(), out coder));
+			Assert.Equal(0, coder.ErrorCount);
 		}
 
 		[Theory]

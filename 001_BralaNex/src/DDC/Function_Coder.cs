@@ -146,6 +146,14 @@ namespace BralaNex.DDC
                         if (offset < 0) return null;
 
                         string defName = textWords[offset].Word;
+                        // A name that arrives as the three words $, name and $ is joined, as
+                        // isUndefined does, and its last word is the one skipped below.
+                        string joined = isUndefined(textWords, offset);
+                        if (joined != "")
+                        {
+                            defName = joined;
+                            offset += 2;
+                        }
                         // The name must both start and end with '$'.
                         if (!defName.StartsWith("$") || !defName.EndsWith("$"))
                         {
