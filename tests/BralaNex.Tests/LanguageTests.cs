@@ -99,6 +99,21 @@ namespace BralaNex.Tests
 			Assert.Equal("錯誤", LangTools.GetString("sError"));
 		}
 
+		// A table saved as CSV (NTC, Modbus Master) comes back as it was, Chinese text included.
+		[Fact]
+		public void CsvTableComesBackAsSaved()
+		{
+			string file = Path.Combine(dir, "table.csv");
+			string[][] cases = { new[] { "zh-CN", "温度设定" }, new[] { "en-US", "溫度設定" } };
+			foreach (string[] c in cases)
+			{
+				LangTools.LanguageType = c[0];
+				Assert.True(BralaNex.Utility.CSV_Tool.toCSV(file, new List<string[]> { new[] { c[1], "1" } }, null));
+				bool isError;
+				Assert.Equal(new[] { c[1], "1" }, BralaNex.Utility.CSV_Tool.fromCSV(file, out isError)[0]);
+			}
+		}
+
 		// Every key the sources look up with a literal is in each of the three tables itself, not
 		// only through the fallback to English.
 		[Fact]

@@ -12,7 +12,7 @@ namespace BralaNex.Utility
             if (Language.LangTools.LanguageType == "zh-CN")
                 return "GB2312";
             else
-                return "BIG5"; /// 英文系统使用 ASCII 因为要转 big5 , gb2312 的中文输入
+                return "BIG5"; /// English uses Big5 too, so Chinese text saved there comes back
         }
 
         public static List<string[]> fromCSV(string filename , out bool isError)
@@ -24,18 +24,18 @@ namespace BralaNex.Utility
                 {
                     byte[] buffer=null;
 
-                    using (FileStream fs = new FileStream(filename, FileMode.Open))
+                    using (FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read))
                     {
                         buffer = new byte[fs.Length];
                         fs.Read(buffer, 0, (int)fs.Length);
                     }
                     byte[] utf8bytes;
-                    // English reads the file as ASCII, so any byte above 0x7F becomes '?'. Other
-                    // languages use GB2312 or Big5 according to GetCodeType.
+                    // The file is read in the code page toCSV writes: GB2312 for zh-CN, Big5
+                    // otherwise (GetCodeType); Big5 reads an ASCII file as ASCII does.
                     if(Language.LangTools.LanguageType == "en-US")
                     {
                         utf8bytes = System.Text.Encoding.Convert(
-                            System.Text.Encoding.ASCII,
+                            System.Text.Encoding.GetEncoding(GetCodeType()),
                             System.Text.Encoding.UTF8, buffer);
                     }
                     else
@@ -56,8 +56,8 @@ namespace BralaNex.Utility
                         string t = astr;
                         t = t.Trim();
                         
-                        // Anything after "//" is treated as a comment, so a field cannot contain
-                        // "//".
+                        // Anything after "//" is treated as a comment; toCSV writes a field's
+                        // "/" as "%2F".
                         int l = t.IndexOf("//");
                         if (l >= 0)
                             t = t.Substring(0, l).Trim();
@@ -80,9 +80,9 @@ namespace BralaNex.Utility
                         for (int i = 0; i < thestring.Length; i++)
                         {
                             thestring[i] = thestring[i].Trim();
-                            // Literal commas are stored as "%2C" and restored here, matching
-                            // toCSV.
-                            thestring[i] = thestring[i].Replace("%2C", ",");
+                            // Literal commas and slashes are stored as "%2C" and "%2F" and
+                            // restored here, matching toCSV.
+                            thestring[i] = thestring[i].Replace("%2C", ",").Replace("%2F", "/");
                         }
                         lst.Add(thestring);
                     }
@@ -127,8 +127,8 @@ namespace BralaNex.Utility
                 foreach (string str in strs)
                 {
                     // Commas in a field are escaped as "%2C" so they don't split the field on
-                    // reading.
-                    aline += str.Trim().Replace(",", "%2C") + ",";
+                    // reading, and slashes as "%2F" so "//" doesn't start a comment.
+                    aline += str.Trim().Replace(",", "%2C").Replace("/", "%2F") + ",";
                 }
                 // A row with no fields produces no line at all.
                 if (aline.EndsWith(","))
@@ -142,12 +142,13 @@ namespace BralaNex.Utility
                 try
                 {
 
-                    // The file is always written as code page 950 (Big5) whatever the language, so
-                    // a GB2312 or ASCII read of it may not round-trip.
-                    byte[] tobig5 = Encoding.Convert(Encoding.Unicode, Encoding.GetEncoding(950), Encoding.Unicode.GetBytes(strbuffer));
-                    FileStream fs = new FileStream(filename, FileMode.Create);
-                    fs.Write(tobig5, 0, tobig5.Length);
-                    fs.Close();
+                    // The file is written in the language's code page (GetCodeType), the one
+                    // fromCSV reads it in.
+                    byte[] tobig5 = Encoding.Convert(Encoding.Unicode, Encoding.GetEncoding(GetCodeType()), Encoding.Unicode.GetBytes(strbuffer));
+                    using (FileStream fs = new FileStream(filename, FileMode.Create))
+                    {
+                        fs.Write(tobig5, 0, tobig5.Length);
+                    }
                     return true;
                 }
                 catch
