@@ -31,6 +31,8 @@ namespace Language
 		public MakeLang()
 		{
 			InitializeComponent();
+			// The zh-TW shown checked at start is applied as a click on it would be.
+			TW_CheckedChanged(TW, EventArgs.Empty);
 		}
 
 		protected override void Dispose(bool disposing)
@@ -215,7 +217,7 @@ namespace Language
 		/// <summary>
 		/// Shared by all three radio buttons; only the newly checked one sets LanguageType to its
 		/// text, such as "zh-TW". The default zh-TW is checked before this handler is attached, so
-		/// it does not run for it.
+		/// the constructor calls it for that one.
 		/// </summary>
 		private void TW_CheckedChanged(object sender, System.EventArgs e)
 		{

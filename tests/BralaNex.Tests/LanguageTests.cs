@@ -99,6 +99,17 @@ namespace BralaNex.Tests
 			Assert.Equal("錯誤", LangTools.GetString("sError"));
 		}
 
+		// MakeLang translates into the zh-TW it shows checked, without a click on it.
+		[Fact]
+		public void MakeLangStartsWithTheShownLanguage()
+		{
+			LangTools.LanguageType = "en-US";
+			using (MakeLang form = new MakeLang())
+			{
+				Assert.Equal("錯誤", LangTools.GetString("sError"));
+			}
+		}
+
 		// A table saved as CSV (NTC, Modbus Master) comes back as it was, Chinese text included.
 		[Fact]
 		public void CsvTableComesBackAsSaved()
