@@ -348,6 +348,15 @@ namespace BralaNex.Tests
 				Assert.Equal("B2@" + b.Host, devices.Text);
 				ctl.SendWriteNormalRegister(6, (ushort)99);
 				Assert.True(Pump(() => readB.Read_Holding_Registers(6, 1, 1)[0] == 99));
+
+				// Renamed elsewhere and found again: its entry shows the new name.
+				using (ezUdpClient udp = new ezUdpClient())
+				{
+					DDC32eFinder other = udp.askWhoIsIP(b.Host);
+					Assert.True(udp.WriteNTConfig(other, other.IP, new byte[] { 255, 0, 0, 0 }, new byte[] { 127, 0, 0, 1 }, other.PORT, "B3", false));
+				}
+				ctl.FindDDC32e(b.Host);
+				Assert.Equal("B3@" + b.Host, devices.Text);
 				ctl.Stop();
 			}
 		}

@@ -49,7 +49,7 @@ namespace BralaNex.Comm {
         
         /// <summary>
         /// Controllers are kept unique by Hostname. A known one is replaced in place and keeps its
-        /// position, while a new one is appended.
+        /// position (its rows take its new description), while a new one is appended.
         /// </summary>
         public bool toFindDDC32e(DDC32eFinder ddc) {
             if (ddc != null) {
@@ -59,6 +59,9 @@ namespace BralaNex.Comm {
                     list = (List<DDC32eFinder>)tscbDDC32e.Tag;
                     for (int i = 0; i < list.Count; i++) {
                         if (list[i].Hostname == ddc.Hostname) {
+                            int row = tscbDDC32e.Items.IndexOf(list[i].Descriprion);
+                            if (row >= 0)
+                                tscbDDC32e.Items[row] = tscbDDC32e1.Items[row] = ddc.Descriprion;
                             list[i] = ddc;
                             if (i < tscbDDC32e.Items.Count)
                                 tscbDDC32e.SelectedItem = ddc.Descriprion;
@@ -243,7 +246,7 @@ namespace BralaNex.Comm {
                         var ip = toIp(txtIP.Text);
                         var msk = toIp(txtMask.Text);
                         var gw = toIp(txtgateway.Text);
-                        string name = txtName.Text;
+                        string name = txtName.Text.Trim();
                         // Checks run name, IP, mask, then gateway, and only the first failure is
                         // reported.
                         if (NameInvalid(name)) {
