@@ -199,9 +199,9 @@ namespace BralaNex {
 				return;
 			}
 			if (t.SelectionManager.SelectedText.Trim() != "") {
-				// Here the start of the selection is taken as the caret offset minus the selection
-				// length.
-				int Offset = textEditorControl1.ActiveTextAreaControl.Caret.Offset - t.SelectionManager.SelectedText.Length;
+				// The range starts at the selection's first character that is not whitespace,
+				// wherever the caret is in the selection.
+				int Offset = t.SelectionManager.SelectionCollection[0].Offset + t.SelectionManager.SelectedText.Length - t.SelectionManager.SelectedText.TrimStart().Length;
 				// The trimmed length is used, so surrounding whitespace in the selection is not
 				// part of the replaced range.
 				int TextLen = t.SelectionManager.SelectedText.Trim().Length;
