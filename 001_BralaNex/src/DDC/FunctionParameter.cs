@@ -701,15 +701,14 @@ namespace BralaNex.DDC
                             else
                             {
                                 string toParse = TextWords[i].Word;
-                                // A trailing "f" or "F" suffix is removed before parsing.
-                                // float.TryParse uses the current culture, so the decimal
-                                // separator follows the machine's regional settings.
+                                // A trailing "f" or "F" suffix is removed before parsing. The
+                                // decimal separator is '.', whatever the machine's culture.
                                 if (TextWords[i].Word.ToLower().EndsWith("f"))
                                 {
                                     toParse = toParse.Substring(0, toParse.Length - 1);
                                 }
                                 float parsedFloat;
-                                parsedBool = float.TryParse(toParse, out parsedFloat);
+                                parsedBool = float.TryParse(toParse, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out parsedFloat);
                                 if (parsedBool)
                                 {
                                     type = FunctionEnum.ParameterType.const_float;
@@ -1102,8 +1101,8 @@ namespace BralaNex.DDC
             }
         }
         /// <summary>
-        /// The smallest value the operand can hold. Many unsigned and boolean types return -3276.8
-        /// here, not 0. Range checks that rely on this would accept negative values for them.
+        /// The smallest value the operand can hold, used for range checks: 0 for the unsigned and
+        /// boolean types.
         /// </summary>
         public float MinValue
         {
@@ -1117,7 +1116,6 @@ namespace BralaNex.DDC
                     case FunctionEnum.ParameterType.cRevCoil:
                     case FunctionEnum.ParameterType.cNorReg:
                     case FunctionEnum.ParameterType.cRegisterU16:
-                    case FunctionEnum.ParameterType.cRegisterD1:
                     case FunctionEnum.ParameterType.cRegisterU32:
                     case FunctionEnum.ParameterType.cBranchU32:
                     case FunctionEnum.ParameterType.cCoilU16:
@@ -1125,11 +1123,13 @@ namespace BralaNex.DDC
                     case FunctionEnum.ParameterType.const_0:
                     case FunctionEnum.ParameterType.const_Null:
                     case FunctionEnum.ParameterType.const_End:
+                        return 0.0f;
+                    case FunctionEnum.ParameterType.cRegisterD1:
                         return -3276.8f;
                     case FunctionEnum.ParameterType.cRegisterD2:
                         return -327.68f;
                     case FunctionEnum.ParameterType.cRegisterS16:
-                        return -0x7fff;
+                        return -0x8000;
                     case FunctionEnum.ParameterType.cRegisterFloat:
                     case FunctionEnum.ParameterType.cRegisterS32:
                     case FunctionEnum.ParameterType.cBranchDef:
@@ -1383,7 +1383,7 @@ namespace BralaNex.DDC
                     case FunctionEnum.ParameterType.const_s32:
                         return intValue.ToString();
                     case FunctionEnum.ParameterType.const_float:
-                        return floatValue.ToString();
+                        return floatValue.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 }
                 return "";
             }
