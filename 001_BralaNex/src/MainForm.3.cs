@@ -35,10 +35,16 @@ namespace BralaNex
                 return;
             }
 
+            // The virtual DDC is ended only once closing can no longer be cancelled.
+            DialogResult killVirtualDDC = DialogResult.No;
             if (virtualddc.appExist)
             {
-                if (MessageBox.Show(LangTools.GetString("sKillVirtualDDC"), LangTools.GetString("sPleaseConfirm"), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) == DialogResult.Yes)
-                    virtualddc.Kill();
+                killVirtualDDC = MessageBox.Show(LangTools.GetString("sKillVirtualDDC"), LangTools.GetString("sPleaseConfirm"), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+                if (killVirtualDDC == DialogResult.Cancel)
+                {
+                    e.Cancel = true;
+                    return;
+                }
             }
 
             if (projectControl1.Loaded)
@@ -46,11 +52,12 @@ namespace BralaNex
                 if (projectControl1.AnyProjectUnsaved)
                 {
                     DialogResult result = MessageBox.Show(LangTools.GetString("sRUSaveAllProject"), LangTools.GetString("sExit"), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
-                    // Cancel here sets e.Cancel but does not return, so the port, format, address
-                    // and controller settings below are still written to the config even though
-                    // the form stays open.
+                    // Cancel keeps the form open and writes no settings.
                     if (result == DialogResult.Cancel)
+                    {
                         e.Cancel = true;
+                        return;
+                    }
                     else if (result == DialogResult.Yes)
                         projectControl1.SaveAllProject();
                 }
@@ -67,15 +74,18 @@ namespace BralaNex
                 systemXml.SelectedDDC32e = (string)tscbDDC32e.SelectedItem;
 
             systemXml.saveConfig();
+            if (killVirtualDDC == DialogResult.Yes)
+                virtualddc.Kill();
         }
 
         void SaveFile(string fileName)
         {
             try
             {
-                StreamWriter sw = File.CreateText(fileName);
-                sw.Write(textEditorControl1.Text);
-                sw.Close();
+                using (StreamWriter sw = File.CreateText(fileName))
+                {
+                    sw.Write(textEditorControl1.Text);
+                }
 
                 makeThisNoChanged();
 
@@ -864,11 +874,10 @@ namespace BralaNex
                         {
                             replaceEditor(pc.text);
                             setTitle(pc.name);
+                            // A plain Save then asks for a new file name instead of overwriting
+                            // the last standalone file.
+                            FileName = "";
                         }
-                        // FileName is cleared even when loading was cancelled, so a later plain
-                        // Save asks for a new file name instead of overwriting the last standalone
-                        // file.
-                        FileName = "";
                         break;
                     case BralaNex.Project.ProjectCommand.hideMe:
                         tsbShowProject.Checked = false;
