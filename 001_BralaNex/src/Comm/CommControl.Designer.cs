@@ -119,7 +119,7 @@ namespace BralaNex.Comm {
                 treeNode228,
                 treeNode229});
             System.Windows.Forms.TreeNode treeNode231 = new System.Windows.Forms.TreeNode("48");
-            System.Windows.Forms.TreeNode treeNode232 = new System.Windows.Forms.TreeNode("48");
+            System.Windows.Forms.TreeNode treeNode232 = new System.Windows.Forms.TreeNode("49");
             System.Windows.Forms.TreeNode treeNode233 = new System.Windows.Forms.TreeNode("50");
             System.Windows.Forms.TreeNode treeNode234 = new System.Windows.Forms.TreeNode("51");
             System.Windows.Forms.TreeNode treeNode235 = new System.Windows.Forms.TreeNode("52");
@@ -255,7 +255,7 @@ namespace BralaNex.Comm {
                 treeNode300,
                 treeNode301});
             System.Windows.Forms.TreeNode treeNode303 = new System.Windows.Forms.TreeNode("48");
-            System.Windows.Forms.TreeNode treeNode304 = new System.Windows.Forms.TreeNode("48");
+            System.Windows.Forms.TreeNode treeNode304 = new System.Windows.Forms.TreeNode("49");
             System.Windows.Forms.TreeNode treeNode305 = new System.Windows.Forms.TreeNode("50");
             System.Windows.Forms.TreeNode treeNode306 = new System.Windows.Forms.TreeNode("51");
             System.Windows.Forms.TreeNode treeNode307 = new System.Windows.Forms.TreeNode("52");
@@ -1125,7 +1125,7 @@ namespace BralaNex.Comm {
             treeNode231.Name = "Node20";
             treeNode231.Text = "48";
             treeNode232.Name = "Node21";
-            treeNode232.Text = "48";
+            treeNode232.Text = "49";
             treeNode233.Name = "Node22";
             treeNode233.Text = "50";
             treeNode234.Name = "Node23";
@@ -1405,7 +1405,7 @@ namespace BralaNex.Comm {
             treeNode303.Name = "Node20";
             treeNode303.Text = "48";
             treeNode304.Name = "Node21";
-            treeNode304.Text = "48";
+            treeNode304.Text = "49";
             treeNode305.Name = "Node22";
             treeNode305.Text = "50";
             treeNode306.Name = "Node23";

@@ -436,6 +436,7 @@ namespace BralaNex.Gateway
             // btnOk
             // 
             this.btnOk.DialogResult = System.Windows.Forms.DialogResult.Yes;
+            this.btnOk.Enabled = false;
             this.btnOk.Location = new System.Drawing.Point(106, 256);
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(75, 28);

@@ -469,8 +469,8 @@ namespace BralaNex.UcpClient
             // The packet must be exactly 4 header bytes plus a 128-byte body; any other size
             // leaves valid false and every field at its default.
             valid &= data.Length == (128 + index);
-            valid &= Finder_PORT == ((data[0] << 8) | data[1]);
-            valid &= ((data[2] << 8) | data[3]) == 128;
+            valid = valid && Finder_PORT == ((data[0] << 8) | data[1]);
+            valid = valid && ((data[2] << 8) | data[3]) == 128;
 
             // On a bad packet nothing past this point runs, so UnicastMode stays false and the
             // address arrays stay all zero.
