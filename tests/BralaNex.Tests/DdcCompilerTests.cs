@@ -358,6 +358,8 @@ namespace BralaNex.Tests
 			Assert.StartsWith("linear(,,)\n", DDC_Const.getToolTip("linear"));
 			Assert.Equal("U2R12 : " + LangTools.GetString("hlpRegister"), DDC_Const.getToolTip("U2R12"));
 			Assert.Null(DDC_Const.getToolTip("R1x"));
+			Assert.Null(DDC_Const.getToolTip("C1x"));
+			Assert.Null(DDC_Const.getToolTip("B1x"));
 			Assert.True(DDC_Const.isCoilRegBranch("U2R12"));
 			Assert.False(DDC_Const.isCoilRegBranch("SEC"));
 			DDC_Const.DDCHighlighting = DDC_Mode.DDC8;
