@@ -90,6 +90,9 @@ namespace BralaNex.Tests
 				call(form, "tsbSave_Click");
 				Assert.Equal("R1 = R2\nC1 = C2\n", File.ReadAllText(Path.Combine(dir, "plant.ddc")));
 				Assert.Equal(title, form.Text);
+				// A start that saves no settings leaves the recent files for the next one.
+				new BralaNex.Project.SystemXml();
+				Assert.Contains(Path.Combine(dir, "plant.ddc"), new BralaNex.Project.SystemXml().RecentFiles);
 			}
 		}
 
