@@ -246,7 +246,7 @@ namespace BralaNex.Comm {
                         var ip = toIp(txtIP.Text);
                         var msk = toIp(txtMask.Text);
                         var gw = toIp(txtgateway.Text);
-                        string name = txtName.Text.Trim();
+                        string name = txtName.Text;
                         // Checks run name, IP, mask, then gateway, and only the first failure is
                         // reported.
                         if (NameInvalid(name)) {
