@@ -136,7 +136,7 @@ namespace BralaNex.Tests
 				root = root.Parent;
 			}
 			SortedSet<string> keys = new SortedSet<string>();
-			foreach (string part in new string[] { "001_BralaNex", "002_Language" })
+			foreach (string part in new string[] { "001_BralaNex", "Language" })
 			{
 				foreach (string file in Directory.GetFiles(Path.Combine(root.FullName, part), "*.cs", SearchOption.AllDirectories))
 				{
