@@ -65,7 +65,7 @@ namespace BralaNex.Tests
 				string config = (dir.Parent != null) ? dir.Parent.Name : "Debug";
 				for (; dir != null; dir = dir.Parent)
 				{
-					string exe = Path.Combine(dir.FullName, "001_BralaNex", "bin", config, "net48", "virtualddc", "virtualddc.exe");
+					string exe = Path.Combine(dir.FullName, "BralaNex", "bin", config, "net48", "virtualddc", "virtualddc.exe");
 					if (File.Exists(exe))
 					{
 						return exe;

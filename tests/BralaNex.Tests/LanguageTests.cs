@@ -131,12 +131,12 @@ namespace BralaNex.Tests
 		public void EveryLookedUpKeyIsInEachTable()
 		{
 			DirectoryInfo root = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-			while (!Directory.Exists(Path.Combine(root.FullName, "001_BralaNex")))
+			while (!Directory.Exists(Path.Combine(root.FullName, "BralaNex")))
 			{
 				root = root.Parent;
 			}
 			SortedSet<string> keys = new SortedSet<string>();
-			foreach (string part in new string[] { "001_BralaNex", "Language" })
+			foreach (string part in new string[] { "BralaNex", "Language" })
 			{
 				foreach (string file in Directory.GetFiles(Path.Combine(root.FullName, part), "*.cs", SearchOption.AllDirectories))
 				{
