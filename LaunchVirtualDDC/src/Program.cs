@@ -6,7 +6,7 @@ namespace LaunchVirtualDDC
 {
     class Program
     {
-        static string myAppName
+        static string AppName
         {
             get
             {
@@ -20,13 +20,13 @@ namespace LaunchVirtualDDC
             {
                 // StartupPath is the launcher's own folder, so the app is only looked for beside
                 // the launcher, not on PATH or the current directory.
-                return System.Windows.Forms.Application.StartupPath + "/" + myAppName + ".exe";
+                return System.Windows.Forms.Application.StartupPath + "/" + AppName + ".exe";
             }
         }
 
         static void RunCommand(string cmd, string para)
         {
-            using (Process pro = new Process())
+            using (Process process = new Process())
             {
                 ProcessStartInfo info = new ProcessStartInfo(cmd);
                 info.Arguments = para;
@@ -35,19 +35,14 @@ namespace LaunchVirtualDDC
                 // console window is shown for it.
                 info.UseShellExecute = false;
                 info.RedirectStandardOutput = false;
-                if ((para != ""))
-                {
-                    info.Arguments = para;
-                }
                 try
                 {
-                    pro.StartInfo = info;
-                    pro.Start();
+                    process.StartInfo = info;
+                    process.Start();
                     // The id is read before Close, which releases the handle to the started
                     // process without ending it.
-                    int id = pro.Id;
-                    pro.Close();
-                    pro.Dispose();
+                    int id = process.Id;
+                    process.Close();
                     Console.Write("Virtual DDC has launched!(" + id.ToString() + ")");
                 }
                 catch (Exception ex)
@@ -74,7 +69,7 @@ namespace LaunchVirtualDDC
             {
                 // GetProcessesByName matches the name without ".exe", so this must stay the bare
                 // name that AppFullName extends.
-                Process[] ps = Process.GetProcessesByName(myAppName);
+                Process[] ps = Process.GetProcessesByName(AppName);
                 if (!(ps == null || ps.Length <= 0))
                 {
                     Console.Write("Virtual DDC already exists!");
