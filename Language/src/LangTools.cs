@@ -15,24 +15,22 @@ namespace Language
         private static String rootNodeName = "ICDTLANG";
         private static String LangFileName { get { return StartupPath + "\\Language.conf"; } }
         public static String StartupPath = Application.StartupPath;
-        private static TestLang tl = new TestLang();
+        private static TestLang testLang = new TestLang();
         public static Boolean EnableEnglish = true;
 
         public static bool isZhTw
         {
-            get { return (languageType).Equals("zh-TW"); }
+            get { return languageType.Equals("zh-TW"); }
         }
         public static bool isZhCN
         {
-            get { return (languageType).Equals("zh-CN"); }
+            get { return languageType.Equals("zh-CN"); }
         }
         public static String CodeType
         {
             get
             {
-                // This reads the property, while the next branch reads the field; both return the
-                // same value.
-                if (LanguageType == "zh-CN")
+                if (languageType == "zh-CN")
                     return "GB2312";
                 else if (languageType == "zh-TW")
                     return "BIG5";
@@ -82,10 +80,10 @@ namespace Language
                 {
                 }
             }
-            tl.setLang(languageType);
-            // The resource base name is fixed; only the thread culture set by tl.setLang chooses
+            testLang.setLang(languageType);
+            // The resource base name is fixed; only the thread culture set by testLang.setLang chooses
             // which satellite resources are read, so this must run after setLang.
-            rm = new ResourceManager("Language.ICDT", tl.GetType().Assembly);
+            rm = new ResourceManager("Language.ICDT", testLang.GetType().Assembly);
         }
 
         private static bool saveLanguage(String LangType)
@@ -121,9 +119,9 @@ namespace Language
                 // Setting the language also writes the settings file, so the choice survives
                 // restarts.
                 languageType = value;
-                tl.setLang(value);
+                testLang.setLang(value);
                 saveLanguage(value);
-                rm = new ResourceManager("Language.ICDT", tl.GetType().Assembly);
+                rm = new ResourceManager("Language.ICDT", testLang.GetType().Assembly);
             }
         }
 
