@@ -1,4 +1,3 @@
-using Language;
 using System;
 using System.ComponentModel;
 using System.IO;
@@ -47,45 +46,37 @@ namespace Language
 		/// fragment cut at a '+'. The file path header is written once per file, before its first
 		/// entry.
 		/// </summary>
-		private void writeout(StreamWriter sw, ref bool flag, string text, int cnt, string FullName)
+		private void writeout(StreamWriter sw, ref bool headerWritten, string text, int cnt, string fullName)
 		{
-			string text2 = "";
+			string cutMark = "";
 			if (!text.EndsWith(")"))
 			{
 				text += ")";
-				text2 = "+";
+				cutMark = "+";
 			}
-			string text3 = text.Substring(text.IndexOf('"') + 1);
-			if (text3.IndexOf('"') > 1)
+			string entry = text.Substring(text.IndexOf('"') + 1);
+			if (entry.IndexOf('"') > 1)
 			{
-				text3 = text3.Substring(0, text3.IndexOf('"'));
-				text3 = LangTools.GetString(text3);
-				if (!text3.StartsWith("?"))
+				entry = entry.Substring(0, entry.IndexOf('"'));
+				entry = LangTools.GetString(entry);
+				if (!entry.StartsWith("?"))
 				{
-					text3 = "";
+					entry = "";
 				}
 			}
 			else
 			{
 				// "@@" marks a lookup whose key could not be read as a literal.
-				text3 = "@@" + text;
+				entry = "@@" + text;
 			}
-			if (text3 != "")
+			if (entry != "")
 			{
-				if (!flag)
+				if (!headerWritten)
 				{
-					sw.WriteLine("//" + FullName);
+					sw.WriteLine("//" + fullName);
 				}
-				sw.WriteLine(string.Concat(new string[]
-				{
-					text3,
-					"//",
-					text,
-					";    //",
-					text2,
-					cnt.ToString()
-				}));
-				flag = true;
+				sw.WriteLine(entry + "//" + text + ";    //" + cutMark + cnt.ToString());
+				headerWritten = true;
 			}
 		}
 
@@ -99,8 +90,8 @@ namespace Language
 			{
 				if (fileInfo.Extension.ToLower().EndsWith(".cs"))
 				{
-					bool flag = false;
-					int num = 0;
+					bool headerWritten = false;
+					int lineNo = 0;
 					using (StreamReader streamReader = new StreamReader(fileInfo.FullName))
 					{
 						while (streamReader.Peek() >= 0)
@@ -109,30 +100,30 @@ namespace Language
 							while (text.IndexOf("LangTools.GetString") >= 0)
 							{
 							    text = text.Substring(text.IndexOf("LangTools.GetString"));
-							    int num2 = text.IndexOf(')');
-								int num3 = text.IndexOf('+');
+							    int closeAt = text.IndexOf(')');
+								int plusAt = text.IndexOf('+');
 								// A '+' before the first ')' means a concatenated argument, so the
 								// fragment is cut before the '+'. A lookup with no ')' on its line
 								// is skipped.
-								if (num2 >= 0 && (num3 > num2 || num3 < 0))
+								if (closeAt >= 0 && (plusAt > closeAt || plusAt < 0))
 								{
-									string text2 = text.Substring(0, num2 + 1);
-									text = text.Substring(text2.Length);
-									writeout(sw, ref flag, text2, num, fileInfo.FullName);
+									string call = text.Substring(0, closeAt + 1);
+									text = text.Substring(call.Length);
+									writeout(sw, ref headerWritten, call, lineNo, fileInfo.FullName);
 								}
 								else
 								{
-									if (num3 < 0 || num2 <= num3)
+									if (plusAt < 0 || closeAt <= plusAt)
 									{
 										break;
 									}
-									string text3 = text.Substring(0, num3);
-									text = text.Substring(text3.Length);
-									writeout(sw, ref flag, text3, num, fileInfo.FullName);
+									string fragment = text.Substring(0, plusAt);
+									text = text.Substring(fragment.Length);
+									writeout(sw, ref headerWritten, fragment, lineNo, fileInfo.FullName);
 								}
 							}
-							// Counts every line, so cnt is zero-based.
-							num++;
+							// Counts every line, so lineNo is zero-based.
+							lineNo++;
 						}
 						
 					}
@@ -164,7 +155,7 @@ namespace Language
             }
 		}
 
-		private void TW_CheckedChanged(object sender, EventArgs e)
+		private void Lang_CheckedChanged(object sender, EventArgs e)
 		{
 			RadioButton radioButton = (RadioButton)sender;
 			if (radioButton.Checked)
@@ -208,7 +199,7 @@ namespace Language
 			this.US.TabIndex = 6;
 			this.US.Text = "en-US";
 			this.US.UseVisualStyleBackColor = true;
-			this.US.CheckedChanged += new EventHandler(this.TW_CheckedChanged);
+			this.US.CheckedChanged += new EventHandler(this.Lang_CheckedChanged);
 			this.CN.AutoSize = true;
 			this.CN.Location = new System.Drawing.Point(170, 95);
 			this.CN.Name = "CN";
@@ -216,7 +207,7 @@ namespace Language
 			this.CN.TabIndex = 5;
 			this.CN.Text = "zh-CN";
 			this.CN.UseVisualStyleBackColor = true;
-			this.CN.CheckedChanged += new EventHandler(this.TW_CheckedChanged);
+			this.CN.CheckedChanged += new EventHandler(this.Lang_CheckedChanged);
 			this.TW.AutoSize = true;
 			this.TW.Checked = true;
 			this.TW.Location = new System.Drawing.Point(170, 70);
@@ -226,7 +217,7 @@ namespace Language
 			this.TW.TabStop = true;
 			this.TW.Text = "zh-TW";
 			this.TW.UseVisualStyleBackColor = true;
-			this.TW.CheckedChanged += new EventHandler(this.TW_CheckedChanged);
+			this.TW.CheckedChanged += new EventHandler(this.Lang_CheckedChanged);
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6f, 12f);
 			this.AutoScaleMode = AutoScaleMode.Font;
 			this.ClientSize = new System.Drawing.Size(292, 266);
