@@ -23,7 +23,7 @@ namespace Language
 		private System.Windows.Forms.RadioButton CN;
 		private System.Windows.Forms.RadioButton US;
 		private System.Windows.Forms.Button btnCut;
-		private System.Windows.Forms.Button btnSolt;
+		private System.Windows.Forms.Button btnSort;
 		private System.Windows.Forms.OpenFileDialog openFileDialog2;
 		private System.Windows.Forms.Button btnCutError;
 
@@ -32,7 +32,7 @@ namespace Language
 		{
 			InitializeComponent();
 			// The zh-TW shown checked at start is applied as a click on it would be.
-			TW_CheckedChanged(TW, EventArgs.Empty);
+			Lang_CheckedChanged(TW, EventArgs.Empty);
 		}
 
 		protected override void Dispose(bool disposing)
@@ -55,7 +55,7 @@ namespace Language
 			this.CN = new System.Windows.Forms.RadioButton();
 			this.US = new System.Windows.Forms.RadioButton();
 			this.btnCut = new System.Windows.Forms.Button();
-			this.btnSolt = new System.Windows.Forms.Button();
+			this.btnSort = new System.Windows.Forms.Button();
 			this.openFileDialog2 = new System.Windows.Forms.OpenFileDialog();
 			this.btnCutError = new System.Windows.Forms.Button();
 			this.SuspendLayout();
@@ -92,7 +92,7 @@ namespace Language
 			this.TW.TabStop = true;
 			this.TW.Text = "zh-TW";
 			this.TW.UseVisualStyleBackColor = true;
-			this.TW.CheckedChanged += new System.EventHandler(this.TW_CheckedChanged);
+			this.TW.CheckedChanged += new System.EventHandler(this.Lang_CheckedChanged);
 			// 
 			// CN
 			// 
@@ -103,7 +103,7 @@ namespace Language
 			this.CN.TabIndex = 2;
 			this.CN.Text = "zh-CN";
 			this.CN.UseVisualStyleBackColor = true;
-			this.CN.CheckedChanged += new System.EventHandler(this.TW_CheckedChanged);
+			this.CN.CheckedChanged += new System.EventHandler(this.Lang_CheckedChanged);
 			// 
 			// US
 			// 
@@ -114,7 +114,7 @@ namespace Language
 			this.US.TabIndex = 3;
 			this.US.Text = "en-US";
 			this.US.UseVisualStyleBackColor = true;
-			this.US.CheckedChanged += new System.EventHandler(this.TW_CheckedChanged);
+			this.US.CheckedChanged += new System.EventHandler(this.Lang_CheckedChanged);
 			// 
 			// btnCut
 			// 
@@ -126,15 +126,15 @@ namespace Language
 			this.btnCut.UseVisualStyleBackColor = true;
 			this.btnCut.Click += new System.EventHandler(this.btnCut_Click);
 			// 
-			// btnSolt
+			// btnSort
 			// 
-			this.btnSolt.Location = new System.Drawing.Point(189, 207);
-			this.btnSolt.Name = "btnSolt";
-			this.btnSolt.Size = new System.Drawing.Size(75, 23);
-			this.btnSolt.TabIndex = 5;
-			this.btnSolt.Text = "比照排序";
-			this.btnSolt.UseVisualStyleBackColor = true;
-			this.btnSolt.Click += new System.EventHandler(this.btnSolt_Click);
+			this.btnSort.Location = new System.Drawing.Point(189, 207);
+			this.btnSort.Name = "btnSort";
+			this.btnSort.Size = new System.Drawing.Size(75, 23);
+			this.btnSort.TabIndex = 5;
+			this.btnSort.Text = "比照排序";
+			this.btnSort.UseVisualStyleBackColor = true;
+			this.btnSort.Click += new System.EventHandler(this.btnSort_Click);
 			// 
 			// openFileDialog2
 			// 
@@ -158,7 +158,7 @@ namespace Language
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.ClientSize = new System.Drawing.Size(292, 266);
 			this.Controls.Add(this.btnCutError);
-			this.Controls.Add(this.btnSolt);
+			this.Controls.Add(this.btnSort);
 			this.Controls.Add(this.btnCut);
 			this.Controls.Add(this.US);
 			this.Controls.Add(this.CN);
@@ -219,7 +219,7 @@ namespace Language
 		/// text, such as "zh-TW". The default zh-TW is checked before this handler is attached, so
 		/// the constructor calls it for that one.
 		/// </summary>
-		private void TW_CheckedChanged(object sender, System.EventArgs e)
+		private void Lang_CheckedChanged(object sender, System.EventArgs e)
 		{
 			RadioButton rb=(RadioButton)sender;
 
@@ -262,7 +262,7 @@ namespace Language
 		/// <summary>
 		/// Orders the second file's lines by the key order of the first file.
 		/// </summary>
-		private void btnSolt_Click(object sender, System.EventArgs e)
+		private void btnSort_Click(object sender, System.EventArgs e)
 		{
 			if(openFileDialog1.ShowDialog()==DialogResult.OK && File.Exists(openFileDialog1.FileName))
 			{

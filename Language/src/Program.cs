@@ -15,10 +15,7 @@ namespace Language
             Application.SetCompatibleTextRenderingDefault(false);
 
             // Only MakeLang is run; TestLang is not opened here and args is not read.
-            MakeLang tool = new MakeLang();
-
-
-            Application.Run(tool);
+            Application.Run(new MakeLang());
         }
     }
 }
