@@ -317,8 +317,7 @@ namespace Language
 							}
 						}
 
-						string[] langfiles=langs.ToArray();
-						File.WriteAllLines(saveFileDialog1.FileName,langfiles);
+						File.WriteAllLines(saveFileDialog1.FileName,langs.ToArray());
                         MessageBox.Show("OK");
                     }
                 }
