@@ -263,7 +263,7 @@ namespace BralaNex.Listen
 		#endregion
 
 		#region 資料處理
-		private byte[] combinByte(byte[] data1,byte[] data2) //合併Byte陣列
+		private byte[] combineByte(byte[] data1,byte[] data2) //合併Byte陣列
 		{
 			// With one side null, the other array is returned as is, not copied.
 			if(data1==null)
@@ -645,7 +645,7 @@ namespace BralaNex.Listen
 					if(data!=null)
 					{
 						rxData=true;
-						revBuf=combinByte(revBuf,data); 
+						revBuf=combineByte(revBuf,data); 
 						// Only the ten-byte reply to the search probe is matched here, and only
 						// while no key has been found yet.
 						if(!deviceReady && revBuf!=null && revBuf.Length==TxAllWelCome.Length &&
