@@ -8,7 +8,7 @@ using Language;
 namespace BralaNex.Comm
 {
 	/// <summary>
-	/// The timer steps timer1_Tick dispatches (CommControl.3.cs) that read from the controller:
+	/// The timer steps timer1_Tick dispatches (CommControl.Events.cs) that read from the controller:
 	/// polling, program upload and compare, translator table, gateway state, NTC/RF/BACnet and
 	/// the loader comm format. Each call does one step; Process_Cnt holds the step and waitCnt the
 	/// ticks spent waiting for the current reply.
