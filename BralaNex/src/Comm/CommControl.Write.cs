@@ -303,7 +303,7 @@ namespace BralaNex.Comm
                 case 2:
                     // Only a reply whose function byte is 0x03 (the register read) advances this
                     // step; anything else keeps waiting without a limit.
-                    if (ReadData != null && ReadData[1] == (byte)0x03)
+                    if (ReadData != null && ReadData[1] == SystemRegister.FC_ReadRegisters)
                     {
                         ReadSystemRegister(ReadData, 2);
                         if (!systemRegister.Error) updateSystemRegister();
@@ -387,7 +387,7 @@ namespace BralaNex.Comm
                     }
                     break;
                 case 2:
-                    if (ReadData != null && ReadData[1] == (byte)0x03)
+                    if (ReadData != null && ReadData[1] == SystemRegister.FC_ReadRegisters)
                     {
                         ReadSystemRegister(ReadData, 2);
                         if (!systemRegister.Error) updateSystemRegister();
@@ -543,7 +543,7 @@ namespace BralaNex.Comm
                     break;
 
                 case 2:
-                    if (ReadData != null && ReadData[1] == (byte)0x03)
+                    if (ReadData != null && ReadData[1] == SystemRegister.FC_ReadRegisters)
                     {
                         ReadSystemRegister(ReadData, 2);
                         if (!systemRegister.Error) updateSystemRegister();
