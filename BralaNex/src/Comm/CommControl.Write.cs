@@ -19,7 +19,7 @@ namespace BralaNex.Comm
     {
         public bool SendDDC(byte[] ddcData, byte[] Comments, RichTextBox rtb)
         {
-            if (!checkSupprotDDC())
+            if (!checkSupportDDC())
                 return false;
 
             // The 11 extra bytes are the 7-byte header (version, 2-byte length, 4-byte date

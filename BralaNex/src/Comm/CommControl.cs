@@ -57,7 +57,7 @@ namespace BralaNex.Comm
         private byte[] NewDdc = null;
         private byte[] CommentCode = null;
         private SerialPort serialPort1;
-        private StopBits preStopButs;
+        private StopBits preStopBits;
         private Parity preParity = Parity.None;
         private Firmware firmware;
         private byte[] wLicenseCode;
@@ -317,7 +317,7 @@ namespace BralaNex.Comm
             return this.debugCoilRegBranch.Value;
         }
 
-        private bool checkSupprotDDC()
+        private bool checkSupportDDC()
         {
             if (this.isUnsupportDDC)
             {
@@ -380,7 +380,7 @@ namespace BralaNex.Comm
         /// </summary>
         private bool doLoadDDC(TextEditorControl editor, RichTextBox rtbmsg)
         {
-            if (this.checkSupprotDDC())
+            if (this.checkSupportDDC())
             {
                 this.DDC_Data = null;
                 this.Process_Cnt = 0;
@@ -466,23 +466,23 @@ namespace BralaNex.Comm
             {
                 if (this.ipAddress != "")
                 {
-                    this.TcpSendThread = new Thread(new ThreadStart(this.TcpSentDDC));
+                    this.TcpSendThread = new Thread(new ThreadStart(this.TcpSendDDC));
                     this.TcpSendThread.Start();
                 }
             }
             else if (this.isGatewayMode)
             {
-                this.TcpSendThread = new Thread(new ThreadStart(this.UdpSentDDC));
+                this.TcpSendThread = new Thread(new ThreadStart(this.UdpSendDDC));
                 this.TcpSendThread.Start();
             }
             else
             {
-                this.TcpSendThread = new Thread(new ThreadStart(this.UartSentDDC));
+                this.TcpSendThread = new Thread(new ThreadStart(this.UartSendDDC));
                 this.TcpSendThread.Start();
             }
         }
 
-        private void TcpSentDDC()
+        private void TcpSendDDC()
         {
             using (ModbusTcp lp = new ModbusTcp(this.ipAddress, this._port))
             {
@@ -490,7 +490,7 @@ namespace BralaNex.Comm
             }
         }
 
-        private void UdpSentDDC()
+        private void UdpSendDDC()
         {
             if (this.gw_UDP != null)
             {
@@ -506,7 +506,7 @@ namespace BralaNex.Comm
             }
         }
 
-        private void UartSentDDC()
+        private void UartSendDDC()
         {
             using (ModbusRTU lru = new ModbusRTU(this.serialPort1))
             {
@@ -575,7 +575,7 @@ namespace BralaNex.Comm
                 {
                     if (this.ipAddress != "")
                     {
-                        this.TcpSendThread = new Thread(new ThreadStart(this.TcpSentFirmware));
+                        this.TcpSendThread = new Thread(new ThreadStart(this.TcpSendFirmware));
                         this.TcpSendThread.Start();
                         this.timer1.Interval = 100;
                         this.Do = toDo.SendFirmware;
@@ -583,7 +583,7 @@ namespace BralaNex.Comm
                 }
                 else if (!this.isGatewayMode)
                 {
-                    this.TcpSendThread = new Thread(new ThreadStart(this.UartSentFirmware));
+                    this.TcpSendThread = new Thread(new ThreadStart(this.UartSendFirmware));
                     this.TcpSendThread.Start();
                     this.timer1.Interval = 100;
                     this.Do = toDo.SendFirmware;
@@ -591,7 +591,7 @@ namespace BralaNex.Comm
             }
         }
 
-        private void TcpSentFirmware()
+        private void TcpSendFirmware()
         {
             using (ModbusTcp lp = new ModbusTcp(this.ipAddress, this._port))
             {
@@ -599,7 +599,7 @@ namespace BralaNex.Comm
             }
         }
 
-        private void UartSentFirmware()
+        private void UartSendFirmware()
         {
             using (ModbusRTU lru = new ModbusRTU(this.serialPort1))
             {
@@ -782,19 +782,19 @@ namespace BralaNex.Comm
         private void SaveCommType()
         {
             this.preBaudRate = this.serialPort1.BaudRate;
-            this.preStopButs = this.serialPort1.StopBits;
+            this.preStopBits = this.serialPort1.StopBits;
             this.preParity = this.serialPort1.Parity;
         }
 
         private void LoadCommType()
         {
             // StopBits.None is used as the "nothing saved yet" marker, so restoring is skipped
-            // until SaveCommType has run at least once; preStopButs starts at its default value,
+            // until SaveCommType has run at least once; preStopBits starts at its default value,
             // StopBits.None.
-            if (this.preStopButs != StopBits.None)
+            if (this.preStopBits != StopBits.None)
             {
                 this.serialPort1.BaudRate = this.preBaudRate;
-                this.serialPort1.StopBits = this.preStopButs;
+                this.serialPort1.StopBits = this.preStopBits;
                 this.serialPort1.Parity = this.preParity;
             }
         }
