@@ -270,7 +270,7 @@ namespace BralaNex.Comm
 						// a result left by an earlier job is not read as this one's.
 						firmwareutility.Finish = false;
 						firmwareutility.Error = false;
-						TcpSendThread = null;
+						transferThread = null;
 						if (systemRegister.DDC_Length > 0)
 						{
 							doReadDDC();
@@ -284,7 +284,7 @@ namespace BralaNex.Comm
 				default:
 					// The worker writes DDC_Data and ends; its progress shows in the status label.
 					// Its end is taken from the thread itself, since Finish is not set on every path.
-					if (TcpSendThread != null && TcpSendThread.IsAlive)
+					if (transferThread != null && transferThread.IsAlive)
 					{
 						tssLabel.Text = firmwareutility.Message;
 						return;

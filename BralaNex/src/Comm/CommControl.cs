@@ -63,7 +63,7 @@ namespace BralaNex.Comm
         private byte[] wLicenseCode;
         private byte[] UniqueId;
         private int ReadGwStateCnt;
-        private Thread TcpSendThread;
+        private Thread transferThread;
         private ushort TransId = 0;
         private TcpClientWithTimeout TcpConnection;
         private System.Collections.Generic.List<byte[]> udpArray = new System.Collections.Generic.List<byte[]>();
@@ -409,19 +409,19 @@ namespace BralaNex.Comm
             {
                 if (this.ipAddress != "")
                 {
-                    this.TcpSendThread = new Thread(new ThreadStart(this.TcpReadDDC));
-                    this.TcpSendThread.Start();
+                    this.transferThread = new Thread(new ThreadStart(this.TcpReadDDC));
+                    this.transferThread.Start();
                 }
             }
             else if (this.isGatewayMode)
             {
-                this.TcpSendThread = new Thread(new ThreadStart(this.UdpReadDDC));
-                this.TcpSendThread.Start();
+                this.transferThread = new Thread(new ThreadStart(this.UdpReadDDC));
+                this.transferThread.Start();
             }
             else
             {
-                this.TcpSendThread = new Thread(new ThreadStart(this.UartReadDDC));
-                this.TcpSendThread.Start();
+                this.transferThread = new Thread(new ThreadStart(this.UartReadDDC));
+                this.transferThread.Start();
             }
         }
 
@@ -466,19 +466,19 @@ namespace BralaNex.Comm
             {
                 if (this.ipAddress != "")
                 {
-                    this.TcpSendThread = new Thread(new ThreadStart(this.TcpSendDDC));
-                    this.TcpSendThread.Start();
+                    this.transferThread = new Thread(new ThreadStart(this.TcpSendDDC));
+                    this.transferThread.Start();
                 }
             }
             else if (this.isGatewayMode)
             {
-                this.TcpSendThread = new Thread(new ThreadStart(this.UdpSendDDC));
-                this.TcpSendThread.Start();
+                this.transferThread = new Thread(new ThreadStart(this.UdpSendDDC));
+                this.transferThread.Start();
             }
             else
             {
-                this.TcpSendThread = new Thread(new ThreadStart(this.UartSendDDC));
-                this.TcpSendThread.Start();
+                this.transferThread = new Thread(new ThreadStart(this.UartSendDDC));
+                this.transferThread.Start();
             }
         }
 
@@ -575,16 +575,16 @@ namespace BralaNex.Comm
                 {
                     if (this.ipAddress != "")
                     {
-                        this.TcpSendThread = new Thread(new ThreadStart(this.TcpSendFirmware));
-                        this.TcpSendThread.Start();
+                        this.transferThread = new Thread(new ThreadStart(this.TcpSendFirmware));
+                        this.transferThread.Start();
                         this.timer1.Interval = 100;
                         this.Do = toDo.SendFirmware;
                     }
                 }
                 else if (!this.isGatewayMode)
                 {
-                    this.TcpSendThread = new Thread(new ThreadStart(this.UartSendFirmware));
-                    this.TcpSendThread.Start();
+                    this.transferThread = new Thread(new ThreadStart(this.UartSendFirmware));
+                    this.transferThread.Start();
                     this.timer1.Interval = 100;
                     this.Do = toDo.SendFirmware;
                 }
