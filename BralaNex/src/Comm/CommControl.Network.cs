@@ -181,15 +181,15 @@ namespace BralaNex.Comm {
             var str_arr = sMAC.Split('.');
             if (str_arr.Length != 6)
                 return null;
-            var ip_arr = new byte[6];
+            var mac_arr = new byte[6];
             for (var i = 0; i < 6; i++) {
                 try {
-                    ip_arr[i] = byte.Parse(str_arr[i], System.Globalization.NumberStyles.HexNumber);
+                    mac_arr[i] = byte.Parse(str_arr[i], System.Globalization.NumberStyles.HexNumber);
                 } catch {
                     return null;
                 }
             }
-            return ip_arr;
+            return mac_arr;
         }
 
         private bool NameCharInvalid(char theChar) {

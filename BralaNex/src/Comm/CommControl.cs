@@ -427,9 +427,9 @@ namespace BralaNex.Comm
 
         private void TcpReadDDC()
         {
-            using (ModbusTcp lp = new ModbusTcp(this.ipAddress, this._port))
+            using (ModbusTcp tcp = new ModbusTcp(this.ipAddress, this._port))
             {
-                this.DDC_Data = lp.ReadDDC(this.UID, this.systemRegister.DDC_Length, this.systemRegister.Firmware_Version, this.systemRegister.DDC_Start_Address);
+                this.DDC_Data = tcp.ReadDDC(this.UID, this.systemRegister.DDC_Length, this.systemRegister.Firmware_Version, this.systemRegister.DDC_Start_Address);
             }
         }
 
@@ -453,9 +453,9 @@ namespace BralaNex.Comm
 
         private void UartReadDDC()
         {
-            using (ModbusRTU lru = new ModbusRTU(this.serialPort1))
+            using (ModbusRTU rtu = new ModbusRTU(this.serialPort1))
             {
-                this.DDC_Data = lru.ReadDDC(this.UID, this.systemRegister.DDC_Length, this.systemRegister.Firmware_Version, this.systemRegister.DDC_Start_Address);
+                this.DDC_Data = rtu.ReadDDC(this.UID, this.systemRegister.DDC_Length, this.systemRegister.Firmware_Version, this.systemRegister.DDC_Start_Address);
             }
         }
 
@@ -484,9 +484,9 @@ namespace BralaNex.Comm
 
         private void TcpSendDDC()
         {
-            using (ModbusTcp lp = new ModbusTcp(this.ipAddress, this._port))
+            using (ModbusTcp tcp = new ModbusTcp(this.ipAddress, this._port))
             {
-                lp.WriteDDC(this.DDC_Data, this.UID, this.systemRegister.Firmware_Version);
+                tcp.WriteDDC(this.DDC_Data, this.UID, this.systemRegister.Firmware_Version);
             }
         }
 
@@ -508,9 +508,9 @@ namespace BralaNex.Comm
 
         private void UartSendDDC()
         {
-            using (ModbusRTU lru = new ModbusRTU(this.serialPort1))
+            using (ModbusRTU rtu = new ModbusRTU(this.serialPort1))
             {
-                lru.WriteDDC(this.DDC_Data, this.UID, this.systemRegister.Firmware_Version);
+                rtu.WriteDDC(this.DDC_Data, this.UID, this.systemRegister.Firmware_Version);
             }
         }
 
@@ -593,17 +593,17 @@ namespace BralaNex.Comm
 
         private void TcpSendFirmware()
         {
-            using (ModbusTcp lp = new ModbusTcp(this.ipAddress, this._port))
+            using (ModbusTcp tcp = new ModbusTcp(this.ipAddress, this._port))
             {
-                lp.WriteFirmware(this.firmware, this.UID);
+                tcp.WriteFirmware(this.firmware, this.UID);
             }
         }
 
         private void UartSendFirmware()
         {
-            using (ModbusRTU lru = new ModbusRTU(this.serialPort1))
+            using (ModbusRTU rtu = new ModbusRTU(this.serialPort1))
             {
-                lru.WriteFirmware(this.firmware, this.UID);
+                rtu.WriteFirmware(this.firmware, this.UID);
             }
         }
 
@@ -660,14 +660,14 @@ namespace BralaNex.Comm
             {
                 this.closePort();
             }
-            int nb = 0;
+            int baudRate = 0;
             // The baud rate is the text before the first comma; a string without a comma makes
             // IndexOf return -1, and Substring then throws. Parity and stop bits are matched on
             // ",e,", ",o," and a trailing ",2", so something like "19200,8,e,1" gives even parity
             // with one stop bit.
-            if (int.TryParse(sFormat.Substring(0, sFormat.IndexOf(',')), out nb))
+            if (int.TryParse(sFormat.Substring(0, sFormat.IndexOf(',')), out baudRate))
             {
-                this.serialPort1.BaudRate = nb;
+                this.serialPort1.BaudRate = baudRate;
                 if (sFormat.IndexOf(",e,") > 0)
                 {
                     this.serialPort1.Parity = Parity.Even;
