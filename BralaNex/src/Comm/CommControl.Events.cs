@@ -149,8 +149,7 @@ namespace BralaNex.Comm
             // in over several DataReceived events.
             while (MsgArray.Count != 0)
             {
-                byte[] tempData = MsgArray[0];
-                revData = combinByte(revData, tempData);
+                revData = combinByte(revData, MsgArray[0]);
                 MsgArray.Remove(MsgArray[0]);
             }
             // Data that ModbusResp accepts is thrown away here.
@@ -715,7 +714,7 @@ namespace BralaNex.Comm
                         fv /= 100.0f;
                         paraRegister = FunctionEnum.ParaRegister.cHd4RegD2;
                     }
-                    InputRegister inp = new InputRegister(paraRegister, (fv).ToString());
+                    InputRegister inp = new InputRegister(paraRegister, fv.ToString());
                     if (inp.ShowDialog() == DialogResult.Yes)
                     {
                         if (inp.Ok)
