@@ -482,7 +482,7 @@ namespace BralaNex.Comm
         /// Lists only the COM ports that can really be opened, by opening and closing each one.
         /// Ports held by another program are left out.
         /// </summary>
-        void SearchKey()
+        void SearchPorts()
         {
             closePort();
             string select;
@@ -533,7 +533,7 @@ namespace BralaNex.Comm
 
         public void FreshComm()
         {
-            SearchKey();
+            SearchPorts();
         }
 
         void openComm()
