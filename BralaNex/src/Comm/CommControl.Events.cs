@@ -1006,8 +1006,7 @@ namespace BralaNex.Comm
 
         void showHelp(string text)
         {
-            HelpForm HelpFm = new HelpForm(text);
-            HelpFm.ShowDialog();
+            new HelpForm(text).ShowDialog();
         }
 
         void tsmiAboutSystemParameter_Click(object sender, EventArgs e)
@@ -1101,8 +1100,7 @@ namespace BralaNex.Comm
 
         public void VirtualDDC(string name)
         {
-            DDC32eFinder DDCFd = new BralaNex.UcpClient.DDC32eFinder(name);
-            toFindDDC32e(DDCFd);
+            toFindDDC32e(new BralaNex.UcpClient.DDC32eFinder(name));
         }
     }
 }
