@@ -158,7 +158,7 @@ namespace BralaNex
                 initDebugMode = true;
                 commctl.intoDebugMode();
 
-                clearBreakMasker();
+                clearBreakMarker();
             }
             else                     //如果要出除錯模式
             {
@@ -209,7 +209,7 @@ namespace BralaNex
 
             showDebugMode(tsbDebug.Checked);
 
-            clearBreakMasker(); //清除停止點標記
+            clearBreakMarker(); //清除停止點標記
         }
 
         //次常式
@@ -263,7 +263,7 @@ namespace BralaNex
             }
         }
         //清除停止標記
-        void clearBreakMasker()
+        void clearBreakMarker()
         {
             textEditorControl1.Document.MarkerStrategy.RemoveAllMarker();
             // After all markers are removed, a one-character white block is added at offset 0;
@@ -276,7 +276,7 @@ namespace BralaNex
         void tsbPlay_Click(object sender, EventArgs e)
         {
             commctl.ChangeDDC(toDo.RunDDC);
-            clearBreakMasker();                 //清除停止點標記
+            clearBreakMarker();                 //清除停止點標記
         }
 
         void tsbNext_Click(object sender, EventArgs e)

@@ -190,7 +190,7 @@ namespace BralaNex {
 		/// <param name="FindText"></param>
 		/// <param name="ReplaceText"></param>
 		/// <param name="IgnoreCase"></param>
-		private void toRelpace_(string FindText, string ReplaceText, bool IgnoreCase) {
+		private void toReplace_(string FindText, string ReplaceText, bool IgnoreCase) {
 			TextArea t = textEditorControl1.ActiveTextAreaControl.TextArea;
 			// This branch runs when the selection is empty or does not equal FindText after
 			// trimming on both sides. It opens the find window instead of replacing.

@@ -110,7 +110,7 @@ namespace BralaNex
         /// <summary>
         /// 執行改變Gui顯示語系
         /// </summary>
-        void ConfirmChangeLange(string ToLang, string langCode)
+        void ConfirmChangeLanguage(string ToLang, string langCode)
         {
             if (MessageBox.Show(LangTools.GetString("sRUChangLanguage", ToLang),
                                 LangTools.GetString("sModify"),
@@ -127,14 +127,14 @@ namespace BralaNex
         void tsmiZhTW_Click(object sender, EventArgs e)
         {
 
-            ConfirmChangeLange(tsmiZhTW.Text, "zh-TW");
+            ConfirmChangeLanguage(tsmiZhTW.Text, "zh-TW");
         }
         /// <summary>
         /// 簡體中文
         /// </summary>
         void tsmiZhCN_Click(object sender, EventArgs e)
         {
-            ConfirmChangeLange(tsmiZhCN.Text, "zh-CN");
+            ConfirmChangeLanguage(tsmiZhCN.Text, "zh-CN");
         }
 
         void tsmiQA_Click(object sender, EventArgs e)
@@ -353,7 +353,7 @@ namespace BralaNex
         }
         void englishToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ConfirmChangeLange(englishToolStripMenuItem.Text, "en-US");
+            ConfirmChangeLanguage(englishToolStripMenuItem.Text, "en-US");
         }
         void tsmSaveBIN_Click(object sender, EventArgs e)
         {
@@ -452,14 +452,14 @@ namespace BralaNex
             commctl.SendWriteLicenseCode(new Listen.WebComm(parserThreadLabel));
         }
         /// <summary>
-        /// With forLanch true, the method only offers a launch when the app is not running. With
+        /// With forLaunch true, the method only offers a launch when the app is not running. With
         /// false (the toolbar button), it offers to kill a running instance, or otherwise to launch
         /// one.
         /// </summary>
-        void LaunchVirtualddc(bool forLanch)
+        void LaunchVirtualddc(bool forLaunch)
         {
             bool appExist = Utility.virtualddc.appExist;
-            if (!forLanch && appExist)
+            if (!forLaunch && appExist)
             {
                 if (MessageBox.Show(LangTools.GetString("sKillVirtualDDC"),
                                     LangTools.GetString("sPleaseConfirm"),
@@ -520,17 +520,17 @@ namespace BralaNex
             int allLineNumber = this.textEditorControl1.Document.TotalNumberOfLines;
             for (int i = 0; i < allLineNumber; ++i)
             {
-                List<TextWord> cuurentLine = this.textEditorControl1.Document.GetLineSegment(i).Words;
-                if (cuurentLine != null)
+                List<TextWord> currentLine = this.textEditorControl1.Document.GetLineSegment(i).Words;
+                if (currentLine != null)
                 {
-                    for (int j = 0; j < cuurentLine.Count; ++j)
+                    for (int j = 0; j < currentLine.Count; ++j)
                     {
-                        if (!(cuurentLine[j] is TextWord.SpaceTextWord) &&
-                            !(cuurentLine[j] is TextWord.TabTextWord) &&
-                            cuurentLine[j].Color == DDC_Const.ColorComment &&
-                             cuurentLine[j].Word.StartsWith("$http://"))
+                        if (!(currentLine[j] is TextWord.SpaceTextWord) &&
+                            !(currentLine[j] is TextWord.TabTextWord) &&
+                            currentLine[j].Color == DDC_Const.ColorComment &&
+                             currentLine[j].Word.StartsWith("$http://"))
                         {
-                            string web = cuurentLine[j].Word.Substring(1);
+                            string web = currentLine[j].Word.Substring(1);
                             if (web.IndexOf("$") > 0)
                             {
                                 webPage = web.Substring(0, web.IndexOf("$"));
