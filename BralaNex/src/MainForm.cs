@@ -38,8 +38,7 @@ namespace BralaNex
 		{
 			string str = commctl.CoilRegBranch(Expression);
 			tslValue.Visible = true;
-			ToolStripLabel toolStripLabel = tslValue;
-			toolStripLabel.Text = str;
+			tslValue.Text = str;
 			return str;
 		}
 		public static IExpressionFinder GetExpressionFinder(ParseInformation parseInformation)
@@ -370,10 +369,8 @@ namespace BralaNex
 			{
 				Text = Text.Substring(1);
 			}
-			ToolStripButton toolStripButton = tsbUndo;
-			tsmiUndo.Enabled = (toolStripButton.Enabled = false);
-			ToolStripButton toolStripButton2 = tsbRedo;
-			tsmiRedo.Enabled = (toolStripButton2.Enabled = false);
+			tsmiUndo.Enabled = (tsbUndo.Enabled = false);
+			tsmiRedo.Enabled = (tsbRedo.Enabled = false);
 		}
 		/// <summary>
 		/// Loads the file into the editor, records it as a recent file, then reloads the system
@@ -439,7 +436,7 @@ namespace BralaNex
 						{
 							string name = Text.Substring(num + 1);
 							name = name.Substring(0, name.Length - 1);
-							projectControl1.saveProjectDDC(name, ((Control)textEditorControl1).Text);
+							projectControl1.saveProjectDDC(name, textEditorControl1.Text);
 							makeThisNoChanged();
 						}
 					}
@@ -466,7 +463,7 @@ namespace BralaNex
 				FileName = "";
 				textEditorControl1.Document.TextContent = string.Empty;
 				textEditorControl1.Document.UndoStack.ClearAll();
-				((Control)textEditorControl1).Refresh();
+				textEditorControl1.Refresh();
 				makeThisNoChanged();
 				Text = defaultName;
 			}
@@ -494,16 +491,15 @@ namespace BralaNex
 		private void tsbUndo_Click(object sender, EventArgs e)
 		{
 			textEditorControl1.Undo();
-			((Control)textEditorControl1).Refresh();
+			textEditorControl1.Refresh();
             // After an undo there is something to redo, so redo is turned back on. Redo itself
             // never changes these enable states.
-            ToolStripButton toolStripButton = tsbRedo;
-            this.tsmiRedo.Enabled = toolStripButton.Enabled = true;
+            this.tsmiRedo.Enabled = tsbRedo.Enabled = true;
 		}
 		private void tsbRedo_Click(object sender, EventArgs e)
 		{
 			textEditorControl1.Redo();
-			((Control)textEditorControl1).Refresh();
+			textEditorControl1.Refresh();
 		}
 		/// <summary>
 		/// Compiles first so there is local code to compare. Code of 4 bytes or fewer counts as
@@ -562,8 +558,7 @@ namespace BralaNex
 				commentcode = null;
 				if (addComment)
 				{
-					DDC_Comment dDC_Comment = new DDC_Comment(textEditorControl1);
-					commentcode = dDC_Comment.Code;
+					commentcode = new DDC_Comment(textEditorControl1).Code;
 				}
 				if (ddccode != null && doSend && MessageBox.Show(LangTools.GetString("sSureUCompileAndSendAddr") + selectedDevice + " ?", text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 				{
@@ -659,8 +654,8 @@ namespace BralaNex
 			{
 				hf.FindText = textArea.SelectionManager.SelectedText;
 			}
-			((Control)hf).Show();
-			((Control)hf).Focus();
+			hf.Show();
+			hf.Focus();
 		}
 		/// <summary>
 		/// The ignore-case branch compares upper-cased copies under the current culture. Both
