@@ -43,16 +43,16 @@ namespace BralaNex {
 
 			// Substring keeps offsets relative to First, so a match at Index maps back to the
 			// document offset Index + First.
-			string Text = textEditorControl1.Text.Substring(First);
+			string remainingText = textEditorControl1.Text.Substring(First);
 			
 			// Both sides are upper-cased for a case-insensitive match. The search runs on a copy,
 			// so the document text itself is never changed here.
 			if (IgnoreCase) {
 				FindText = FindText.ToUpper();
-				Text = Text.ToUpper();
+				remainingText = remainingText.ToUpper();
 			}
 
-			int Index = Text.IndexOf(FindText);
+			int Index = remainingText.IndexOf(FindText);
 
 			if (Index >= 0) {
 				textEditorControl1.Focus();

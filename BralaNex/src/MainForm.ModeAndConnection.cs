@@ -28,7 +28,7 @@ namespace BralaNex
             // Capture the old mode text before DDCHighlighting changes, so the window title can be
             // rewritten from old to new. Underscores become spaces, so Virtual_DDC shows as
             // "Virtual DDC".
-            string oMode = DDC_Const.DDCHighlighting.ToString().Replace('_', ' ');
+            string oldMode = DDC_Const.DDCHighlighting.ToString().Replace('_', ' ');
             // Index 0 is DDC8, 1 is DDC32, and any higher index is Virtual_DDC.
             if (tscbMode.SelectedIndex > 1)
             {
@@ -51,7 +51,7 @@ namespace BralaNex
                 defaultName = "XProTool-M";
             else
                 defaultName = "PRIVOVO " + DDC_Const.DDCHighlighting.ToString().Replace('_', ' '); ;
-            this.Text = this.Text.Replace(oMode, DDC_Const.DDCHighlighting.ToString().Replace('_', ' '));
+            this.Text = this.Text.Replace(oldMode, DDC_Const.DDCHighlighting.ToString().Replace('_', ' '));
             if (tscbMode.SelectedIndex == 0)
             {
                 tscbMode.BackColor = Color.AliceBlue;
@@ -481,12 +481,12 @@ namespace BralaNex
                                      MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question)
                     == DialogResult.Yes)
                 {
-                    String iResult = Utility.virtualddc.Launch();
+                    String launchError = Utility.virtualddc.Launch();
                     // Launch returns an empty string on success; otherwise the string is the error
                     // text shown.
-                    if (iResult != "")
+                    if (launchError != "")
                     {
-                        MessageBox.Show(iResult,LangTools.GetString("sError"),MessageBoxButtons.OK,
+                        MessageBox.Show(launchError,LangTools.GetString("sError"),MessageBoxButtons.OK,
                                         MessageBoxIcon.Error);
                     }
                     else

@@ -427,14 +427,14 @@ namespace BralaNex
 					// A backslash after the first character of the title marks a file that belongs
 					// to the loaded project. The name is taken from after the first backslash, and
 					// the last character is dropped before it is passed to saveProjectDDC.
-					int num = Text.IndexOf('\\');
-					if (num > 0)
+					int backslashIndex = Text.IndexOf('\\');
+					if (backslashIndex > 0)
 					{
 						// When no project is loaded, nothing is saved here and the title keeps its
 						// "*", so the method returns true and the caller aborts.
 						if (projectControl1.Loaded)
 						{
-							string name = Text.Substring(num + 1);
+							string name = Text.Substring(backslashIndex + 1);
 							name = name.Substring(0, name.Length - 1);
 							projectControl1.saveProjectDDC(name, textEditorControl1.Text);
 							makeThisNoChanged();
@@ -530,10 +530,10 @@ namespace BralaNex
 		/// </summary>
 		private byte[] DownloadDDC(bool addComment, bool doSend)
 		{
-			string text = LangTools.GetString1("sSendToDDC");
+			string caption = LangTools.GetString1("sSendToDDC");
 			if (addComment)
 			{
-				text = LangTools.GetString1("sSendTextToDDC");
+				caption = LangTools.GetString1("sSendTextToDDC");
 			}
 			if (!compileDDC(addComment) && MessageBox.Show(LangTools.GetString("sCplErrorContinueSend"), LangTools.GetString("sCompilerErrorWarning"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
 			{
@@ -560,7 +560,7 @@ namespace BralaNex
 				{
 					commentcode = new DDC_Comment(textEditorControl1).Code;
 				}
-				if (ddccode != null && doSend && MessageBox.Show(LangTools.GetString("sSureUCompileAndSendAddr") + selectedDevice + " ?", text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+				if (ddccode != null && doSend && MessageBox.Show(LangTools.GetString("sSureUCompileAndSendAddr") + selectedDevice + " ?", caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 				{
 					// Debug mode is switched off on the comm control before a send.
 					commctl.EnableDebugMode = false;
@@ -613,12 +613,12 @@ namespace BralaNex
 			// Reading replaces the editor text, so unsaved changes are handled first.
 			if (!checkSaveOrCancel())
 			{
-				string current_DDC_Device = this.current_DDC_Device;
-				if (current_DDC_Device == "")
+				string selectedDevice = current_DDC_Device;
+				if (selectedDevice == "")
 				{
 					MessageBox.Show(LangTools.GetString("sError"), LangTools.GetString("sError"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				}
-				else if (MessageBox.Show(LangTools.GetString1("sSureUReadFrom") + current_DDC_Device + " ?", LangTools.GetString1("sReadFromDDC"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes && commctl.LoadDDC(textEditorControl1, richTextBox1))
+				else if (MessageBox.Show(LangTools.GetString1("sSureUReadFrom") + selectedDevice + " ?", LangTools.GetString1("sReadFromDDC"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes && commctl.LoadDDC(textEditorControl1, richTextBox1))
 				{
 					tsbShowParameter.Checked = false;
 					parserThreadLabel.Text = "Reading";
