@@ -50,7 +50,7 @@ namespace BralaNex
             if (Utility.defined.isGARBETRO)
                 defaultName = "XProTool-M";
             else
-                defaultName = "PRIVOVO " + DDC_Const.DDCHighlighting.ToString().Replace('_', ' '); ;
+                defaultName = "PRIVOVO " + DDC_Const.DDCHighlighting.ToString().Replace('_', ' ');
             this.Text = this.Text.Replace(oldMode, DDC_Const.DDCHighlighting.ToString().Replace('_', ' '));
             if (tscbMode.SelectedIndex == 0)
             {
@@ -312,31 +312,31 @@ namespace BralaNex
         {
             // As the window narrows, buttons drop out in 24-pixel steps, from InsertFunction below
             // 1140 down to Redo below 636. Each separator follows the button beside it.
-            tsbInsertFunction.Visible = ((this.Width >= 1140));
-            tsbInsertParameter.Visible = ((this.Width >= 1116));
-            tsbSubRoutine.Visible = ((this.Width >= 1092));
+            tsbInsertFunction.Visible = (this.Width >= 1140);
+            tsbInsertParameter.Visible = (this.Width >= 1116);
+            tsbSubRoutine.Visible = (this.Width >= 1092);
             tssFunction.Visible = tsbSubRoutine.Visible;
-            tsbSelectAll.Visible = ((this.Width >= 1068));
-            tsbDelete.Visible = ((this.Width >= 1044));
-            tsbCut.Visible = ((this.Width >= 1020));
-            tsbComp.Visible = ((this.Width >= 996));
+            tsbSelectAll.Visible = (this.Width >= 1068);
+            tsbDelete.Visible = (this.Width >= 1044);
+            tsbCut.Visible = (this.Width >= 1020);
+            tsbComp.Visible = (this.Width >= 996);
             tsbNTC.Visible = ((this.Width >= 972)&&(!isVirtualDDC));
             tsbRF.Visible = ((this.Width >= 948) && BralaNex.Utility.defined.isPRIVOVO && (!isVirtualDDC));
             // New, SaveAs and Open are also hidden whenever the project panel is shown.
-            tsbNew.Visible = (!tsbShowProject.Checked) && ((this.Width >= 924));
-            tsbSaveAs.Visible = (!tsbShowProject.Checked) && ((this.Width >= 900));
-            tsbOpen.Visible = (!tsbShowProject.Checked) && ((this.Width >= 876));
-            tsbIndent.Visible = ((this.Width >= 852));
-            tsbErase.Visible = ((this.Width >= 828));
-            tsbFind.Visible = ((this.Width >= 804));
-            tsbCopy.Visible = ((this.Width >= 780));
-            tsbPaste.Visible = ((this.Width >= 756));
+            tsbNew.Visible = (!tsbShowProject.Checked) && (this.Width >= 924);
+            tsbSaveAs.Visible = (!tsbShowProject.Checked) && (this.Width >= 900);
+            tsbOpen.Visible = (!tsbShowProject.Checked) && (this.Width >= 876);
+            tsbIndent.Visible = (this.Width >= 852);
+            tsbErase.Visible = (this.Width >= 828);
+            tsbFind.Visible = (this.Width >= 804);
+            tsbCopy.Visible = (this.Width >= 780);
+            tsbPaste.Visible = (this.Width >= 756);
             tssCopy.Visible = tsbPaste.Visible;
-            tsbKey.Visible = ((this.Width >= 732));
-            tsbBuild.Visible = ((this.Width >= 708));
-            tsbDownload.Visible = ((this.Width >= 684));
-            tsbUndo.Visible = ((this.Width >= 660));
-            tsbRedo.Visible = ((this.Width >= 636));
+            tsbKey.Visible = (this.Width >= 732);
+            tsbBuild.Visible = (this.Width >= 708);
+            tsbDownload.Visible = (this.Width >= 684);
+            tsbUndo.Visible = (this.Width >= 660);
+            tsbRedo.Visible = (this.Width >= 636);
             tssUndo.Visible = tsbRedo.Visible;
         }
         void tsbGatewayState_Click(object sender, EventArgs e)
