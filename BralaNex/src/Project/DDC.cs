@@ -190,7 +190,7 @@ namespace BralaNex.Project {
 		/// Recent projects, recent files and the connection settings live in DDC.conf beside the
 		/// executable. The defaults below apply when that file is absent.
 		/// </summary>
-		private string projectFileName = Application.StartupPath + "\\DDC.conf";
+		private string configFileName = Application.StartupPath + "\\DDC.conf";
 		private string rootNodeName = "PELNEMEX_DDC_Conf";
 		/// <summary>
 		/// recent project
@@ -305,16 +305,16 @@ namespace BralaNex.Project {
 		/// <summary>
 		/// Same rules as addRecentFile, applied to ".ddcp" project files.
 		/// </summary>
-		public void addRecentProject(string DIR) {
+		public void addRecentProject(string projectFile) {
 			try {
-				FileInfo f = new FileInfo(DIR);
+				FileInfo f = new FileInfo(projectFile);
 				if (!f.Exists || !f.Extension.ToLower().Equals(UtilityClass.ddcProjectExtension)) {
-					MessageBox.Show(LangTools.GetString("sPathError") + " : " + DIR, LangTools.GetString("sError"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+					MessageBox.Show(LangTools.GetString("sPathError") + " : " + projectFile, LangTools.GetString("sError"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 					return;
 				}
 
 				foreach (var path in recentProjects) {
-					if (path.Equals(DIR)) {
+					if (path.Equals(projectFile)) {
 						recentProjects.Remove(path);
 						break;
 					}
@@ -324,7 +324,7 @@ namespace BralaNex.Project {
 					recentProjects.RemoveAt(0);
 				}
 
-				recentProjects.Add(DIR);
+				recentProjects.Add(projectFile);
 				saveConfig();
 			}
 			catch (Exception ex) {
@@ -369,7 +369,7 @@ namespace BralaNex.Project {
 					root.AppendChild(ddcXml);
 
 					xmlDoc.AppendChild(root);
-					xmlDoc.Save(projectFileName);
+					xmlDoc.Save(configFileName);
 				}
 			}
 			catch (Exception ex) {
@@ -382,12 +382,12 @@ namespace BralaNex.Project {
 		/// no longer exist are dropped.
 		/// </summary>
 		private void loadConfig() {
-			FileInfo f = new FileInfo(projectFileName);
+			FileInfo f = new FileInfo(configFileName);
 			if (f.Exists) {
 				recentProjects.Clear();
 				recentFiles.Clear();
 				try {
-					string xmlString = System.IO.File.ReadAllText(projectFileName);
+					string xmlString = System.IO.File.ReadAllText(configFileName);
 					xmlDoc.LoadXml(xmlString);
 
 					XmlNodeList xmlNodeList = xmlDoc.SelectSingleNode(rootNodeName).ChildNodes;
@@ -435,9 +435,9 @@ namespace BralaNex.Project {
 					// After a full read the config is copied to DDC.conf.bak, replacing any older
 					// backup. DDC.conf stays, so a later read finds the lists even when no
 					// saveConfig ran in between.
-					string newFile = projectFileName + ".bak";
-					if (System.IO.File.Exists(newFile)) { System.IO.File.Delete(newFile); }
-					System.IO.File.Copy(projectFileName, newFile);
+					string backupFile = configFileName + ".bak";
+					if (System.IO.File.Exists(backupFile)) { System.IO.File.Delete(backupFile); }
+					System.IO.File.Copy(configFileName, backupFile);
 
 				}
 				catch (Exception ex) {
