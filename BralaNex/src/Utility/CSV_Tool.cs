@@ -144,10 +144,10 @@ namespace BralaNex.Utility
 
                     // The file is written in the language's code page (GetCodeType), the one
                     // fromCSV reads it in.
-                    byte[] tobig5 = Encoding.Convert(Encoding.Unicode, Encoding.GetEncoding(GetCodeType()), Encoding.Unicode.GetBytes(strbuffer));
+                    byte[] encoded = Encoding.Convert(Encoding.Unicode, Encoding.GetEncoding(GetCodeType()), Encoding.Unicode.GetBytes(strbuffer));
                     using (FileStream fs = new FileStream(filename, FileMode.Create))
                     {
-                        fs.Write(tobig5, 0, tobig5.Length);
+                        fs.Write(encoded, 0, encoded.Length);
                     }
                     return true;
                 }

@@ -81,15 +81,15 @@ namespace BralaNex.Utility
         {
             // Needs SelectInterface to have set a valid IPv4 address first, or MyIp is null and
             // this throws.
-            byte[] lip = MyIp.GetAddressBytes();
-            byte[] lms = GetSubnetMask(MyIp).GetAddressBytes();
-            byte[] locbd = new byte[lip.Length ];
-            string xs = "";
-            for( int i = 0 ; i < lms.Length ; i++) {
-				locbd[i] = (byte)(lip[i] | (~lms[i]) & 0xFF)  ;
-				xs += locbd[i].ToString() + ".";
+            byte[] ipBytes = MyIp.GetAddressBytes();
+            byte[] maskBytes = GetSubnetMask(MyIp).GetAddressBytes();
+            byte[] broadcastBytes = new byte[ipBytes.Length ];
+            string dotted = "";
+            for( int i = 0 ; i < maskBytes.Length ; i++) {
+				broadcastBytes[i] = (byte)(ipBytes[i] | (~maskBytes[i]) & 0xFF)  ;
+				dotted += broadcastBytes[i].ToString() + ".";
 			}
-			return IPAddress.Parse(xs.Substring(0 ,xs.Length -1));
+			return IPAddress.Parse(dotted.Substring(0 ,dotted.Length -1));
         }
     }
 	

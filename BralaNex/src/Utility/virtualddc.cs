@@ -30,24 +30,24 @@ namespace BralaNex.Utility
         /// line or unparsable values all fall back to 502.
         /// </summary>
         public static ushort Port { get {
-                ushort  x = 502;
+                ushort  defaultPort = 502;
                 string path = Application.StartupPath + "/virtualddc/ddc.ini";
                 if(File.Exists(path))
                 {
-                    string[] cList = File.ReadAllLines(path);
-                    for(int i = 0; i< cList.Length; i++)
+                    string[] lines = File.ReadAllLines(path);
+                    for(int i = 0; i< lines.Length; i++)
                     {
-                        if(cList[i].StartsWith("PORT="))
+                        if(lines[i].StartsWith("PORT="))
                         {
                             ushort parsed;
                             // Values outside 0..65535 or with spaces fail TryParse, so the loop
                             // keeps looking at later PORT= lines.
-                            if(ushort.TryParse(cList[i].Substring("PORT=".Length), out parsed))
+                            if(ushort.TryParse(lines[i].Substring("PORT=".Length), out parsed))
                             return parsed;
                         }
                     }
                 }
-                return x; } }
+                return defaultPort; } }
 
         public static void Kill()
         {
