@@ -412,13 +412,13 @@ namespace BralaNex
 
         void tsbKey_Click(object sender, EventArgs e)
         {
-            InputPassword ip = new InputPassword(password, true);
-            if (ip.ShowDialog() == DialogResult.Yes)
+            InputPassword passwordForm = new InputPassword(password, true);
+            if (passwordForm.ShowDialog() == DialogResult.Yes)
             {
-                password = ip.Password;
+                password = passwordForm.Password;
                 commctl.Password = this.password;
             }
-            ip.Dispose();
+            passwordForm.Dispose();
         }
 
         #region 搜尋對話框的Focus
@@ -564,8 +564,8 @@ namespace BralaNex
         //關於通訊埠
         void tsmiAboutComm_Click(object sender, EventArgs e)
         {
-            PrivovoHelp.HelpForm hf = new PrivovoHelp.HelpForm(LangTools.GetString("hlpAboutComm"));
-            hf.ShowDialog();
+            PrivovoHelp.HelpForm helpForm = new PrivovoHelp.HelpForm(LangTools.GetString("hlpAboutComm"));
+            helpForm.ShowDialog();
         }
 
         //關於DDC Editor
@@ -577,59 +577,59 @@ namespace BralaNex
         //功能選單
         void tsmiMenu_Click(object sender, EventArgs e)
         {
-            PrivovoHelp.HelpForm hf = new PrivovoHelp.HelpForm("");
-            hf.ShowDialog();
+            PrivovoHelp.HelpForm helpForm = new PrivovoHelp.HelpForm("");
+            helpForm.ShowDialog();
         }
 
         //關於功能圖塊
         void tsmiAboutFunction_Click(object sender, EventArgs e)
         {
-            PrivovoHelp.HelpForm hf = new PrivovoHelp.HelpForm(LangTools.GetString("hlpAboutFunction"));
-            hf.ShowDialog();
+            PrivovoHelp.HelpForm helpForm = new PrivovoHelp.HelpForm(LangTools.GetString("hlpAboutFunction"));
+            helpForm.ShowDialog();
         }
         //關於參數圖塊
         void tsmiAboutParameter_Click(object sender, EventArgs e)
         {
-            PrivovoHelp.HelpForm hf = new PrivovoHelp.HelpForm(LangTools.GetString("hlpAboutParameter"));
-            hf.ShowDialog();
+            PrivovoHelp.HelpForm helpForm = new PrivovoHelp.HelpForm(LangTools.GetString("hlpAboutParameter"));
+            helpForm.ShowDialog();
         }
         //DDC程式
         void tsmiAboutDDC_Click(object sender, EventArgs e)
         {
-            PrivovoHelp.HelpForm hf = new PrivovoHelp.HelpForm(LangTools.GetString("hlpAboutDDC"));
-            hf.ShowDialog();
+            PrivovoHelp.HelpForm helpForm = new PrivovoHelp.HelpForm(LangTools.GetString("hlpAboutDDC"));
+            helpForm.ShowDialog();
         }
         //除錯模式
         void tsmiAboutDebugMode_Click(object sender, EventArgs e)
         {
-            PrivovoHelp.HelpForm hf = new PrivovoHelp.HelpForm(LangTools.GetString("hlpAboutDebugMode"));
-            hf.ShowDialog();
+            PrivovoHelp.HelpForm helpForm = new PrivovoHelp.HelpForm(LangTools.GetString("hlpAboutDebugMode"));
+            helpForm.ShowDialog();
         }
         //關於License
         void tsmiAboutLicense_Click(object sender, EventArgs e)
         {
-            PrivovoHelp.HelpForm hf = new PrivovoHelp.HelpForm(LangTools.GetString("hlpAboutLicense"));
-            hf.ShowDialog();
+            PrivovoHelp.HelpForm helpForm = new PrivovoHelp.HelpForm(LangTools.GetString("hlpAboutLicense"));
+            helpForm.ShowDialog();
         }
 
         //關於韌體
         void tsmiAboutFirmware_Click(object sender, EventArgs e)
         {
-            PrivovoHelp.HelpForm hf = new PrivovoHelp.HelpForm(LangTools.GetString("hlpAboutFirmware"));
-            hf.ShowDialog();
+            PrivovoHelp.HelpForm helpForm = new PrivovoHelp.HelpForm(LangTools.GetString("hlpAboutFirmware"));
+            helpForm.ShowDialog();
         }
         //關於次常式
         void tsmiAboutSubroutine_Click(object sender, EventArgs e)
         {
-            PrivovoHelp.HelpForm hf = new PrivovoHelp.HelpForm(LangTools.GetString("hlpAboutSubroutine"));
-            hf.ShowDialog();
+            PrivovoHelp.HelpForm helpForm = new PrivovoHelp.HelpForm(LangTools.GetString("hlpAboutSubroutine"));
+            helpForm.ShowDialog();
         }
 
         //關於Editor
         void tsmiAboutDDC1_Click(object sender, EventArgs e)
         {
-            PrivovoHelp.HelpForm hf = new PrivovoHelp.HelpForm(LangTools.GetString("hlpAboutDDCEditor"));
-            hf.ShowDialog();
+            PrivovoHelp.HelpForm helpForm = new PrivovoHelp.HelpForm(LangTools.GetString("hlpAboutDDCEditor"));
+            helpForm.ShowDialog();
         }
         //顯示參數欄
         void tsmiShowParameter_Click(object sender, EventArgs e)
@@ -641,8 +641,8 @@ namespace BralaNex
         //編輯區
         void tsmiAboutEditor_Click(object sender, EventArgs e)
         {
-            PrivovoHelp.HelpForm hf = new PrivovoHelp.HelpForm(LangTools.GetString("hlpEditorArea"));
-            hf.ShowDialog();
+            PrivovoHelp.HelpForm helpForm = new PrivovoHelp.HelpForm(LangTools.GetString("hlpEditorArea"));
+            helpForm.ShowDialog();
         }
 
         //通訊格式
@@ -663,14 +663,14 @@ namespace BralaNex
         //關於通訊格式
         void tsmiAboutCommFormat_Click(object sender, EventArgs e)
         {
-            PrivovoHelp.HelpForm hf = new PrivovoHelp.HelpForm(LangTools.GetString("hlpCommFormat"));
-            hf.ShowDialog();
+            PrivovoHelp.HelpForm helpForm = new PrivovoHelp.HelpForm(LangTools.GetString("hlpCommFormat"));
+            helpForm.ShowDialog();
         }
         //關於參數視窗
         void tsmiAboutCommParameter_Click(object sender, EventArgs e)
         {
-            PrivovoHelp.HelpForm hf = new PrivovoHelp.HelpForm(LangTools.GetString("hlpParameterWindows"));
-            hf.ShowDialog();
+            PrivovoHelp.HelpForm helpForm = new PrivovoHelp.HelpForm(LangTools.GetString("hlpParameterWindows"));
+            helpForm.ShowDialog();
         }
 
         void tsmiGetLoaderComm_Click(object sender, EventArgs e)
@@ -911,8 +911,8 @@ namespace BralaNex
         //關於專案模式
         void tsmiAboutProjectMode_Click(object sender, EventArgs e)
         {
-            PrivovoHelp.HelpForm hf = new PrivovoHelp.HelpForm(LangTools.GetString("hlpProjectWindows"));
-            hf.ShowDialog();
+            PrivovoHelp.HelpForm helpForm = new PrivovoHelp.HelpForm(LangTools.GetString("hlpProjectWindows"));
+            helpForm.ShowDialog();
         }
     }
 }
