@@ -567,7 +567,7 @@ namespace BralaNex {
 			if (result is MemberResolveResult) {
 				return GetMemberText(ambience, ((MemberResolveResult)result).ResolvedMember);
 			} else if (result is LocalResolveResult) {
-				LocalResolveResult rr = ((LocalResolveResult)result);
+				LocalResolveResult rr = (LocalResolveResult)result;
 				// Locals and parameters switch to fully qualified type names with the type shown.
 				ambience.ConversionFlags = ConversionFlags.UseFullyQualifiedTypeNames | ConversionFlags.ShowReturnType;
 				StringBuilder b = new StringBuilder();
@@ -588,7 +588,7 @@ namespace BralaNex {
 					return ambience.Convert(result.ResolvedType);
 				}
 			} else if (result is MethodGroupResolveResult) {
-				MethodGroupResolveResult mrr = (result as MethodGroupResolveResult);
+				MethodGroupResolveResult mrr = result as MethodGroupResolveResult;
 				// The full signature appears only when the group has exactly one overload;
 				// otherwise just the type and the name.
 				IMethod m = mrr.GetMethodIfSingleOverload();

@@ -27,7 +27,7 @@ namespace BralaNex.Utility
 					{
 						if (address.Address.AddressFamily == AddressFamily.InterNetwork)
 						{
-							return (address.Address);
+							return address.Address;
 						}
 					}
 				}
