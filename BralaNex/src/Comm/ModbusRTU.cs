@@ -225,8 +225,7 @@ namespace BralaNex.Comm
         }
         public bool Preset_Single_Register(UInt16 RegAddr, UInt16 value, byte UnitId)
         {
-            UInt16 temp = value;
-            Exception_Codes Ec = RWRegCoil(RegAddr, temp, 0x06, UnitId);
+            Exception_Codes Ec = RWRegCoil(RegAddr, value, 0x06, UnitId);
             ErrorCode = Ec;
             if (Ec != Exception_Codes.OK) ErrorMessage = "Error : " + Ec;
             return (Ec == Exception_Codes.OK);

@@ -280,8 +280,7 @@ namespace BralaNex.Comm
     /// </summary>
     public bool Preset_Single_Register(ushort RegAddr, ushort value, byte UnitId)
     {
-      ushort LenData = value;
-      Exception_Codes Ec = RWRegCoil(RegAddr, LenData, 0x06, UnitId);
+      Exception_Codes Ec = RWRegCoil(RegAddr, value, 0x06, UnitId);
       ErrorCode = Ec;
       if (Ec != Exception_Codes.OK)
       {

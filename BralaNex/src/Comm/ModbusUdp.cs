@@ -111,8 +111,7 @@ namespace BralaNex.Comm
                     {
                         // The exception byte is cast straight to the enum. A value with no named
                         // member comes back as an unnamed Exception_Codes value.
-                        Exception_Codes errr = (Exception_Codes)rxdata[8];
-                        return errr;
+                        return (Exception_Codes)rxdata[8];
                     }
                     catch
                     {
@@ -275,8 +274,7 @@ namespace BralaNex.Comm
         /// <param name="UnitId">Modbus Unit Identifier</param>
         public bool Preset_Single_Register(UInt16 RegAddr, UInt16 value, byte UnitId)
         {
-            UInt16 tmp = value;
-            Exception_Codes err = RWRegCoil(RegAddr, tmp, 0x06, UnitId);
+            Exception_Codes err = RWRegCoil(RegAddr, value, 0x06, UnitId);
             ErrorCode = err;
             if (err != Exception_Codes.OK)
                 ErrorMessage = "Error : " + err;
