@@ -711,7 +711,7 @@ namespace BralaNex.Comm
                 }
             }
             firmwareutility.showStep("Load Firmware");
-            byte[] WriteFlashEnd = SystemRegister.LoadFirmware(FirmwareAddr(), (Int32)firmware.Code.Length);
+            byte[] WriteFlashEnd = SystemRegister.LoadFirmware(FirmwareAddr(), firmware.Code.Length);
             if (!checkSend(WriteFlashEnd, out Ec))
             {
                 LoadCommType();

@@ -501,7 +501,7 @@ namespace BralaNex.Comm
       txdata[2] = 0;
       txdata[3] = 0;
       // Length counts the unit id plus the PDU: a 5-byte PDU gives 6 and a 12-byte frame.
-      txdata[4] = (byte)(((message.Length + 1) >> 8));
+      txdata[4] = (byte)((message.Length + 1) >> 8);
       txdata[5] = (byte)((message.Length + 1) & 0xFF);
       txdata[6] = UnitId;
       message.CopyTo(txdata, 7);

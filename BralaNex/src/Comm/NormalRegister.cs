@@ -61,10 +61,10 @@ namespace BralaNex.Comm
                 0,
                 2,
                 4,
-                (Byte)iByte[3],
-                (Byte)iByte[2],
-                (Byte)iByte[1],
-                (Byte)iByte[0]
+                iByte[3],
+                iByte[2],
+                iByte[1],
+                iByte[0]
             };
 
             return retVal;

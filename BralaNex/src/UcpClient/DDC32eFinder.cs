@@ -442,7 +442,7 @@ namespace BralaNex.UcpClient
         /// <param name="instring"></param>
 		public DDC32eFinder(string instring)
 		{
-            ipPort = (ushort)502;
+            ipPort = 502;
             byte[] ip;
             if (ValidIp(instring, out ip , ref ipPort))
             {
