@@ -145,7 +145,7 @@ namespace BralaNex.Comm
 			return new byte[]
 			{
 				slaveAddress,
-				(byte)((kind == Kind.Register) ? 0x03 : 0x01),
+				(kind == Kind.Register) ? SystemRegister.FC_ReadRegisters : SystemRegister.FC_ReadCoils,
 				(byte)(id >> 8),
 				(byte)(id & 255),
 				0x00,

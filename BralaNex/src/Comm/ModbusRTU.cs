@@ -699,7 +699,7 @@ namespace BralaNex.Comm
                 return;
             }
             // 128-byte chunks, rounded up: 40000 bytes give 313 steps.
-            int NumberOfRegisters = (firmware.Code.Length + 127) / 128;
+            int NumberOfRegisters = (firmware.Code.Length + SystemRegister.FirmwareBlockBytes - 1) / SystemRegister.FirmwareBlockBytes;
             for (int StepNum = 0; StepNum < NumberOfRegisters; StepNum++)
             {
                 firmwareutility.showStep(StepNum.ToString() + "/" + NumberOfRegisters.ToString());

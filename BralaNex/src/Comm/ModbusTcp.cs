@@ -718,7 +718,7 @@ namespace BralaNex.Comm
       }
 
       // Firmware goes in 128-byte chunks: 1000 bytes gives 8.
-      int times = (firmware.Code.Length + 127) / 128;
+      int times = (firmware.Code.Length + SystemRegister.FirmwareBlockBytes - 1) / SystemRegister.FirmwareBlockBytes;
       for (int i = 0; i < times; i++)
       {
         firmwareutility.showStep(i.ToString() + "/" + times.ToString());

@@ -733,7 +733,7 @@ namespace BralaNex.Comm
                 return;
             // The firmware goes in 128-byte blocks, rounded up. For example, 1000 bytes make 8
             // blocks, and the last holds 104.
-            int numberOfFirmware = (firmware.Code.Length + 127) / 128;
+            int numberOfFirmware = (firmware.Code.Length + SystemRegister.FirmwareBlockBytes - 1) / SystemRegister.FirmwareBlockBytes;
             for (int i = 0; i < numberOfFirmware; i++)
             {
                 firmwareutility.showStep(i.ToString() + "/" + numberOfFirmware.ToString());

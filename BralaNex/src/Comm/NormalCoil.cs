@@ -27,7 +27,7 @@ namespace BralaNex.Comm
 			byte[] retVal = new byte[]
 			{
 				slaveAddress,
-				0x01,
+				SystemRegister.FC_ReadCoils,
 				(byte)(startAddr >> 8),
 				(byte)(startAddr & 255),
 				0x00,

@@ -21,7 +21,7 @@ namespace BralaNex.Comm
             byte[] retVal = new byte[]
             {
                 slaveAddress, 
-                3, 
+                SystemRegister.FC_ReadRegisters, 
                 (byte) (startAddr >> 8), 
                 (byte) (startAddr & 255), 
                 0x00, 
@@ -36,7 +36,7 @@ namespace BralaNex.Comm
             byte[] retVal = new byte[]
             {
                 slaveAddress,           //设备地址
-                0x06,                   //功能码
+                SystemRegister.FC_WriteRegister, //功能码
                 (byte) (id >> 8),       //参数地址（16位）
                 (byte) (id & 255),
                 (byte) (Value / 256),   //写入寄存器数据
@@ -55,7 +55,7 @@ namespace BralaNex.Comm
             byte[] retVal = new byte[]
             {
                 slaveAddress,
-                0x10,
+                SystemRegister.FC_WriteRegisters,
                 (byte) (id >> 8),
                 (byte) (id & 255),
                 0,
@@ -80,7 +80,7 @@ namespace BralaNex.Comm
             byte[] retVal = new byte[]
             {
                 slaveAddress,
-                0x10,
+                SystemRegister.FC_WriteRegisters,
                 (byte) (id >> 8),
                 (byte) (id & 255),
                 0,

@@ -132,7 +132,7 @@ namespace BralaNex.IO
                     lblStatus.BackColor = Color.White;
                     lblStatus.Text = tmpValue.ToString();
                     toolTip1.SetToolTip(lblStatus, "Translator mode RX counter");
-                } else if (value == 0xffff) {
+                } else if (value == WaitValue) {
                     lblStatus.BackColor = Color.LightGray;
                     lblStatus.Text = "Wait";
                     toolTip1.SetToolTip(lblStatus, "Wait..");

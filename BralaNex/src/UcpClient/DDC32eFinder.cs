@@ -468,9 +468,9 @@ namespace BralaNex.UcpClient
             valid = true;
             // The packet must be exactly 4 header bytes plus a 128-byte body; any other size
             // leaves valid false and every field at its default.
-            valid &= data.Length == (128 + index);
+            valid &= data.Length == (ezUdpClient.IAM_Length + index);
             valid = valid && Finder_PORT == ((data[0] << 8) | data[1]);
-            valid = valid && ((data[2] << 8) | data[3]) == 128;
+            valid = valid && ((data[2] << 8) | data[3]) == ezUdpClient.IAM_Length;
 
             // On a bad packet nothing past this point runs, so UnicastMode stays false and the
             // address arrays stay all zero.
