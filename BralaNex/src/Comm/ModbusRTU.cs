@@ -610,13 +610,13 @@ namespace BralaNex.Comm
 
 
         int preBaudRate = 9600;
-        StopBits preStopButs;
+        StopBits preStopBits;
         Parity preParity;
 
         void SaveCommType()
         {
             preBaudRate = serialPort1.BaudRate;
-            preStopButs = serialPort1.StopBits;
+            preStopBits = serialPort1.StopBits;
             preParity = serialPort1.Parity;
         }
         /// <summary>
@@ -625,10 +625,10 @@ namespace BralaNex.Comm
         /// </summary>
         void LoadCommType()
         {
-            if (preStopButs != StopBits.None)
+            if (preStopBits != StopBits.None)
             {
                 serialPort1.BaudRate = preBaudRate;
-                serialPort1.StopBits = preStopButs;
+                serialPort1.StopBits = preStopBits;
                 serialPort1.Parity = preParity;
             }
         }

@@ -20,7 +20,7 @@ namespace BralaNex.UcpClient
         private bool valid;
         private bool dhcp_enable;
         private bool isUnicast;
-		private ushort iExpansion_Funtion;
+		private ushort iExpansion_Function;
 		private IPAddress fromAddress;
         
         /// <summary>
@@ -32,7 +32,7 @@ namespace BralaNex.UcpClient
             {
                 // The low two bits pick 20, 24, 28 or 32 GPIOs; for example bits 01 give 1*4+20 =
                 // 24.
-                return (iExpansion_Funtion &0x03)*4 + 20;
+                return (iExpansion_Function &0x03)*4 + 20;
             }
         }
         /// <summary>
@@ -43,7 +43,7 @@ namespace BralaNex.UcpClient
             get
             {
                 // Bits 2-3 give one to four comm ports; for example 0x0C gives 3+1 = 4.
-                return ((iExpansion_Funtion >>2) & 0x03) + 1;
+                return ((iExpansion_Function >>2) & 0x03) + 1;
             }
         }
 
@@ -57,7 +57,7 @@ namespace BralaNex.UcpClient
 				// Bits 4 to 9 are single capability flags; the mode codes 0x0000, 0xFFFE, 0xFFFF
 				// and 0xFFF1-0xFFF6 set many of these bits, so check the mode properties before
 				// trusting the flags.
-				return (iExpansion_Funtion & 0x10)>0;
+				return (iExpansion_Function & 0x10)>0;
 			}
 		}
 
@@ -68,7 +68,7 @@ namespace BralaNex.UcpClient
 		{
 			get
 			{
-				return (iExpansion_Funtion & 0x20)>0;
+				return (iExpansion_Function & 0x20)>0;
 			}
 		}
 
@@ -79,7 +79,7 @@ namespace BralaNex.UcpClient
 		{
 			get
 			{
-				return (iExpansion_Funtion & 0x40)>0;
+				return (iExpansion_Function & 0x40)>0;
 			}
 		}
 
@@ -90,7 +90,7 @@ namespace BralaNex.UcpClient
 		{
 			get
 			{
-				return (iExpansion_Funtion & 0x80)>0;
+				return (iExpansion_Function & 0x80)>0;
 			}
 		}
 
@@ -101,7 +101,7 @@ namespace BralaNex.UcpClient
 		{
 			get
 			{
-				return (iExpansion_Funtion & 0x100)>0;
+				return (iExpansion_Function & 0x100)>0;
 			}
 		}
 
@@ -112,7 +112,7 @@ namespace BralaNex.UcpClient
 		{
 			get
 			{
-				return (iExpansion_Funtion & 0x200)>0;
+				return (iExpansion_Function & 0x200)>0;
 			}
 		}
 
@@ -183,7 +183,7 @@ namespace BralaNex.UcpClient
             {
                 // Bits 10-11 index the register table; for example 0x0800 gives code 2, which is
                 // 1024 registers.
-                int iCode = (this.iExpansion_Funtion >>10) & 0x03;
+                int iCode = (this.iExpansion_Function >>10) & 0x03;
                 int[] iRet = new int[] {64, 512 , 1024, 2048};
                 return iRet[iCode];
             }
@@ -198,7 +198,7 @@ namespace BralaNex.UcpClient
             {
                 // Bits 12-13 index the schedule size table; for example 0x3000 gives code 3, which
                 // is 16384.
-                int iCode = ( this.iExpansion_Funtion >>12) & 0x03;
+                int iCode = ( this.iExpansion_Function >>12) & 0x03;
                 int[] iRet = new int[] {1536, 2048 , 8192, 16384};
                 return iRet[iCode];
             }
@@ -292,13 +292,13 @@ namespace BralaNex.UcpClient
         /// 取得是否為LoaderMode
         /// </summary>
         public bool isLoaderMode {
-            get { return iExpansion_Funtion == cExpansion_Funtion_Loader; }
+            get { return iExpansion_Function == cExpansion_Funtion_Loader; }
         }
         /// <summary>
         /// 取得是否為BACnetIP模式
         /// </summary>
         public bool isBACnetIpMode {
-            get { return iExpansion_Funtion == cExpansion_Funtion_BACnetIP; }
+            get { return iExpansion_Function == cExpansion_Funtion_BACnetIP; }
         }
 
         /// <summary>
@@ -308,7 +308,7 @@ namespace BralaNex.UcpClient
             get {
                 // An all-zero unique ID also counts as virtual, and that includes objects built
                 // from a string or from a rejected packet.
-                if (iExpansion_Funtion == cExpansion_Funtion_VirtualDDC) return true;
+                if (iExpansion_Function == cExpansion_Funtion_VirtualDDC) return true;
                 else
                 {
                     for (int i = 0; i < this.uniqueID.Length; i++)
@@ -329,7 +329,7 @@ namespace BralaNex.UcpClient
 		public bool isBACnetRouterMode
 		{
 				// Any code from 0xFFF1 to 0xFFF6 inclusive counts as router mode.
-				get { return (iExpansion_Funtion >= cExpansion_Funtion_BACnetRouterMode_L && iExpansion_Funtion <= cExpansion_Funtion_BACnetRouterMode_H);}
+				get { return (iExpansion_Function >= cExpansion_Funtion_BACnetRouterMode_L && iExpansion_Function <= cExpansion_Funtion_BACnetRouterMode_H);}
 		}
 
         /// <summary>
@@ -489,7 +489,7 @@ namespace BralaNex.UcpClient
             // Port and expansion word are big-endian; C# evaluates operands left to right, so the
             // first index++ is the high byte.
             ipPort = (UInt16)((data[index++] << 8) | data[index++]);
-            iExpansion_Funtion = (UInt16)((data[index++] << 8) | data[index++]);
+            iExpansion_Function = (UInt16)((data[index++] << 8) | data[index++]);
             dhcp_enable = (data[index++] > 0 ? true : false);
             // The name starts at body offset 64 (absolute 68), after the 2+12+6+4+4+4+2+2+1 = 37
             // field bytes and some unused bytes.
