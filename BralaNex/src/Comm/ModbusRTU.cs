@@ -541,11 +541,11 @@ namespace BralaNex.Comm
             firmwareutility.Finish = false;
             // Ceiling division, so a final partial chunk gets its own step; data 2.5 chunks long
             // gives 3 steps.
-            Int32 NumberOfRegisters = (DDC_Data.Length + DDC.DDC_Const.DDC_Comm_Buffer_Nb - 1) / DDC.DDC_Const.DDC_Comm_Buffer_Nb;
-            for (int StepNum = 0; StepNum < NumberOfRegisters; StepNum++)
+            Int32 NumberOfSteps = (DDC_Data.Length + DDC.DDC_Const.DDC_Comm_Buffer_Nb - 1) / DDC.DDC_Const.DDC_Comm_Buffer_Nb;
+            for (int StepNum = 0; StepNum < NumberOfSteps; StepNum++)
             {
                 byte[] message = SystemRegister.WriteDDC(DDC_Data, StepNum,UnitId, firmwareVersion);
-                firmwareutility.showStep(StepNum.ToString() + "/" + NumberOfRegisters.ToString());
+                firmwareutility.showStep(StepNum.ToString() + "/" + NumberOfSteps.ToString());
                 Exception_Codes Ec;
                 if (!checkSend(message, out Ec))
                 {
@@ -567,11 +567,11 @@ namespace BralaNex.Comm
             byte[] DDC_Data = null;
             firmwareutility.Finish = false;
             Read_Holding_Registers(0, 2, UnitId);
-            Int32 NumberOfRegisters = (DDC_Length + DDC.DDC_Const.DDC_Comm_Buffer_Nb - 1) / DDC.DDC_Const.DDC_Comm_Buffer_Nb;
-            for (int StepNum = 0; StepNum < NumberOfRegisters; StepNum++)
+            Int32 NumberOfSteps = (DDC_Length + DDC.DDC_Const.DDC_Comm_Buffer_Nb - 1) / DDC.DDC_Const.DDC_Comm_Buffer_Nb;
+            for (int StepNum = 0; StepNum < NumberOfSteps; StepNum++)
             {
                 byte[] message = SystemRegister.ReadDDC(DDC_Length, StepNum, UnitId, firmwareVersion);
-                firmwareutility.showStep(StepNum.ToString() + "/" + NumberOfRegisters.ToString());
+                firmwareutility.showStep(StepNum.ToString() + "/" + NumberOfSteps.ToString());
                 if (message != null)
                 {
                     Exception_Codes Ec;
@@ -699,10 +699,10 @@ namespace BralaNex.Comm
                 return;
             }
             // 128-byte chunks, rounded up: 40000 bytes give 313 steps.
-            int NumberOfRegisters = (firmware.Code.Length + SystemRegister.FirmwareBlockBytes - 1) / SystemRegister.FirmwareBlockBytes;
-            for (int StepNum = 0; StepNum < NumberOfRegisters; StepNum++)
+            int NumberOfSteps = (firmware.Code.Length + SystemRegister.FirmwareBlockBytes - 1) / SystemRegister.FirmwareBlockBytes;
+            for (int StepNum = 0; StepNum < NumberOfSteps; StepNum++)
             {
-                firmwareutility.showStep(StepNum.ToString() + "/" + NumberOfRegisters.ToString());
+                firmwareutility.showStep(StepNum.ToString() + "/" + NumberOfSteps.ToString());
                 byte[] message = SystemRegister.WriteFirmware(firmware.Code, StepNum, FirmwareAddr());
                 if (!checkSend(message, out Ec))
                 {

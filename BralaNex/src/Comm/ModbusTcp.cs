@@ -570,9 +570,9 @@ namespace BralaNex.Comm
     }
 
     /// <summary>
-    /// With stopThread false a failure is returned without showing a message.
+    /// With showError false a failure is returned without showing a message.
     /// </summary>
-    private bool checkSend(byte[] message, out Exception_Codes Ec, bool stopThread)
+    private bool checkSend(byte[] message, out Exception_Codes Ec, bool showError)
     {
       Send(message);
       Ec = isError();
@@ -585,7 +585,7 @@ namespace BralaNex.Comm
       ErrorCode = Ec;
       if (Ec != Exception_Codes.OK)
       {
-        if (stopThread)
+        if (showError)
         {
           ErrorMessage = Ec.ToString();
         }

@@ -297,15 +297,15 @@ namespace BralaNex.Comm
             }
             // One data byte per 8 coils, rounded up. For example, 10 coils give 2 data bytes and
             // an 8-byte PDU.
-            byte[] m_reqTCP = new byte[6 + (Len + 7) / 8];
-            m_reqTCP[0] = 0x0F;
-            m_reqTCP[1] = (byte)(CoilAddr >> 8); 		// Coil number (Hi byte)
+            byte[] request = new byte[6 + (Len + 7) / 8];
+            request[0] = 0x0F;
+            request[1] = (byte)(CoilAddr >> 8); 		// Coil number (Hi byte)
             // CoilAddr is promoted to int, so the shifts keep all bits. The byte cast is what
             // keeps the low byte.
-            m_reqTCP[2] = (byte)((CoilAddr << 8) >> 8); // Coil number (Low byte)
-            m_reqTCP[3] = (byte)(Len >> 8);		// Data length (Hi byte)
-            m_reqTCP[4] = (byte)((Len << 8) >> 8);// Data length (Low byte)
-            m_reqTCP[5] = (byte)((Len + 7) / 8);
+            request[2] = (byte)((CoilAddr << 8) >> 8); // Coil number (Low byte)
+            request[3] = (byte)(Len >> 8);		// Data length (Hi byte)
+            request[4] = (byte)((Len << 8) >> 8);// Data length (Low byte)
+            request[5] = (byte)((Len + 7) / 8);
             // data byte 
             int mask = 0x01;
             int index = 6;
@@ -314,7 +314,7 @@ namespace BralaNex.Comm
             for (int i = 0; i < Len; i++)
             {
                 if (data[i])
-                    m_reqTCP[index] |= (byte)mask;
+                    request[index] |= (byte)mask;
                 // shift bit mask
                 mask <<= 1;
                 if (mask >= 0x100)
@@ -324,11 +324,11 @@ namespace BralaNex.Comm
                 }
             }
 
-            Send(m_reqTCP, UnitId);
+            Send(request, UnitId);
             Exception_Codes err = isError();
             if (err == Exception_Codes.NoResponse)
             {
-                Send(m_reqTCP, UnitId);
+                Send(request, UnitId);
                 err = isError();
             }
             ErrorCode = err;
@@ -355,25 +355,25 @@ namespace BralaNex.Comm
                 return false;
             }
 
-            byte[] m_reqTCP = new byte[6 + Len * 2];
-            m_reqTCP[0] = 0x10;
-            m_reqTCP[1] = (byte)(CoilAddr >> 8); 		// Coil number (Hi byte)
-            m_reqTCP[2] = (byte)((CoilAddr << 8) >> 8); // Coil number (Low byte)
-            m_reqTCP[3] = (byte)(Len >> 8);		// Data length (Hi byte)
-            m_reqTCP[4] = (byte)((Len << 8) >> 8);// Data length (Low byte)
+            byte[] request = new byte[6 + Len * 2];
+            request[0] = 0x10;
+            request[1] = (byte)(CoilAddr >> 8); 		// Coil number (Hi byte)
+            request[2] = (byte)((CoilAddr << 8) >> 8); // Coil number (Low byte)
+            request[3] = (byte)(Len >> 8);		// Data length (Hi byte)
+            request[4] = (byte)((Len << 8) >> 8);// Data length (Low byte)
             // Two bytes per register. For example, 10 registers give a byte count of 20.
-            m_reqTCP[5] = (byte)(Len * 2);
+            request[5] = (byte)(Len * 2);
             // data byte 
             for (int i = 0; i < Len; i++)
             {
-                m_reqTCP[i * 2 + 6] = (byte)(data[i] >> 8);
-                m_reqTCP[i * 2 + 7] = (byte)((data[i] << 8) >> 8);
+                request[i * 2 + 6] = (byte)(data[i] >> 8);
+                request[i * 2 + 7] = (byte)((data[i] << 8) >> 8);
             }
-            Send(m_reqTCP, UnitId);
+            Send(request, UnitId);
             Exception_Codes err = isError();
             if (err == Exception_Codes.NoResponse)
             {
-                Send(m_reqTCP, UnitId);
+                Send(request, UnitId);
                 err = isError();
             }
             ErrorCode = err;
@@ -476,12 +476,12 @@ namespace BralaNex.Comm
                 firmwareutility.showNext();
                 udpClient.Send(txdata, _hostname);
 
-                Stopwatch k = new Stopwatch();
-                k.Start();
+                Stopwatch timer = new Stopwatch();
+                timer.Start();
                 // Busy-waits on the list shared with UDP_Server for up to 4000 ms. The loop only
                 // ends early once a datagram is there, so a silent controller blocks the calling
                 // thread for the full 4 seconds.
-                while (rxdata == null && k.ElapsedMilliseconds < 4000)
+                while (rxdata == null && timer.ElapsedMilliseconds < 4000)
                 {
 
                     if (udpArray.Count > 0 && udpArray[0] != null)
@@ -636,7 +636,7 @@ namespace BralaNex.Comm
         {
             // Finish is cleared before the transfer, and none of the early returns set it again.
             firmwareutility.Finish = false;
-            Exception_Codes id;
+            Exception_Codes err;
             // Rounds up to whole buffers. For example, with a buffer of 128, 300 bytes need 3
             // blocks.
             int numberOfDDC = (DDC_Data.Length + DDC_Const.DDC_Comm_Buffer_Nb - 1) / DDC_Const.DDC_Comm_Buffer_Nb;
@@ -645,7 +645,7 @@ namespace BralaNex.Comm
             {                
                 byte[] req = SystemRegister.WriteDDC(DDC_Data, i, UnitId,firmwareVersion);
                 firmwareutility.showStep(i.ToString() + "/" + numberOfDDC.ToString());
-                if (!checkSend(req, out id))
+                if (!checkSend(req, out err))
                     return;
                 // Pauses 10 ms between blocks.
                 System.Threading.Thread.Sleep(10);
@@ -653,7 +653,7 @@ namespace BralaNex.Comm
             // The program change is only sent after every block succeeded.
             byte[] req0 = SystemRegister.SetProgramChagne(IO.eProgramChange.cDDC_PC_Load, UnitId);
             firmwareutility.showStep("Load DDC");
-            if (!checkSend(req0, out id))
+            if (!checkSend(req0, out err))
                 return;
             firmwareutility.showMessage(Language.LangTools.GetString("sWriteComplete"), false);
         }
@@ -662,7 +662,7 @@ namespace BralaNex.Comm
             byte[] allData = null;
 
             firmwareutility.Finish = false;
-            Exception_Codes id;
+            Exception_Codes err;
             byte[] req0;
             int numberOfDDC = (DDC_Length + DDC_Const.DDC_Comm_Buffer_Nb - 1) / DDC_Const.DDC_Comm_Buffer_Nb;
 
@@ -674,7 +674,7 @@ namespace BralaNex.Comm
                 if (req0 != null)
                 {
                     
-                    if (!checkSend(req0, out id))
+                    if (!checkSend(req0, out err))
                         return null;
                     System.Threading.Thread.Sleep(10);
                     int headOffset = 6;
