@@ -490,7 +490,7 @@ namespace BralaNex.UcpClient
             // first index++ is the high byte.
             ipPort = (UInt16)((data[index++] << 8) | data[index++]);
             iExpansion_Function = (UInt16)((data[index++] << 8) | data[index++]);
-            dhcp_enable = (data[index++] > 0 ? true : false);
+            dhcp_enable = data[index++] > 0;
             // The name starts at body offset 64 (absolute 68), after the 2+12+6+4+4+4+2+2+1 = 37
             // field bytes and some unused bytes.
             name = getName(data, 68);
