@@ -555,10 +555,10 @@ namespace BralaNex.Comm
             }
             // The program is loaded only after every chunk was accepted. An early return leaves
             // the chunks written without this command.
-            byte[] message1 = SystemRegister.SetProgramChagne(eProgramChange.cDDC_PC_Load, UnitId);
+            byte[] loadCommand = SystemRegister.SetProgramChagne(eProgramChange.cDDC_PC_Load, UnitId);
             firmwareutility.showStep("Load DDC");
-            Exception_Codes Ec1;
-            if (!checkSend(message1, out Ec1)) return;
+            Exception_Codes loadEc;
+            if (!checkSend(loadCommand, out loadEc)) return;
             firmwareutility.showMessage(Language.LangTools.GetString("sWriteComplete"), false);
         }
 

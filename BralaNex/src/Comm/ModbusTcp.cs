@@ -619,10 +619,10 @@ namespace BralaNex.Comm
         Thread.Sleep(10);
       }
       //Set Program Mode
-      byte[] DDC_DataTemp2 = SystemRegister.SetProgramChagne(eProgramChange.cDDC_PC_Load, UnitId);
-      Exception_Codes Ec2;
+      byte[] loadCommand = SystemRegister.SetProgramChagne(eProgramChange.cDDC_PC_Load, UnitId);
+      Exception_Codes loadEc;
       firmwareutility.showStep("Load DDC");
-      if (!checkSend(DDC_DataTemp2, out Ec2))
+      if (!checkSend(loadCommand, out loadEc))
       {
         return;
       }

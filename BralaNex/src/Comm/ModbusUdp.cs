@@ -651,9 +651,9 @@ namespace BralaNex.Comm
                 System.Threading.Thread.Sleep(10);
             }
             // The program change is only sent after every block succeeded.
-            byte[] req0 = SystemRegister.SetProgramChagne(IO.eProgramChange.cDDC_PC_Load, UnitId);
+            byte[] loadCommand = SystemRegister.SetProgramChagne(IO.eProgramChange.cDDC_PC_Load, UnitId);
             firmwareutility.showStep("Load DDC");
-            if (!checkSend(req0, out err))
+            if (!checkSend(loadCommand, out err))
                 return;
             firmwareutility.showMessage(Language.LangTools.GetString("sWriteComplete"), false);
         }
