@@ -570,9 +570,9 @@ namespace BralaNex.Comm
     }
 
     /// <summary>
-    /// With showError false a failure is returned without showing a message.
+    /// With stopThread false a failure is returned without showing a message.
     /// </summary>
-    private bool checkSend(byte[] message, out Exception_Codes Ec, bool showError)
+    private bool checkSend(byte[] message, out Exception_Codes Ec, bool stopThread)
     {
       Send(message);
       Ec = isError();
@@ -585,7 +585,7 @@ namespace BralaNex.Comm
       ErrorCode = Ec;
       if (Ec != Exception_Codes.OK)
       {
-        if (showError)
+        if (stopThread)
         {
           ErrorMessage = Ec.ToString();
         }
