@@ -123,8 +123,8 @@ namespace BralaNex
         //清除DDC
         void tsbErase_Click(object sender, EventArgs e)
         {
-            if (MessageBox.Show(LangTools.GetString1("sRUEraseDDC"), LangTools.GetString1("sEraseDDC"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes &&
-                MessageBox.Show(LangTools.GetString("sRUConfirmEraseDDC"), LangTools.GetString1("sEraseDDC"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
+            if (MessageBox.Show(LangTools.GetStringWithoutShortcut("sRUEraseDDC"), LangTools.GetStringWithoutShortcut("sEraseDDC"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes &&
+                MessageBox.Show(LangTools.GetString("sRUConfirmEraseDDC"), LangTools.GetStringWithoutShortcut("sEraseDDC"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
             {
                 commctl.ChangeDDC(toDo.EraseDDC);
             }

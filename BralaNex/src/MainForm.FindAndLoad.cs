@@ -120,7 +120,7 @@ namespace BralaNex {
 					case FindCommand.Find:
 						if (!toFind(FindText, IgnoreCase)) {
 							if (MessageBox.Show(
-								LangTools.GetString("sNoMatchStringAgain"), LangTools.GetString1("sFind"),
+								LangTools.GetString("sNoMatchStringAgain"), LangTools.GetStringWithoutShortcut("sFind"),
 								MessageBoxButtons.YesNo,
 								MessageBoxIcon.Question) == DialogResult.Yes) {
 								// To wrap around, the caret moves to offset 0 and the selection is
@@ -131,7 +131,7 @@ namespace BralaNex {
 								if (!toFind(FindText, IgnoreCase))
 									MessageBox.Show(
 										LangTools.GetString("sNoMatchString"),
-										LangTools.GetString1("sFind"),
+										LangTools.GetStringWithoutShortcut("sFind"),
 										MessageBoxButtons.OK,
 										MessageBoxIcon.Warning
 										);
@@ -140,13 +140,13 @@ namespace BralaNex {
 						break;
 					case FindCommand.Replace:
 						if (!toReplace(FindText, ReplaceText, IgnoreCase)) {
-							if (MessageBox.Show(LangTools.GetString("sNoMatchStringAgain"), LangTools.GetString1("sReplace"),
+							if (MessageBox.Show(LangTools.GetString("sNoMatchStringAgain"), LangTools.GetStringWithoutShortcut("sReplace"),
 								MessageBoxButtons.YesNo,
 								MessageBoxIcon.Question) == DialogResult.Yes) {
 								t.Caret.Position = t.Document.OffsetToPosition(0);
 								t.SelectionManager.ClearSelection();
 								if (!toReplace(FindText, ReplaceText, IgnoreCase))
-									MessageBox.Show(LangTools.GetString("sNoMatchString"), LangTools.GetString1("sReplace"),
+									MessageBox.Show(LangTools.GetString("sNoMatchString"), LangTools.GetStringWithoutShortcut("sReplace"),
 										MessageBoxButtons.OK,
 										MessageBoxIcon.Warning);
 							}
@@ -170,11 +170,11 @@ namespace BralaNex {
 								Rep++;
 						}
 						if (Rep==0) {
-							MessageBox.Show(LangTools.GetString("sNoMatchString"), LangTools.GetString1("sReplaceAll"),
+							MessageBox.Show(LangTools.GetString("sNoMatchString"), LangTools.GetStringWithoutShortcut("sReplaceAll"),
 										MessageBoxButtons.OK,
 										MessageBoxIcon.Warning);
 						} else {
-							MessageBox.Show(LangTools.GetString("sReplaceNb",(cmpString(ReplaceText, FindText, IgnoreCase) ? Rep : Rep - 1).ToString()), LangTools.GetString1("sReplaceAll"),
+							MessageBox.Show(LangTools.GetString("sReplaceNb",(cmpString(ReplaceText, FindText, IgnoreCase) ? Rep : Rep - 1).ToString()), LangTools.GetStringWithoutShortcut("sReplaceAll"),
 										MessageBoxButtons.OK,
 										MessageBoxIcon.Information);
 						}
@@ -214,7 +214,7 @@ namespace BralaNex {
 		/// </summary>
 		private void loadLang() {
 			// Menu items get their text from GetString, while toolbar buttons further down use
-			// GetString1 for the same keys.
+			// GetStringWithoutShortcut for the same keys.
 			tsmiFile.Text = LangTools.GetString("sFile");
 			tsmiNew.Text = LangTools.GetString("sNewFile");
 			tsmiOpen.Text = LangTools.GetString("sOpen");
@@ -279,28 +279,28 @@ namespace BralaNex {
 			tsmSendBIN.Text = LangTools.GetString("sSendBIN");
 
 
-			tsbNew.Text = LangTools.GetString1("sNewFile");
-			tsbOpen.Text = LangTools.GetString1("sOpen");
-			tsbSave.Text = LangTools.GetString1("sSaveFile");
-			tsbSaveAs.Text = LangTools.GetString1("sSaveAs");
-			tsbUndo.Text = LangTools.GetString1("sUndo");
-			tsbRedo.Text = LangTools.GetString1("sRedo");
-			tsbCut.Text = LangTools.GetString1("sCut");
-			tsbCopy.Text = LangTools.GetString1("sCopy");
-			tsbPaste.Text = LangTools.GetString1("sPaste");
-			tsbDelete.Text = LangTools.GetString1("sDelete");
-            tsbSelectAll.Text = LangTools.GetString1("sSelectAll");
-			tsbIndent.Text = LangTools.GetString1("sArrange");
-			tsbInsertFunction.Text = LangTools.GetString1("sInsterFunction");
-			tsbInsertParameter.Text = LangTools.GetString1("sInsertParameter");
-			tsbSubRoutine.Text = LangTools.GetString1("sSubroutine");
-			tsbKey.Text = LangTools.GetString1("sKeyinPassword");
-			tsbComp.Text = LangTools.GetString1("sCompareDDC");
-			tsbDownload.Text = LangTools.GetString1("sSendTextToDDC");
-			tsbDownload1.Text = LangTools.GetString1("sSendToDDC");
-			tsbUpload.Text = LangTools.GetString1("sReadFromDDC");
-			tsbBuild.Text = LangTools.GetString1("sAnalysis");
-			tsbErase.Text = LangTools.GetString1("sEraseDDC");
+			tsbNew.Text = LangTools.GetStringWithoutShortcut("sNewFile");
+			tsbOpen.Text = LangTools.GetStringWithoutShortcut("sOpen");
+			tsbSave.Text = LangTools.GetStringWithoutShortcut("sSaveFile");
+			tsbSaveAs.Text = LangTools.GetStringWithoutShortcut("sSaveAs");
+			tsbUndo.Text = LangTools.GetStringWithoutShortcut("sUndo");
+			tsbRedo.Text = LangTools.GetStringWithoutShortcut("sRedo");
+			tsbCut.Text = LangTools.GetStringWithoutShortcut("sCut");
+			tsbCopy.Text = LangTools.GetStringWithoutShortcut("sCopy");
+			tsbPaste.Text = LangTools.GetStringWithoutShortcut("sPaste");
+			tsbDelete.Text = LangTools.GetStringWithoutShortcut("sDelete");
+            tsbSelectAll.Text = LangTools.GetStringWithoutShortcut("sSelectAll");
+			tsbIndent.Text = LangTools.GetStringWithoutShortcut("sArrange");
+			tsbInsertFunction.Text = LangTools.GetStringWithoutShortcut("sInsterFunction");
+			tsbInsertParameter.Text = LangTools.GetStringWithoutShortcut("sInsertParameter");
+			tsbSubRoutine.Text = LangTools.GetStringWithoutShortcut("sSubroutine");
+			tsbKey.Text = LangTools.GetStringWithoutShortcut("sKeyinPassword");
+			tsbComp.Text = LangTools.GetStringWithoutShortcut("sCompareDDC");
+			tsbDownload.Text = LangTools.GetStringWithoutShortcut("sSendTextToDDC");
+			tsbDownload1.Text = LangTools.GetStringWithoutShortcut("sSendToDDC");
+			tsbUpload.Text = LangTools.GetStringWithoutShortcut("sReadFromDDC");
+			tsbBuild.Text = LangTools.GetStringWithoutShortcut("sAnalysis");
+			tsbErase.Text = LangTools.GetStringWithoutShortcut("sEraseDDC");
 			tsbNTC.Text = LangTools.GetString("sNTCTable");
 			tsbBACnet.Text = LangTools.GetString("sBACnetText");
 			// These menu items copy their text from the matching toolbar button, so the button
@@ -327,8 +327,8 @@ namespace BralaNex {
 
 			tsmiMenu.Text = LangTools.GetString("sMenu");
 			tsmiFind.Text = LangTools.GetString("sFind");
-			tsbFind.ToolTipText = LangTools.GetString1("sFind");
-			tsbDebug.Text = LangTools.GetString1("sDebugMode");
+			tsbFind.ToolTipText = LangTools.GetStringWithoutShortcut("sFind");
+			tsbDebug.Text = LangTools.GetStringWithoutShortcut("sDebugMode");
 			tsbShowParameter.Text = LangTools.GetString("sShowParameterWindows");
 			tsnAddr.ToolTipText = LangTools.GetString("sSlaveAddr");
 			tcbCommFormat.ToolTipText = LangTools.GetString("sCommFormat");
@@ -352,9 +352,9 @@ namespace BralaNex {
 			oldProjectToolStripMenuItem.Text = LangTools.GetString("sRecentProjects");
 			tsmiAddProject.Text = LangTools.GetString("sJoinToProject");
 			oldDDCFileToolStripMenuItem.Text = LangTools.GetString("sRecentFiles");
-			tsbShowBuildBug.Text = LangTools.GetString1("sShowBuildBug");
+			tsbShowBuildBug.Text = LangTools.GetStringWithoutShortcut("sShowBuildBug");
 			tsmiShowBuildBug.Text = LangTools.GetString("sShowBuildBug");
-			tsbShowProject.Text = LangTools.GetString1("sShowProject");
+			tsbShowProject.Text = LangTools.GetStringWithoutShortcut("sShowProject");
 			tsmiShowProject.Text = LangTools.GetString("sShowProject");
 			tsmiAboutProjectMode.Text = LangTools.GetString("AboutProjectModet");
 			tsmiLanguage.Text = LangTools.GetString("sLanguage");

@@ -420,7 +420,7 @@ namespace BralaNex
                                 }
                                 else
                                 {
-                                    String sTitle = LangTools.GetString1("sSendToDDC");
+                                    String sTitle = LangTools.GetStringWithoutShortcut("sSendToDDC");
                                     if (MessageBox.Show(LangTools.GetString("sSureUCompileAndSendAddr") + sAddr + " ?",
                                                    sTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question) ==
                              DialogResult.Yes)

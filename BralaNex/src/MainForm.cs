@@ -401,7 +401,7 @@ namespace BralaNex
 			if (!checkSaveOrCancel())
 			{
 				OpenFileDialog openFileDialog = openDDCFileDialog;
-				openFileDialog.Title = LangTools.GetString1("sOpen") + " DDC";
+				openFileDialog.Title = LangTools.GetStringWithoutShortcut("sOpen") + " DDC";
 				openFileDialog.CheckFileExists = true;
 				if (openFileDialog.ShowDialog() == DialogResult.OK)
 				{
@@ -418,7 +418,7 @@ namespace BralaNex
 		{
 			if (Text.StartsWith("*"))
 			{
-				switch (MessageBox.Show(LangTools.GetString("sWantToSave"), LangTools.GetString1("sExit"), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
+				switch (MessageBox.Show(LangTools.GetString("sWantToSave"), LangTools.GetStringWithoutShortcut("sExit"), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
 				{
 				case DialogResult.Cancel:
 					return true;
@@ -530,10 +530,10 @@ namespace BralaNex
 		/// </summary>
 		private byte[] DownloadDDC(bool addComment, bool doSend)
 		{
-			string caption = LangTools.GetString1("sSendToDDC");
+			string caption = LangTools.GetStringWithoutShortcut("sSendToDDC");
 			if (addComment)
 			{
-				caption = LangTools.GetString1("sSendTextToDDC");
+				caption = LangTools.GetStringWithoutShortcut("sSendTextToDDC");
 			}
 			if (!compileDDC(addComment) && MessageBox.Show(LangTools.GetString("sCplErrorContinueSend"), LangTools.GetString("sCompilerErrorWarning"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
 			{
@@ -618,7 +618,7 @@ namespace BralaNex
 				{
 					MessageBox.Show(LangTools.GetString("sError"), LangTools.GetString("sError"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				}
-				else if (MessageBox.Show(LangTools.GetString1("sSureUReadFrom") + selectedDevice + " ?", LangTools.GetString1("sReadFromDDC"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes && commctl.LoadDDC(textEditorControl1, richTextBox1))
+				else if (MessageBox.Show(LangTools.GetStringWithoutShortcut("sSureUReadFrom") + selectedDevice + " ?", LangTools.GetStringWithoutShortcut("sReadFromDDC"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes && commctl.LoadDDC(textEditorControl1, richTextBox1))
 				{
 					tsbShowParameter.Checked = false;
 					parserThreadLabel.Text = "Reading";

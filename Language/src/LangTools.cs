@@ -164,7 +164,7 @@ namespace Language
             }
         }
 
-        public static String GetString1(String txt)
+        public static String GetStringWithoutShortcut(String txt)
         {
             try
             {

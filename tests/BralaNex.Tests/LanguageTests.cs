@@ -57,7 +57,7 @@ namespace BralaNex.Tests
 			LangTools.LanguageType = "zh-TW";
 			Assert.Equal("?sNoSuchKey", LangTools.GetString("sNoSuchKey"));
 			Assert.Equal("?sNoSuchKey", LangTools.GetString("sNoSuchKey", "x"));
-			Assert.Equal("?sNoSuchKey", LangTools.GetString1("sNoSuchKey"));
+			Assert.Equal("?sNoSuchKey", LangTools.GetStringWithoutShortcut("sNoSuchKey"));
 		}
 
 		[Fact]
@@ -70,13 +70,13 @@ namespace BralaNex.Tests
 		}
 
 		[Fact]
-		public void GetString1CutsTheShortcut()
+		public void GetStringWithoutShortcutCutsIt()
 		{
 			LangTools.LanguageType = "zh-TW";
 			Assert.Equal("檔案(&F)", LangTools.GetString("sFile"));
-			Assert.Equal("檔案", LangTools.GetString1("sFile"));
+			Assert.Equal("檔案", LangTools.GetStringWithoutShortcut("sFile"));
 			LangTools.LanguageType = "en-US";
-			Assert.Equal("Send to DDC", LangTools.GetString1("sSendToDDC"));
+			Assert.Equal("Send to DDC", LangTools.GetStringWithoutShortcut("sSendToDDC"));
 		}
 
 		[Fact]
@@ -140,7 +140,7 @@ namespace BralaNex.Tests
 			{
 				foreach (string file in Directory.GetFiles(Path.Combine(root.FullName, part), "*.cs", SearchOption.AllDirectories))
 				{
-					foreach (Match m in Regex.Matches(File.ReadAllText(file), "LangTools\\.GetString1?\\(\"(\\w+)\""))
+					foreach (Match m in Regex.Matches(File.ReadAllText(file), "LangTools\\.GetString(?:WithoutShortcut)?\\(\"(\\w+)\""))
 					{
 						keys.Add(m.Groups[1].Value);
 					}

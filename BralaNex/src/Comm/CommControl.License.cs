@@ -119,11 +119,11 @@ namespace BralaNex.Comm
 			}
 			if (!codes.AddUniqueId(UniqueId))
 			{
-				MessageBox.Show(LangTools.GetString("sSameIdInFile"), LangTools.GetString1("sSaveUniqueId"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+				MessageBox.Show(LangTools.GetString("sSameIdInFile"), LangTools.GetStringWithoutShortcut("sSaveUniqueId"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
 			}
 			if (codes.Save(ReadUniqueIdToFileName))
-				MessageBox.Show(LangTools.GetString("sWriteComplete"), LangTools.GetString1("sSaveUniqueId"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+				MessageBox.Show(LangTools.GetString("sWriteComplete"), LangTools.GetStringWithoutShortcut("sSaveUniqueId"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 			else
 				MessageBox.Show(LangTools.GetString("sWriteFailure"), LangTools.GetString("sError"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
 		}
@@ -175,7 +175,7 @@ namespace BralaNex.Comm
 					{
 						closePort();
 						Do = toDo.Stop;
-						MessageBox.Show(LangTools.GetString("sNoDataOrFailure") + " : " + uniqueIdText(), LangTools.GetString1("sSendLicenseCode"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
+						MessageBox.Show(LangTools.GetString("sNoDataOrFailure") + " : " + uniqueIdText(), LangTools.GetStringWithoutShortcut("sSendLicenseCode"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
 						return;
 					}
 					sendLicenseCode();
@@ -258,13 +258,13 @@ namespace BralaNex.Comm
 		{
 			if (keyComm != null)
 			{
-				return LangTools.GetString1("sLicenseCodeGenerator");
+				return LangTools.GetStringWithoutShortcut("sLicenseCodeGenerator");
 			}
 			if (tcpComm != null)
 			{
-				return LangTools.GetString1("sLicenseByNetwork");
+				return LangTools.GetStringWithoutShortcut("sLicenseByNetwork");
 			}
-			return LangTools.GetString1("sSendLicenseCode");
+			return LangTools.GetStringWithoutShortcut("sSendLicenseCode");
 		}
 
 		private string uniqueIdText()

@@ -302,7 +302,7 @@ namespace BralaNex.Comm
 		/// </summary>
 		private void showReadDDC()
 		{
-			string title = (NewDdc == null) ? LangTools.GetString1("sReadFromDDC") : LangTools.GetString1("sCompareDDC");
+			string title = (NewDdc == null) ? LangTools.GetStringWithoutShortcut("sReadFromDDC") : LangTools.GetStringWithoutShortcut("sCompareDDC");
 			if (systemRegister.DDC_Length <= 0)
 			{
 				// No program in the controller: an upload reports it through the decoder, which
@@ -553,7 +553,7 @@ namespace BralaNex.Comm
 				closePort();
 				LoadCommType();
 				Do = toDo.Stop;
-				MessageBox.Show(LangTools.GetString("sWriteComplete"), LangTools.GetString1("sSetLoaderComm"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+				MessageBox.Show(LangTools.GetString("sWriteComplete"), LangTools.GetStringWithoutShortcut("sSetLoaderComm"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
 			}
 			waitOrFail(3, LangTools.GetString("sWriteFailure"));
@@ -577,11 +577,11 @@ namespace BralaNex.Comm
 				Do = toDo.Stop;
 				if (index < CommTypes.Length)
 				{
-					MessageBox.Show(CommTypes[index], LangTools.GetString1("sGetLoaderComm"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+					MessageBox.Show(CommTypes[index], LangTools.GetStringWithoutShortcut("sGetLoaderComm"), MessageBoxButtons.OK, MessageBoxIcon.Information);
 				}
 				else
 				{
-					MessageBox.Show("Error Format : " + index.ToString(), LangTools.GetString1("sGetLoaderComm"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
+					MessageBox.Show("Error Format : " + index.ToString(), LangTools.GetStringWithoutShortcut("sGetLoaderComm"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
 				}
 				return;
 			}

@@ -258,7 +258,7 @@ namespace BralaNex.Comm
             this.tsbClock.Text = LangTools.GetString("sTimSeync");
             this.tsbFresh.Text = LangTools.GetString("sRefresh");
             this.tsbPause.Text = LangTools.GetString("sPause");
-            this.tsbPlay.Text = LangTools.GetString1("sRun");
+            this.tsbPlay.Text = LangTools.GetStringWithoutShortcut("sRun");
             this.btnSetIO.Text = LangTools.GetString("sSetIO");
             this.btnWrite.Text = LangTools.GetString("sConfirm");
             this.btnRestart.Text = LangTools.GetString("sRestart");

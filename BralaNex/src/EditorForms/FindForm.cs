@@ -136,12 +136,12 @@ namespace BralaNex
 		{
 			if (!Visible)
 				return;
-			Text = LangTools.GetString1("sFind") + " / " + LangTools.GetString1("sReplace");
-			lblFind.Text = LangTools.GetString1("sFind");
-			lblReplace.Text = LangTools.GetString1("sReplace");
-			btnFind.Text = LangTools.GetString1("sFind");
-			btnReplace.Text = LangTools.GetString1("sReplace");
-			btnReplaceAll.Text = LangTools.GetString1("sReplaceAll");
+			Text = LangTools.GetStringWithoutShortcut("sFind") + " / " + LangTools.GetStringWithoutShortcut("sReplace");
+			lblFind.Text = LangTools.GetStringWithoutShortcut("sFind");
+			lblReplace.Text = LangTools.GetStringWithoutShortcut("sReplace");
+			btnFind.Text = LangTools.GetStringWithoutShortcut("sFind");
+			btnReplace.Text = LangTools.GetStringWithoutShortcut("sReplace");
+			btnReplaceAll.Text = LangTools.GetStringWithoutShortcut("sReplaceAll");
 			txtFind.SelectAll();
 			txtFind.Focus();
 		}

@@ -74,13 +74,13 @@ namespace BralaNex
 
 			Button btnOk = new Button();
 			btnOk.Name = "btnOk";
-			btnOk.Text = LangTools.GetString1("sBtnOk");
+			btnOk.Text = LangTools.GetStringWithoutShortcut("sBtnOk");
 			btnOk.DialogResult = DialogResult.OK;
 			btnOk.SetBounds(214, 66, 75, 24);
 
 			Button btnCancel = new Button();
 			btnCancel.Name = "btnCancel";
-			btnCancel.Text = LangTools.GetString1("sCancel");
+			btnCancel.Text = LangTools.GetStringWithoutShortcut("sCancel");
 			btnCancel.DialogResult = DialogResult.Cancel;
 			btnCancel.SetBounds(295, 66, 75, 24);
 

@@ -30,7 +30,7 @@ namespace BralaNex
 		/// <param name="prevSel">the entry to select first (the one chosen last time), or -1</param>
 		public SubroutineForm(int prevSel)
 		{
-			Text = LangTools.GetString1("sSubroutine");
+			Text = LangTools.GetStringWithoutShortcut("sSubroutine");
 			Icon = BralaNex.Utility.defined.myIcon;
 			MinimizeBox = false;
 			ShowInTaskbar = false;
@@ -58,21 +58,21 @@ namespace BralaNex
 
 			btnInsert = new Button();
 			btnInsert.Name = "btnInsert";
-			btnInsert.Text = LangTools.GetString1("sPaste");
+			btnInsert.Text = LangTools.GetStringWithoutShortcut("sPaste");
 			btnInsert.DialogResult = DialogResult.Yes;
 			btnInsert.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			btnInsert.SetBounds(350, 346, 78, 26);
 
 			btnOpen = new Button();
 			btnOpen.Name = "btnOpen";
-			btnOpen.Text = LangTools.GetString1("sOpen");
+			btnOpen.Text = LangTools.GetStringWithoutShortcut("sOpen");
 			btnOpen.DialogResult = DialogResult.OK;
 			btnOpen.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			btnOpen.SetBounds(432, 346, 78, 26);
 
 			btnCancel = new Button();
 			btnCancel.Name = "btnCancel";
-			btnCancel.Text = LangTools.GetString1("sCancel");
+			btnCancel.Text = LangTools.GetStringWithoutShortcut("sCancel");
 			btnCancel.DialogResult = DialogResult.Cancel;
 			btnCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			btnCancel.SetBounds(514, 346, 78, 26);

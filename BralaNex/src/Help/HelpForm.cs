@@ -39,7 +39,7 @@ namespace PrivovoHelp
 
 		public HelpForm(string text)
 		{
-			Text = LangTools.GetString1(string.IsNullOrEmpty(text) ? "sMenu" : "sHelp");
+			Text = LangTools.GetStringWithoutShortcut(string.IsNullOrEmpty(text) ? "sMenu" : "sHelp");
 			Icon = BralaNex.Utility.defined.myIcon;
 			ShowInTaskbar = false;
 			MinimizeBox = false;
@@ -57,7 +57,7 @@ namespace PrivovoHelp
 			txtHelp.Text = toWindowsLines(string.IsNullOrEmpty(text) ? allTopics() : text);
 
 			Button btnOk = new Button();
-			btnOk.Text = LangTools.GetString1("sBtnOk");
+			btnOk.Text = LangTools.GetStringWithoutShortcut("sBtnOk");
 			btnOk.DialogResult = DialogResult.OK;
 			btnOk.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			btnOk.SetBounds(477, 388, 75, 24);
@@ -78,7 +78,7 @@ namespace PrivovoHelp
 				if (string.IsNullOrEmpty(body) || body.StartsWith("?"))
 					continue;
 				if (topics[i, 0] != null)
-					sb.Append("[ ").Append(LangTools.GetString1(topics[i, 0])).Append(" ]\n");
+					sb.Append("[ ").Append(LangTools.GetStringWithoutShortcut(topics[i, 0])).Append(" ]\n");
 				sb.Append(body).Append("\n\n");
 			}
 			return sb.ToString();

@@ -88,8 +88,8 @@ namespace BralaNex.Utility
 		{
 			if (Visible)
 			{
-				Text = LangTools.GetString1("sAbout") + " " + company;
-				btnOk.Text = LangTools.GetString1("sBtnOk");
+				Text = LangTools.GetStringWithoutShortcut("sAbout") + " " + company;
+				btnOk.Text = LangTools.GetStringWithoutShortcut("sBtnOk");
 			}
 			base.OnVisibleChanged(e);
 		}
