@@ -133,7 +133,7 @@ namespace BralaNex.Tests
 				Assert.True(found.isVirtualMode);
 				Assert.Equal(ddc.Host, found.ipAddress);
 				Assert.Equal(ddc.Port, found.PORT);
-				Assert.Equal("VirtualDDC@" + ddc.Host, found.Descriprion);
+				Assert.Equal("VirtualDDC@" + ddc.Host, found.Description);
 
 				finder.askWhoIs();
 				Assert.Contains(finder.IAM_List, x => x.Hostname == ddc.Host);

@@ -149,7 +149,7 @@ namespace BralaNex.Comm
             // in over several DataReceived events.
             while (MsgArray.Count != 0)
             {
-                revData = combinByte(revData, MsgArray[0]);
+                revData = combineByte(revData, MsgArray[0]);
                 MsgArray.Remove(MsgArray[0]);
             }
             // Data that ModbusResp accepts is thrown away here.
@@ -372,8 +372,8 @@ namespace BralaNex.Comm
                                     // loopback. Loopback is kept for virtual mode only.
                                     if (origList[i].Hostname != "0.0.0.0" && origList[i].Hostname != "127.0.0.1")
                                     {
-                                        tscbDDC32e.Items.Add(origList[i].Descriprion);
-                                        tscbDDC32e1.Items.Add(origList[i].Descriprion);
+                                        tscbDDC32e.Items.Add(origList[i].Description);
+                                        tscbDDC32e1.Items.Add(origList[i].Description);
                                         newList.Add(origList[i]);
                                     }
                                 }
@@ -381,8 +381,8 @@ namespace BralaNex.Comm
                                 {
                                     if (origList[i].Hostname == "127.0.0.1" || origList[i].isVirtualMode)
                                     {
-                                        tscbDDC32e.Items.Add(origList[i].Descriprion);
-                                        tscbDDC32e1.Items.Add(origList[i].Descriprion);
+                                        tscbDDC32e.Items.Add(origList[i].Description);
+                                        tscbDDC32e1.Items.Add(origList[i].Description);
                                         newList.Add(origList[i]);
                                     }
                                 }

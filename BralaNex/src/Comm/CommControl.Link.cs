@@ -74,10 +74,10 @@ namespace BralaNex.Comm
 			{
 				// A Config write renames the chosen controller in the list (ezUdpClient.Config): the
 				// chosen rows take the name that no row shows, so Restart and the next jobs find it.
-				finder = list.Find(delegate(DDC32eFinder ddc) { return !tscbDDC32e.Items.Contains(ddc.Descriprion); });
+				finder = list.Find(delegate(DDC32eFinder ddc) { return !tscbDDC32e.Items.Contains(ddc.Description); });
 				if (finder != null)
 				{
-					tscbDDC32e.Items[row] = tscbDDC32e1.Items[row] = finder.Descriprion;
+					tscbDDC32e.Items[row] = tscbDDC32e1.Items[row] = finder.Description;
 				}
 			}
 			if (finder == null)
@@ -265,7 +265,7 @@ namespace BralaNex.Comm
 		/// <summary>
 		/// Joins two arrays; with one side null the other is returned as it is.
 		/// </summary>
-		public static byte[] combinByte(byte[] data1, byte[] data2)
+		public static byte[] combineByte(byte[] data1, byte[] data2)
 		{
 			if (data1 == null)
 			{

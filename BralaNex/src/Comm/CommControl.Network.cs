@@ -9,7 +9,7 @@ namespace BralaNex.Comm {
     public partial class CommControl : UserControl {
 
         /// <summary>
-        /// Looks in the cached list by NAME and selects by Descriprion. An unknown name falls back
+        /// Looks in the cached list by NAME and selects by Description. An unknown name falls back
         /// to a network query by name.
         /// </summary>
         public void SelectDDC32e(string name) {
@@ -17,7 +17,7 @@ namespace BralaNex.Comm {
                 var list = (List<DDC32eFinder>)tscbDDC32e.Tag;
                 for (int i = 0; i < list.Count; i++)
                     if (list[i].NAME == name) {
-                        tscbDDC32e.SelectedItem = list[i].Descriprion;
+                        tscbDDC32e.SelectedItem = list[i].Description;
                         return;
                     }
             }
@@ -59,12 +59,12 @@ namespace BralaNex.Comm {
                     list = (List<DDC32eFinder>)tscbDDC32e.Tag;
                     for (int i = 0; i < list.Count; i++) {
                         if (list[i].Hostname == ddc.Hostname) {
-                            int row = tscbDDC32e.Items.IndexOf(list[i].Descriprion);
+                            int row = tscbDDC32e.Items.IndexOf(list[i].Description);
                             if (row >= 0)
-                                tscbDDC32e.Items[row] = tscbDDC32e1.Items[row] = ddc.Descriprion;
+                                tscbDDC32e.Items[row] = tscbDDC32e1.Items[row] = ddc.Description;
                             list[i] = ddc;
                             if (i < tscbDDC32e.Items.Count)
-                                tscbDDC32e.SelectedItem = ddc.Descriprion;
+                                tscbDDC32e.SelectedItem = ddc.Description;
                             return true;
                         }
                     }
@@ -225,12 +225,12 @@ namespace BralaNex.Comm {
         }
 
         /// <summary>
-        /// Matches the combo text against Descriprion and returns null when nothing matches.
+        /// Matches the combo text against Description and returns null when nothing matches.
         /// </summary>
         private BralaNex.UcpClient.DDC32eFinder FindDDCByName(List<BralaNex.UcpClient.DDC32eFinder> lstddc32, string name) {
             if (lstddc32 != null)
                 foreach (var finder in lstddc32) {
-                    if (finder.Descriprion == name)
+                    if (finder.Description == name)
                         return finder;
                 }
             return null;

@@ -439,7 +439,7 @@ namespace BralaNex.Comm
 					{
 						byte[] block = new byte[ReadData[2]];
 						Array.Copy(ReadData, 3, block, 0, block.Length);
-						translatorBuffer = combinByte(translatorBuffer, block);
+						translatorBuffer = combineByte(translatorBuffer, block);
 						// Step 2 got block 0, so the next block is Process_Cnt - 1.
 						ReadData = null;
 						waitCnt = 0;

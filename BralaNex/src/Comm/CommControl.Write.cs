@@ -178,7 +178,7 @@ namespace BralaNex.Comm
 
         private void SendEraseDDC()
         {
-            WriteData = SystemRegister.SetProgramChagne(eProgramChange.cDDC_PC_Unload, SlaveAddress);
+            WriteData = SystemRegister.SetProgramChange(eProgramChange.cDDC_PC_Unload, SlaveAddress);
             SendData(WriteData, true);
         }
 
@@ -188,27 +188,27 @@ namespace BralaNex.Comm
         /// </summary>
         private void SendEraseDDC(int psw)
         {
-            WriteData = SystemRegister.SetProgramChagne(psw, (UInt16)runIndex, eProgramChange.cDDC_PC_Unload, SlaveAddress);
+            WriteData = SystemRegister.SetProgramChange(psw, (UInt16)runIndex, eProgramChange.cDDC_PC_Unload, SlaveAddress);
             SendData(WriteData, true);
         }
 
         public void SendStopDDC()
         {
-            WriteData = SystemRegister.SetProgramChagne(password, (UInt16)runIndex, eProgramChange.cDDC_PC_Pause, SlaveAddress);
+            WriteData = SystemRegister.SetProgramChange(password, (UInt16)runIndex, eProgramChange.cDDC_PC_Pause, SlaveAddress);
             SendData(WriteData, true);
         }
 
 
         public void SendRunDDC()
         {
-            WriteData = SystemRegister.SetProgramChagne(password, (UInt16)runIndex, eProgramChange.cDDC_PC_Run, SlaveAddress);
+            WriteData = SystemRegister.SetProgramChange(password, (UInt16)runIndex, eProgramChange.cDDC_PC_Run, SlaveAddress);
             SendData(WriteData, true);
         }
 
 
         private void SendStepRunDDC()
         {
-            WriteData = SystemRegister.SetProgramChagne(password, (UInt16)runIndex, eProgramChange.cDDC_PC_Step, SlaveAddress);
+            WriteData = SystemRegister.SetProgramChange(password, (UInt16)runIndex, eProgramChange.cDDC_PC_Step, SlaveAddress);
             SendData(WriteData, true);
         }
 
@@ -217,7 +217,7 @@ namespace BralaNex.Comm
         {
             // Break takes breakIndex as its position, where the other program-change commands use
             // runIndex.
-            WriteData = SystemRegister.SetProgramChagne(password, breakIndex, eProgramChange.cDDC_PC_Break, SlaveAddress);
+            WriteData = SystemRegister.SetProgramChange(password, breakIndex, eProgramChange.cDDC_PC_Break, SlaveAddress);
             SendData(WriteData, true);
         }
 
@@ -230,7 +230,7 @@ namespace BralaNex.Comm
 
         private void SendLoadDDC()
         {
-            WriteData = SystemRegister.SetProgramChagne(eProgramChange.cDDC_PC_Load, SlaveAddress);
+            WriteData = SystemRegister.SetProgramChange(eProgramChange.cDDC_PC_Load, SlaveAddress);
             SendData(WriteData, true);
         }
 

@@ -632,7 +632,7 @@ namespace BralaNex.Comm
                 // The command goes to address 0xff with the loader format already applied, so the
                 // index sent is the position of sFormat in CommTypes; reordering that list changes
                 // what the controller receives.
-                this.WriteData = this.systemRegister.WritCommType(0xff, (byte) index);
+                this.WriteData = this.systemRegister.WriteCommType(0xff, (byte) index);
                 this.SendData(this.WriteData, true);
                 this.PreDo = this.Do;
                 this.Do = toDo.SetCommType;

@@ -353,7 +353,7 @@ namespace BralaNex.Comm
             }
             return GetRxBoolArray();
         }
-        private byte[] combinByte(byte[] data1, byte[] data2)
+        private byte[] combineByte(byte[] data1, byte[] data2)
         {
             if (data1 == null) return data2;
             if (data2 == null) return data1;
@@ -453,7 +453,7 @@ namespace BralaNex.Comm
         {
             // message must start with the function code; the address byte is prepended here. The
             // overload below expects it already present.
-            message = combinByte(new byte[] { Unit_Id }, message);
+            message = combineByte(new byte[] { Unit_Id }, message);
             txdata = AddCrc(message);
             Send();
         }
@@ -555,7 +555,7 @@ namespace BralaNex.Comm
             }
             // The program is loaded only after every chunk was accepted. An early return leaves
             // the chunks written without this command.
-            byte[] loadCommand = SystemRegister.SetProgramChagne(eProgramChange.cDDC_PC_Load, UnitId);
+            byte[] loadCommand = SystemRegister.SetProgramChange(eProgramChange.cDDC_PC_Load, UnitId);
             firmwareutility.showStep("Load DDC");
             Exception_Codes loadEc;
             if (!checkSend(loadCommand, out loadEc)) return;
@@ -593,7 +593,7 @@ namespace BralaNex.Comm
                     // position.
                     Int32 indexInData = ((message[2] << 8) + message[3]) - DDC_Start_Address;
                     if (DDC_Data==null || DDC_Data.Length <= indexInData * 2)
-                        DDC_Data = CommControl.combinByte(DDC_Data, NewData);
+                        DDC_Data = CommControl.combineByte(DDC_Data, NewData);
                 }
             }
             firmwareutility.showMessage(Language.LangTools.GetString("sReadComplete"), false);

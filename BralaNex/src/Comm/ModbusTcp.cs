@@ -619,7 +619,7 @@ namespace BralaNex.Comm
         Thread.Sleep(10);
       }
       //Set Program Mode
-      byte[] loadCommand = SystemRegister.SetProgramChagne(eProgramChange.cDDC_PC_Load, UnitId);
+      byte[] loadCommand = SystemRegister.SetProgramChange(eProgramChange.cDDC_PC_Load, UnitId);
       Exception_Codes loadEc;
       firmwareutility.showStep("Load DDC");
       if (!checkSend(loadCommand, out loadEc))
@@ -668,7 +668,7 @@ namespace BralaNex.Comm
           // repeated chunk is not added twice.
           if (DDC_Buffer == null || DDC_Buffer.Length <= to * 2)
           {
-            DDC_Buffer = CommControl.combinByte(DDC_Buffer, temp);
+            DDC_Buffer = CommControl.combineByte(DDC_Buffer, temp);
           }
         }
       }

@@ -651,7 +651,7 @@ namespace BralaNex.Comm
                 System.Threading.Thread.Sleep(10);
             }
             // The program change is only sent after every block succeeded.
-            byte[] loadCommand = SystemRegister.SetProgramChagne(IO.eProgramChange.cDDC_PC_Load, UnitId);
+            byte[] loadCommand = SystemRegister.SetProgramChange(IO.eProgramChange.cDDC_PC_Load, UnitId);
             firmwareutility.showStep("Load DDC");
             if (!checkSend(loadCommand, out err))
                 return;
@@ -687,7 +687,7 @@ namespace BralaNex.Comm
                     // appended while allData does not already extend past its position.
                     int nowPosition = (req0[2] << 8) + req0[3] - DDC_Start_Address;
                     if (allData == null || allData.Length <= nowPosition * 2)
-                        allData = CommControl.combinByte(allData, tmpdata);
+                        allData = CommControl.combineByte(allData, tmpdata);
 
 
                 }

@@ -228,7 +228,7 @@ namespace BralaNex.Comm
             return false;
         }
 
-        public bool settRegister_S16(int RegisterId, short data)
+        public bool setRegister_S16(int RegisterId, short data)
         {
             if ((RegisterId >= 0) && (RegisterId < NorRegisterNb))
             {

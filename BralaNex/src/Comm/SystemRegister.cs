@@ -368,7 +368,7 @@ namespace BralaNex.Comm
 			return Read(unit, ProgramAddress + step * block / 2, (Math.Min(block, len - step * block) + 1) / 2);
 		}
 
-		public static byte[] SetProgramChagne(eProgramChange change, byte unit)
+		public static byte[] SetProgramChange(eProgramChange change, byte unit)
 		{
 			return Write(unit, ProgramChangeAddress, (ushort)change);
 		}
@@ -376,7 +376,7 @@ namespace BralaNex.Comm
 		/// <summary>
 		/// Password, run (or break) index and program change in one write.
 		/// </summary>
-		public static byte[] SetProgramChagne(int pw, ushort runIndex, eProgramChange change, byte unit)
+		public static byte[] SetProgramChange(int pw, ushort runIndex, eProgramChange change, byte unit)
 		{
 			byte[] data = Words(pw >> 16, pw & 0xFFFF, runIndex, (int)change);
 			return Write(unit, PasswordAddress, data, 0, data.Length, 0);
@@ -408,7 +408,7 @@ namespace BralaNex.Comm
 			return Read(unit, CommTypeAddress, 1);
 		}
 
-		public byte[] WritCommType(byte unit, byte index)
+		public byte[] WriteCommType(byte unit, byte index)
 		{
 			return Write(unit, CommTypeAddress, index);
 		}

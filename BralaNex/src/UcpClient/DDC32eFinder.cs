@@ -367,7 +367,7 @@ namespace BralaNex.UcpClient
         /// <summary>
         /// 取得 描述 名稱@位址
         /// </summary>
-        public string Descriprion 
+        public string Description 
         { 
             get
             {
