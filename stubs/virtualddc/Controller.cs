@@ -58,7 +58,7 @@ namespace VirtualDDC
 
 		static int DDC32eFinder_VirtualDDC
 		{
-			get { return BralaNex.UcpClient.DDC32eFinder.cExpansion_Funtion_VirtualDDC; }
+			get { return BralaNex.UcpClient.DDC32eFinder.cExpansion_Function_VirtualDDC; }
 		}
 
 		void Set(int address, int value)

@@ -320,7 +320,7 @@ namespace VirtualDDC
 			gateway.CopyTo(p, 28);
 			p[32] = (byte)(port >> 8);
 			p[33] = (byte)(port & 255);
-			int expansion = DDC32eFinder.cExpansion_Funtion_VirtualDDC;
+			int expansion = DDC32eFinder.cExpansion_Function_VirtualDDC;
 			p[34] = (byte)(expansion >> 8);
 			p[35] = (byte)(expansion & 255);
 			p[36] = (byte)(dhcp ? 1 : 0);

@@ -192,7 +192,7 @@ namespace BralaNex.Tests
 			Assert.True(block.Ready);
 			Assert.Equal(205, block.Firmware_Version);
 			Assert.Equal(BralaNex.IO.eProgramStatus.cDDC_PS_Pause, block.ProgramStatus);
-			Assert.Equal(DdcSecuriry.Unlocked, block.DDC_Securiry);
+			Assert.Equal(DdcSecuriry.Unlocked, block.DDC_Security);
 			Assert.Equal("2026/00/00 00:00:00", block.LocalTime);
 			Assert.Equal(0x3F800000u, block.getBranch(0));
 

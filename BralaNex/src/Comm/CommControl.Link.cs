@@ -331,7 +331,7 @@ namespace BralaNex.Comm
 			lblDDCRunIndex.Text = systemRegister.DDC_Run_Index.ToString();
 			lblDDCTempBf.Text = systemRegister.DDC_TempBuffer.ToString();
 			lblLocalTime.Text = systemRegister.LocalTime;
-			lblSecurity.Text = systemRegister.DDC_Securiry.ToString();
+			lblSecurity.Text = systemRegister.DDC_Security.ToString();
 			lblLicnesekey.Text = "0x" + systemRegister.ProductCode.ToString("X8");
 			lblExpansion.Text = "0x" + systemRegister.Expansion.ToString("X4");
 			updateBranchTree();

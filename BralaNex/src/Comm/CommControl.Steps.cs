@@ -257,7 +257,7 @@ namespace BralaNex.Comm
 							return;
 						}
 						updateSystemRegister();
-						if (systemRegister.DDC_Securiry != DdcSecuriry.Unlocked)
+						if (systemRegister.DDC_Security != DdcSecuriry.Unlocked)
 						{
 							closePort();
 							MessageBox.Show(LangTools.GetString("sPasswordErr"), LangTools.GetString("sError"), MessageBoxButtons.OK, MessageBoxIcon.Stop);

@@ -307,11 +307,11 @@ namespace BralaNex.Comm
                     {
                         ReadSystemRegister(ReadData, 2);
                         if (!systemRegister.Error) updateSystemRegister();
-                        if (systemRegister.DDC_Securiry != DdcSecuriry.Unlocked)
+                        if (systemRegister.DDC_Security != DdcSecuriry.Unlocked)
                         {
                             // Erase is still allowed when security is WriteOnly; every other
                             // command needs Unlocked.
-                            if (Do != toDo.EraseDDC || systemRegister.DDC_Securiry != DdcSecuriry.WriteOnly)
+                            if (Do != toDo.EraseDDC || systemRegister.DDC_Security != DdcSecuriry.WriteOnly)
                             {
                                 closePort();
                                 MessageBox.Show(Language.LangTools.GetString("sPasswordErr"), Language.LangTools.GetString("sError"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
@@ -391,7 +391,7 @@ namespace BralaNex.Comm
                     {
                         ReadSystemRegister(ReadData, 2);
                         if (!systemRegister.Error) updateSystemRegister();
-                        if (systemRegister.DDC_Securiry != DdcSecuriry.Unlocked)
+                        if (systemRegister.DDC_Security != DdcSecuriry.Unlocked)
                         {
                             closePort();
                             MessageBox.Show(Language.LangTools.GetString("sPasswordErr"), Language.LangTools.GetString("sError"), MessageBoxButtons.OK, MessageBoxIcon.Stop);
@@ -547,7 +547,7 @@ namespace BralaNex.Comm
                     {
                         ReadSystemRegister(ReadData, 2);
                         if (!systemRegister.Error) updateSystemRegister();
-                        if (systemRegister.DDC_Securiry != DdcSecuriry.Unlocked)
+                        if (systemRegister.DDC_Security != DdcSecuriry.Unlocked)
                         {
                             closePort();
                             MessageBox.Show(Language.LangTools.GetString("sPasswordErr"), Language.LangTools.GetString("sError"), MessageBoxButtons.OK, MessageBoxIcon.Stop);

@@ -186,7 +186,7 @@ namespace BralaNex.Comm
 			get { return (eProgramChange)Register[oProgramChange]; }
 		}
 
-		public DdcSecuriry DDC_Securiry
+		public DdcSecuriry DDC_Security
 		{
 			get { return (Register[oSecurity] <= (ushort)DdcSecuriry.Error) ? (DdcSecuriry)Register[oSecurity] : DdcSecuriry.Error; }
 		}

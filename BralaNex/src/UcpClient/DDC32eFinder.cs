@@ -239,12 +239,12 @@ namespace BralaNex.UcpClient
 		/// <summary>
 		/// 用於辨認為BacnetIP ,以下兩個用於辨認是否為loader或 Virtual DDC
 		/// </summary>
-        public static int cExpansion_Funtion_BACnetIP {get{return 0x0000;}} 
-        public static int cExpansion_Funtion_Loader {get{return 0xFFFF;}} 
-        public static int cExpansion_Funtion_VirtualDDC {get{return 0xFFFE;}} 
+        public static int cExpansion_Function_BACnetIP {get{return 0x0000;}} 
+        public static int cExpansion_Function_Loader {get{return 0xFFFF;}} 
+        public static int cExpansion_Function_VirtualDDC {get{return 0xFFFE;}} 
 		
-		public static int cExpansion_Funtion_BACnetRouterMode_L{get{return 0xFFF1;}} 
-		public static int cExpansion_Funtion_BACnetRouterMode_H{get{return 0xFFF6;}} 
+		public static int cExpansion_Function_BACnetRouterMode_L{get{return 0xFFF1;}} 
+		public static int cExpansion_Function_BACnetRouterMode_H{get{return 0xFFF6;}} 
 
 		/// <summary>
         /// 取得 VERSION
@@ -292,13 +292,13 @@ namespace BralaNex.UcpClient
         /// 取得是否為LoaderMode
         /// </summary>
         public bool isLoaderMode {
-            get { return iExpansion_Function == cExpansion_Funtion_Loader; }
+            get { return iExpansion_Function == cExpansion_Function_Loader; }
         }
         /// <summary>
         /// 取得是否為BACnetIP模式
         /// </summary>
         public bool isBACnetIpMode {
-            get { return iExpansion_Function == cExpansion_Funtion_BACnetIP; }
+            get { return iExpansion_Function == cExpansion_Function_BACnetIP; }
         }
 
         /// <summary>
@@ -308,7 +308,7 @@ namespace BralaNex.UcpClient
             get {
                 // An all-zero unique ID also counts as virtual, and that includes objects built
                 // from a string or from a rejected packet.
-                if (iExpansion_Function == cExpansion_Funtion_VirtualDDC) return true;
+                if (iExpansion_Function == cExpansion_Function_VirtualDDC) return true;
                 else
                 {
                     for (int i = 0; i < this.uniqueID.Length; i++)
@@ -329,7 +329,7 @@ namespace BralaNex.UcpClient
 		public bool isBACnetRouterMode
 		{
 				// Any code from 0xFFF1 to 0xFFF6 inclusive counts as router mode.
-				get { return (iExpansion_Function >= cExpansion_Funtion_BACnetRouterMode_L && iExpansion_Function <= cExpansion_Funtion_BACnetRouterMode_H);}
+				get { return (iExpansion_Function >= cExpansion_Function_BACnetRouterMode_L && iExpansion_Function <= cExpansion_Function_BACnetRouterMode_H);}
 		}
 
         /// <summary>
