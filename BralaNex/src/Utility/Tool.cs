@@ -135,15 +135,15 @@ namespace BralaNex.Utility
 
     public static class defined
     {
-        public static AboutBoxGARBETRO abb = new AboutBoxGARBETRO();
-        public static AboutBoxPRIVOVO abi = new AboutBoxPRIVOVO();
+        public static AboutBoxGARBETRO aboutGARBETRO = new AboutBoxGARBETRO();
+        public static AboutBoxPRIVOVO aboutPRIVOVO = new AboutBoxPRIVOVO();
 
         public static void showAbout()
         {
             if (isGARBETRO)
-                abb.ShowDialog();
+                aboutGARBETRO.ShowDialog();
             else
-                abi.ShowDialog();
+                aboutPRIVOVO.ShowDialog();
         }
 
         public static System.Drawing.Icon myIcon
@@ -151,9 +151,9 @@ namespace BralaNex.Utility
             get
             {
                 if (isGARBETRO)
-                    return abb.Icon;
+                    return aboutGARBETRO.Icon;
                 else
-                    return abi.Icon;
+                    return aboutPRIVOVO.Icon;
             }
 
         }
