@@ -47,7 +47,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for addition (DDC_FuncCode.cAdd).
         /// </summary>
-        private byte functionCode = 23;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cAdd;   // function code
 		#endregion
 
 		#region DDC declared constant

@@ -43,7 +43,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for and (DDC_FuncCode.cAnd).
         /// </summary>
-        private byte functionCode = 1;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cAnd;   // function code
 		#endregion
 
 		#region DDC declared constant

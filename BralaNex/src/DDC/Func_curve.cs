@@ -99,7 +99,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Written as the first byte of every compiled curve call.
         /// </summary>
-        private byte functionCode = 53;
+        private byte functionCode = (byte)DDC_FuncCode.cCurve;
 
         public override byte FunctionCode
         {

@@ -48,7 +48,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for division (DDC_FuncCode.cDiv).
         /// </summary>
-        private byte functionCode = 26;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cDiv;   // function code
 		#endregion
 
 		#region DDC declared constant

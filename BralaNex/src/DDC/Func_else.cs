@@ -42,7 +42,7 @@ namespace BralaNex.DDC
         /// Byte written into the controller code for else (DDC_FuncCode.cElse), which closes the
         /// if or elif part of a block and opens its last part.
         /// </summary>
-        private byte functionCode = 58;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cElse;   // function code
 		#endregion
 
 		#region DDC declared constant

@@ -42,7 +42,7 @@ namespace BralaNex.DDC
         /// Byte written into the controller code for endif (DDC_FuncCode.cEndif), which closes the
         /// innermost if block.
         /// </summary>
-        private byte functionCode = 59;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cEndif;   // function code
 		#endregion
 
 		#region DDC declared constant

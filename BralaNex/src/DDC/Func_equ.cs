@@ -42,7 +42,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for equality (DDC_FuncCode.cEqu).
         /// </summary>
-        private byte functionCode = 9;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cEqu;   // function code
 		#endregion
 
 		#region DDC declared constant

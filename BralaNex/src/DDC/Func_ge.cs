@@ -42,7 +42,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for greater-or-equal (DDC_FuncCode.cGe).
         /// </summary>
-        private byte functionCode = 7;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cGe;   // function code
 		#endregion
 
 		#region DDC declared constant

@@ -42,7 +42,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for greater-than (DDC_FuncCode.cGn).
         /// </summary>
-        private byte functionCode = 5;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cGn;   // function code
 		#endregion
 
 		#region DDC declared constant

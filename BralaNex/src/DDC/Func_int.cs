@@ -79,7 +79,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Written as the first byte of every compiled int call.
         /// </summary>
-        private byte functionCode = 62;
+        private byte functionCode = (byte)DDC_FuncCode.cInt;
 
         public override byte FunctionCode
         {

@@ -42,7 +42,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for less-or-equal (DDC_FuncCode.cLe).
         /// </summary>
-        private byte functionCode = 8;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cLe;   // function code
 		#endregion
 
 		#region DDC declared constant

@@ -48,7 +48,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for linear.
         /// </summary>
-        private byte functionCode = 36;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cLinear;   // function code
 		#endregion
 
 		#region DDC declared constant

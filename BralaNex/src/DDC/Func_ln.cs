@@ -42,7 +42,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for less-than (DDC_FuncCode.cLn).
         /// </summary>
-        private byte functionCode = 6;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cLn;   // function code
 		#endregion
 
 		#region DDC declared constant

@@ -50,7 +50,7 @@ namespace BralaNex.DDC
         /// Byte written into the controller code for this function; it must match what the
         /// controller expects for min.
         /// </summary>
-        private byte functionCode = 40;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cMin;   // function code
 		#endregion
 
 		#region constructor

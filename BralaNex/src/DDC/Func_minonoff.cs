@@ -44,7 +44,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for minonoff.
         /// </summary>
-        private byte functionCode = 34;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cMinonoff;   // function code
 		#endregion
 
 

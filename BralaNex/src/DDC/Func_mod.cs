@@ -48,7 +48,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for the modulo operation.
         /// </summary>
-        private byte functionCode = 27;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cMod;   // function code
 		#endregion
 
 

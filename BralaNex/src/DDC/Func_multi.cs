@@ -47,7 +47,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for multiplication.
         /// </summary>
-        private byte functionCode = 25;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cMulti;   // function code
 		#endregion
 
 		#region DDC declared constant

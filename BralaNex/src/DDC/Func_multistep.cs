@@ -52,7 +52,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for multistep.
         /// </summary>
-        private byte functionCode = 16;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cMultiStep;   // function code
 		#endregion
 
 		#region DDC declared constant

@@ -41,7 +41,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for offdelay; it sits next to ondelay's 30.
         /// </summary>
-        private byte functionCode = 31;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cOffdelay;   // function code
 		#endregion
 
 		#region DDC declared constant

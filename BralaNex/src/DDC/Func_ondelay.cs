@@ -41,7 +41,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for ondelay; it sits next to offdelay's 31.
         /// </summary>
-        private byte functionCode = 30;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cOndelay;   // function code
 		#endregion
 
 		#region DDC declared constant

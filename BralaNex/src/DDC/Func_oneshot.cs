@@ -41,7 +41,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for oneshot.
         /// </summary>
-        private byte functionCode = 32;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cOneshot;   // function code
 		#endregion
 
 		#region DDC declared constant

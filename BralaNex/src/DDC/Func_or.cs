@@ -43,7 +43,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for or.
         /// </summary>
-        private byte functionCode = 2;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cOr;   // function code
 		#endregion
 
 		#region DDC declared constant

@@ -58,7 +58,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for pid.
         /// </summary>
-        private byte functionCode = 35;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cPid;   // function code
 		#endregion
 
 		#region DDC declared constant

@@ -85,7 +85,7 @@ namespace BralaNex.DDC
                 return 2;
             }
         }
-        private byte functionCode = 61;
+        private byte functionCode = (byte)DDC_FuncCode.cPreset;
 
         public override byte FunctionCode
         {

@@ -41,7 +41,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for assignment.
         /// </summary>
-        private byte functionCode = 4;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cPut;   // function code
 		#endregion
 
 		#region DDC declared constant

@@ -92,7 +92,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Written as the first byte of every compiled record call.
         /// </summary>
-        private byte functionCode = 63;
+        private byte functionCode = (byte)DDC_FuncCode.cRecord;
 
         public override byte FunctionCode
         {

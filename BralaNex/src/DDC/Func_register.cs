@@ -76,7 +76,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Written as the first byte of every compiled register call.
         /// </summary>
-        private byte functionCode = 60;
+        private byte functionCode = (byte)DDC_FuncCode.cRegister;
 
         public override byte FunctionCode
         {

@@ -45,7 +45,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for runtime.
         /// </summary>
-        private byte functionCode = 48;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cRuntime;   // function code
 		#endregion
 
 		#region DDC declared constant

@@ -45,7 +45,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for left shift; right shift uses 11.
         /// </summary>
-        private byte functionCode = 12;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cShiftL;   // function code
 		#endregion
 
 		#region constructor

@@ -47,7 +47,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for right shift; left shift uses 12.
         /// </summary>
-        private byte functionCode = 11;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cShiftR;   // function code
 		#endregion
 
 		#region DDC declared constant

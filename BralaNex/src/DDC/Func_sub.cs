@@ -45,7 +45,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for subtraction.
         /// </summary>
-        private byte functionCode = 24;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cSub;   // function code
 		#endregion
 
 		#region constructor

@@ -40,7 +40,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for switch.
         /// </summary>
-        private byte functionCode = 29;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cSwitch;   // function code
 		#endregion
 
 		#region DDC declared constant

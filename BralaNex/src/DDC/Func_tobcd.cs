@@ -46,7 +46,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for tobcd.
         /// </summary>
-        private byte functionCode = 13;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cToBCD;   // function code
 		#endregion
 
 

@@ -42,7 +42,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for week.
         /// </summary>
-        private byte functionCode = 55;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cWeek;   // function code
 		#endregion
 
 		#region DDC declared constant

@@ -46,7 +46,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for wetbulb.
         /// </summary>
-        private byte functionCode = 20;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cWetBulb;   // function code
 		#endregion
 
 

@@ -41,7 +41,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for within.
         /// </summary>
-        private byte functionCode = 28;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cWithin;   // function code
 		#endregion
 
 		#region DDC declared constant

@@ -43,7 +43,7 @@ namespace BralaNex.DDC
         /// <summary>
         /// Byte written into the controller code for xor.
         /// </summary>
-        private byte functionCode = 3;   // function code
+        private byte functionCode = (byte)DDC_FuncCode.cXor;   // function code
 		#endregion
 
 		#region DDC declared constant
