@@ -61,10 +61,9 @@ namespace BralaNex.DDC
 
         public override int MaxFpNb
         {
-            // Returns the literal 1, so changing the constants has no effect.
             get
             {
-                return 1;
+                return maxFpNb;
             }
         }
         private const int minFpNb = 1;
@@ -73,7 +72,7 @@ namespace BralaNex.DDC
         {
             get
             {
-                return 1;
+                return minFpNb;
             }
         }
         /// <summary>

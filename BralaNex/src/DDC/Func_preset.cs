@@ -70,10 +70,9 @@ namespace BralaNex.DDC
 
         public override int MaxFpNb
         {
-            // Returns the literal 2, so changing the constants has no effect.
             get
             {
-                return 2;
+                return maxFpNb;
             }
         }
         private const int minFpNb = 2;
@@ -82,7 +81,7 @@ namespace BralaNex.DDC
         {
             get
             {
-                return 2;
+                return minFpNb;
             }
         }
         private byte functionCode = (byte)DDC_FuncCode.cPreset;

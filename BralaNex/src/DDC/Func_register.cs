@@ -58,10 +58,9 @@ namespace BralaNex.DDC
 
         public override int MaxFpNb
         {
-            // Returns the literal 1, so changing maxFpNb or minFpNb has no effect.
             get
             {
-                return 1;
+                return maxFpNb;
             }
         }
         private const int minFpNb = 1;
@@ -70,7 +69,7 @@ namespace BralaNex.DDC
         {
             get
             {
-                return 1;
+                return minFpNb;
             }
         }
         /// <summary>
