@@ -365,7 +365,7 @@ namespace BralaNex.DDC
                 // code, output, inputs, 0xFF.
                 if (fpOutput==null)
                 {
-                    blist.Add(DDC_Utility.toByte1((int)0xFE));
+                    blist.Add(DDC_Utility.toByte1(0xFE));
                 }
                 else
                 {
@@ -378,7 +378,7 @@ namespace BralaNex.DDC
                         blist.Add(fpList[i].ToByte());
                     }
                 }
-                blist.Add(DDC_Utility.toByte1((int)0xFF));
+                blist.Add(DDC_Utility.toByte1(0xFF));
                 byte[] bytes2 = DDC_Utility.listToBytes(blist);
 
                 codesize = bytes2.Length;
@@ -392,7 +392,7 @@ namespace BralaNex.DDC
         {
             get
             {
-                return (byte)0;
+                return 0;
             }
         }
         public override int TempNb
