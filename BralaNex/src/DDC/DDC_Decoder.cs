@@ -179,7 +179,7 @@ namespace BralaNex.DDC
                 // 取出函数包
                 if (DDC_Code[offset] == 0xFF) break;
 
-                bool tabShift = true; ;
+                bool tabShift = true;
                 // offset++ consumes the function code byte. An unknown code yields null, and
                 // decoding stops with an error, as the bytes after it cannot be read in step.
                 FunctionBaseClass ddcfun = DDC_Utility.getFunctionByCode(DDC_Code[offset++]);

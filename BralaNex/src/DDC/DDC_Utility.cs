@@ -25,11 +25,11 @@ namespace BralaNex.DDC
                 // 找到R
                 int idxr = txt.IndexOf('R');
                 int rid = -1;
-                if (!int.TryParse((txt.Substring(idxr + 1)), out rid)) return -1;
+                if (!int.TryParse(txt.Substring(idxr + 1), out rid)) return -1;
                 if (rid < 0 || rid >= gwSlaveMax) return -1;
                 // 找到U
                 int uid = 0;
-                if (!int.TryParse((txt.Substring(1, idxr - 1)), out uid)) return -1;
+                if (!int.TryParse(txt.Substring(1, idxr - 1), out uid)) return -1;
                 if (uid < 1 || uid > gwSlaveMax) return -1;
                 return DDC_Const.SlaveCoilRegId + (uid - 1) * gwSlaveMax + rid;
             }
@@ -49,11 +49,11 @@ namespace BralaNex.DDC
                 // 找到C
                 int idxc = txt.IndexOf('C');
                 int cid = -1;
-                if (!int.TryParse((txt.Substring(idxc + 1)), out cid)) return -1;
+                if (!int.TryParse(txt.Substring(idxc + 1), out cid)) return -1;
                 if (cid < 0 || cid >= gwSlaveMax) return -1;
                 // 找到U
                 int uid = 0;
-                if (!int.TryParse((txt.Substring(1, idxc - 1)), out uid)) return -1;
+                if (!int.TryParse(txt.Substring(1, idxc - 1), out uid)) return -1;
                 if (uid < 1 || uid > gwSlaveMax) return -1;
                 return DDC_Const.SlaveCoilRegId + (uid - 1) * gwSlaveMax + cid;
             }

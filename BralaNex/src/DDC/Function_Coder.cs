@@ -103,9 +103,9 @@ namespace BralaNex.DDC
         {
             // A variable written as $name$ arrives as three words. Joining them gives the name
             // used as the key in the defined list.
-            if (offset_ < txtWords.Count - 2 && (txtWords[offset_].Word).Equals("$") && (txtWords[offset_ + 2].Word).Equals("$"))
+            if (offset_ < txtWords.Count - 2 && txtWords[offset_].Word.Equals("$") && txtWords[offset_ + 2].Word.Equals("$"))
             {
-                return (txtWords[offset_].Word + txtWords[offset_ + 1].Word + txtWords[offset_ + 2].Word);
+                return txtWords[offset_].Word + txtWords[offset_ + 1].Word + txtWords[offset_ + 2].Word;
             }
             return "";
         }
