@@ -379,11 +379,11 @@ namespace BralaNex.DDC
                     }
                 }
                 blist.Add(DDC_Utility.toByte1(0xFF));
-                byte[] bytes2 = DDC_Utility.listToBytes(blist);
+                byte[] bytes = DDC_Utility.listToBytes(blist);
 
-                codesize = bytes2.Length;
+                codesize = bytes.Length;
 
-                return bytes2;
+                return bytes;
             }
         }
 

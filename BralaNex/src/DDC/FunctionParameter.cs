@@ -605,15 +605,15 @@ namespace BralaNex.DDC
                         }
                     }
                     //1. Number
-                    bool isNegatifNumber = false;
+                    bool isNegativeNumber = false;
                     if (i < TextWords.Count - 1)
                     {
                         // A leading "-" is accepted only before a number. If a non-number follows,
-                        // the sign is silently dropped, because isNegatifNumber is not used after
+                        // the sign is silently dropped, because isNegativeNumber is not used after
                         // this point.
                         if (TextWords[i].Word.Equals("-"))
                         {
-                            isNegatifNumber = true;
+                            isNegativeNumber = true;
                             ++i;
                             for (; i < TextWords.Count - 1 && TextWords[i].IsWhiteSpace; i++) ;
                         }
@@ -640,7 +640,7 @@ namespace BralaNex.DDC
                             if (parsedBool)
                             {
                                 intValue = parsedLong;
-                                if (isNegatifNumber)
+                                if (isNegativeNumber)
                                 {
                                     intValue *= -1;
                                 }
@@ -653,11 +653,11 @@ namespace BralaNex.DDC
                                 {
                                     type = FunctionEnum.ParameterType.const_0;
                                 }
-                                else if (!isNegatifNumber && parsedLong == 1)
+                                else if (!isNegativeNumber && parsedLong == 1)
                                 {
                                     type = FunctionEnum.ParameterType.const_1;
                                 }
-                                else if (!isNegatifNumber)
+                                else if (!isNegativeNumber)
                                 {
                                     if (parsedLong < 0x100)
                                     {
@@ -713,7 +713,7 @@ namespace BralaNex.DDC
                                 {
                                     type = FunctionEnum.ParameterType.const_float;
                                     floatValue = parsedFloat;
-                                    if (isNegatifNumber)
+                                    if (isNegativeNumber)
                                     {
                                         floatValue *= -1;
                                     }

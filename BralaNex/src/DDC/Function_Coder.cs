@@ -99,7 +99,7 @@ namespace BralaNex.DDC
         }
 
         // 判断是否未定义
-        string isUndefined(List<TextWord> txtWords, int offset_)
+        string joinDefinedName(List<TextWord> txtWords, int offset_)
         {
             // A variable written as $name$ arrives as three words. Joining them gives the name
             // used as the key in the defined list.
@@ -147,8 +147,8 @@ namespace BralaNex.DDC
 
                         string defName = textWords[offset].Word;
                         // A name that arrives as the three words $, name and $ is joined, as
-                        // isUndefined does, and its last word is the one skipped below.
-                        string joined = isUndefined(textWords, offset);
+                        // joinDefinedName does, and its last word is the one skipped below.
+                        string joined = joinDefinedName(textWords, offset);
                         if (joined != "")
                         {
                             defName = joined;
