@@ -282,13 +282,13 @@ namespace BralaNex.DDC
         /// unknown suffix or name. It must run after reverse is set, because reverse affects
         /// whether the short packed forms are chosen.
         /// </summary>
-        private void getParameterByString(string sParameter1, string sParameter2)
+        private void getParameterByString(string name, string suffix)
         {
-            if (DDC_Utility.isRegister(sParameter1))
+            if (DDC_Utility.isRegister(name))
             {
                 // 시스템 Register (R1~DDC_Const.MaxOutputs)
-                intValue = DDC_Utility.RegisterId(sParameter1);
-                switch (sParameter2)
+                intValue = DDC_Utility.RegisterId(name);
+                switch (suffix)
                 {
                     case "":
                     case "u":
@@ -330,11 +330,11 @@ namespace BralaNex.DDC
                         break;
                 }
             }
-            else if (DDC_Utility.isSlaveRegister(sParameter1))
+            else if (DDC_Utility.isSlaveRegister(name))
             {
                 // U1~DDC_Const.MaxSlave
-                intValue = DDC_Utility.SlaveRegisterId(sParameter1);
-                switch (sParameter2)
+                intValue = DDC_Utility.SlaveRegisterId(name);
+                switch (suffix)
                 {
                     case "":
                     case "u":
@@ -363,13 +363,13 @@ namespace BralaNex.DDC
                         break;
                 }
             }
-            else if (DDC_Utility.isCoil(sParameter1))
+            else if (DDC_Utility.isCoil(name))
             {
                 // 시스템 Coil (C1~DDC_Const.MaxCoils)
                 // Virtual Coil은 Register U16을 제어하는 명령
 
-                intValue = DDC_Utility.CoilsId(sParameter1);
-                switch (sParameter2)
+                intValue = DDC_Utility.CoilsId(name);
+                switch (suffix)
                 {
                     case "":
                         // Coils 0-63 fit the one-byte packed forms. The packed complement-coil
@@ -403,11 +403,11 @@ namespace BralaNex.DDC
 
                 }
             }
-            else if (DDC_Utility.isSlaveCoil(sParameter1))
+            else if (DDC_Utility.isSlaveCoil(name))
             {
                 // U1~DDC_Const.MaxSlave
-                intValue = DDC_Utility.SlaveCoilId(sParameter1);
-                switch (sParameter2)
+                intValue = DDC_Utility.SlaveCoilId(name);
+                switch (suffix)
                 {
                     case "":
                         type = FunctionEnum.ParameterType.cCoil;
@@ -423,11 +423,11 @@ namespace BralaNex.DDC
                         break;
                 }
             }
-            else if (DDC_Utility.isBranch(sParameter1))
+            else if (DDC_Utility.isBranch(name))
             {
                 // B1~DDC_Const.MaxBranch
-                intValue = DDC_Utility.BranchId(sParameter1);
-                switch (sParameter2)
+                intValue = DDC_Utility.BranchId(name);
+                switch (suffix)
                 {
                     case "":
                         // Any reverse mode moves a branch to cBranchDef, because packed cBranch
@@ -455,74 +455,74 @@ namespace BralaNex.DDC
                         break;
                 }
             }
-            else if (DDC_Utility.isPulse(sParameter1))
+            else if (DDC_Utility.isPulse(name))
             {
                 // Pulses are stored as system values 16 and up. For example, P3 becomes 19. This
                 // matches the 16-47 range that Text and MaxValue decode back into P0-P31.
-                this.intValue = DDC_Utility.PulseId(sParameter1);
+                this.intValue = DDC_Utility.PulseId(name);
                 type = FunctionEnum.ParameterType.cSystemParameter;
                 this.intValue += 16;
-                if (!sParameter2.Equals(""))
+                if (!suffix.Equals(""))
                 {
                     error = true;
-                    errMessage = Language.LangTools.GetString("sUnknownType") + sParameter1;
+                    errMessage = Language.LangTools.GetString("sUnknownType") + name;
                     // This second check repeats the outer condition. It always holds here, so the
                     // suffix is always added to the message.
-                    if (sParameter2 != "")
+                    if (suffix != "")
                     {
-                        errMessage += "." + sParameter2;
+                        errMessage += "." + suffix;
                     }
                 }
             }
-            else if (DDC_Utility.isSystemParameter(sParameter1))
+            else if (DDC_Utility.isSystemParameter(name))
             {
                 type = FunctionEnum.ParameterType.cSystemParameter;
                 // Only the ".p" suffix or no suffix is accepted. INIT requires ".p". SEC, MIN,
                 // HOUR and DAY use 1-4 with ".p" and 5-8 without it. The other names reject ".p".
-                if (sParameter2.Equals("p") || sParameter2.Equals(""))
+                if (suffix.Equals("p") || suffix.Equals(""))
                 {
                     // A name that isDDC_Utility.isSystemParameter accepts but that has no case
                     // here leaves intValue at its earlier value and sets no error.
-                    switch (sParameter1)
+                    switch (name)
                     {
                         case "INIT":
-                            if (!sParameter2.Equals("p")) { error = true; }
+                            if (!suffix.Equals("p")) { error = true; }
                             else { intValue = 0; }
                             break;
                         case "SEC":
-                            if (sParameter2.Equals("p")) { intValue = 1; }
+                            if (suffix.Equals("p")) { intValue = 1; }
                             else { intValue = 5; }
                             break;
                         case "MIN":
-                            if (sParameter2.Equals("p")) { intValue = 2; }
+                            if (suffix.Equals("p")) { intValue = 2; }
                             else { intValue = 6; }
                             break;
                         case "HOUR":
-                            if (sParameter2.Equals("p")) { intValue = 3; }
+                            if (suffix.Equals("p")) { intValue = 3; }
                             else { intValue = 7; }
                             break;
                         case "DAY":
-                            if (sParameter2.Equals("p")) { intValue = 4; }
+                            if (suffix.Equals("p")) { intValue = 4; }
                             else { intValue = 8; }
                             break;
                         case "MON":
-                            if (sParameter2.Equals("p")) { error = true; }
+                            if (suffix.Equals("p")) { error = true; }
                             else { intValue = 9; }
                             break;
                         case "YEAR":
-                            if (sParameter2.Equals("p")) { error = true; }
+                            if (suffix.Equals("p")) { error = true; }
                             else { intValue = 10; }
                             break;
                         case "ADDR":
-                            if (sParameter2.Equals("p")) { error = true; }
+                            if (suffix.Equals("p")) { error = true; }
                             else { intValue = 13; }
                             break;
                         case "DOW":
-                            if (sParameter2.Equals("p")) { error = true; }
+                            if (suffix.Equals("p")) { error = true; }
                             else { intValue = 11; }
                             break;
                         case "DMIN":
-                            if (sParameter2.Equals("p")) { error = true; }
+                            if (suffix.Equals("p")) { error = true; }
                             else { intValue = 12; }
                             break;
                     }
@@ -550,8 +550,8 @@ namespace BralaNex.DDC
                 // Reverse is reset on every pass. The loop body always returns, so in practice
                 // only the first non-whitespace word is examined.
                 this.reverse = FunctionEnum.RevType.None;
-                string parameter1 = "";
-                string parameter2 = "";
+                string name = "";
+                string suffix = "";
                 if (!TextWords[i].IsWhiteSpace)
                 {
                     //0. $a$
@@ -775,7 +775,7 @@ namespace BralaNex.DDC
                     {
                         if (TextWords[i].Color.Equals(DDC_Const.ColorParameter))
                         {
-                            parameter1 = TextWords[i].Word;
+                            name = TextWords[i].Word;
                             // A name followed by "." and a parameter-colored word takes that word
                             // as the suffix. If the word after "." is not parameter-colored, only
                             // the name is consumed and the "." is left for the next operand.
@@ -786,7 +786,7 @@ namespace BralaNex.DDC
                             {
                                 if (TextWords[i + 2].Color.Equals(DDC_Const.ColorParameter))
                                 {
-                                    parameter2 = TextWords[i + 2].Word;
+                                    suffix = TextWords[i + 2].Word;
                                     offset = i + 3;
                                 }
                                 else
@@ -798,13 +798,13 @@ namespace BralaNex.DDC
                             {
                                 offset = i + 1;
                             }
-                            this.getParameterByString(parameter1, parameter2);
+                            this.getParameterByString(name, suffix);
                             if (error)
                             {
-                                errMessage = Language.LangTools.GetString("sUnknownType") + parameter1;
-                                if (parameter2 != "")
+                                errMessage = Language.LangTools.GetString("sUnknownType") + name;
+                                if (suffix != "")
                                 {
-                                    errMessage += "." + parameter2;
+                                    errMessage += "." + suffix;
                                 }
                             }
                             // Reverse rules: "~" is rejected for packed coils, display-only
