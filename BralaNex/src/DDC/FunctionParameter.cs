@@ -1261,7 +1261,7 @@ namespace BralaNex.DDC
             else
             {
                 id -= DDC_Const.SlaveCoilRegId;
-                return "U" + ((int)(id / 64 + 1)).ToString() + regCode + ((int)(id % 64)).ToString();
+                return "U" + ((int)(id / DDC_Utility.gwSlaveMax + 1)).ToString() + regCode + ((int)(id % DDC_Utility.gwSlaveMax)).ToString();
             }
         }
         /// <summary>
