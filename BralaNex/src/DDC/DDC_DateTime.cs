@@ -21,8 +21,7 @@ namespace BralaNex.DDC
                 TimeSpan ts;
                 // Counts whole seconds from local midnight on 1 January 2012 to now. For example,
                 // 00:01:30 local time on that day gives 90.
-                DateTime dt = DateTime.Now;
-                ts = dt - dt2012;
+                ts = DateTime.Now - dt2012;
                 long tn = ts.Ticks;
                 // A clock set before 2012 gives a negative span. It is clamped to 0 so the UInt32
                 // cast never sees a negative value.

@@ -239,8 +239,7 @@ namespace BralaNex.DDC
             data1[1] = data[offset + 2];
             data1[2] = data[offset + 1];
             data1[3] = data[offset];
-            Single result = BitConverter.ToSingle(data1, 0);
-            return result;
+            return BitConverter.ToSingle(data1, 0);
         }
     }
 }
